@@ -1,0 +1,16 @@
+namespace SolneLio.Common.CoreServices.ActiveDirectory
+{
+	/// <summary>
+	/// Summary description for BrowseDomains.
+	/// </summary>
+	public class BrowseDomains
+	{
+		public BrowseDomains()
+		{
+		
+		}
+        
+	}
+
+
+}

@@ -1,0 +1,575 @@
+namespace SolneLio.Common.CoreServices
+{
+    using SolneLio.Common.CoreServices.ActiveDirectory;
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.DirectoryServices;
+    using System.Reflection;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+
+    public partial class CDomain : IDisposable
+    {
+        protected string m_szDomainName;
+        protected string m_szDnsDomainName;
+        protected string m_szComment;
+        protected string m_szNetworkName;
+        protected bool m_bIgnoreMachineAccounts;
+        protected ServerTypeEnum m_lServerTypeFilter;
+        protected bool m_bAsyncFetch;
+        private FoundObjectHandler m_OnFoundObject;
+        private OperationCompleteHandler m_OnOperationComplete;
+
+        /// <summary>
+        /// Returns a CDomain with only DomainName set. The parameterless constructor applies the
+        /// Init defaults, and Refresh is not called.
+        /// </summary>
+        public static CDomain GetDomainFromComputerName(string ComputerName)
+        {
+            new CComputer(ComputerName);
+            string domainNameForComputer = CComputer.GetDomainNameForComputer(ComputerName);
+            return new CDomain { m_szDomainName = domainNameForComputer };
+        }
+
+        public CDomain(string DomainName)
+        {
+            // Init must run first because it resets m_szDomainName to an empty string.
+            this.Init();
+            this.m_szDomainName = DomainName;
+            // Refresh works on the given name, so the name must be stored before this call.
+            this.Refresh();
+        }
+
+        public CDomain()
+        {
+            this.Init();
+        }
+
+        private void Cleanup()
+        {
+        }
+
+        public string DomainName
+        {
+            get => 
+                this.m_szDomainName;
+            set => 
+                this.m_szDomainName = value;
+        }
+
+        public string DnsDomainName
+        {
+            get => 
+                this.m_szDnsDomainName;
+            set => 
+                this.m_szDnsDomainName = value;
+        }
+
+        public string Comment
+        {
+            get => 
+                this.m_szComment;
+            set => 
+                this.m_szComment = value;
+        }
+
+        public bool IgnoreMachineAccounts
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get => 
+                this.m_bIgnoreMachineAccounts;
+            [param: MarshalAs(UnmanagedType.U1)]
+            set => 
+                this.m_bIgnoreMachineAccounts = value;
+        }
+
+        public ServerTypeEnum ServerTypeFilter
+        {
+            get => 
+                this.m_lServerTypeFilter;
+            set => 
+                this.m_lServerTypeFilter = value;
+        }
+
+        public bool AsyncFetch
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get => 
+                this.m_bAsyncFetch;
+            [param: MarshalAs(UnmanagedType.U1)]
+            set => 
+                this.m_bAsyncFetch = value;
+        }
+
+        public string NetworkName
+        {
+            get => 
+                this.m_szNetworkName;
+            set => 
+                this.m_szNetworkName = value;
+        }
+
+        public event FoundObjectHandler OnFoundObject
+        {
+            // Synchronized locks this instance, so concurrent subscribe and unsubscribe calls
+            // cannot lose a handler.
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add => 
+                this.m_OnFoundObject = (FoundObjectHandler) Delegate.Combine(this.m_OnFoundObject, value);
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove => 
+                this.m_OnFoundObject = (FoundObjectHandler) Delegate.Remove(this.m_OnFoundObject, value);
+        }
+
+        /// <summary>
+        /// value1 lets a handler report that it handled the object. The callers in this class start
+        /// it at false and do not read it back.
+        /// </summary>
+        [SpecialName]
+        protected void raise_OnFoundObject(object value0, ref bool value1)
+        {
+            // Copying to a local keeps a concurrent unsubscribe from making the delegate null
+            // between the check and the call.
+            FoundObjectHandler handler = this.m_OnFoundObject;
+            if (handler != null)
+            {
+                handler(value0, ref value1);
+            }
+        }
+
+        public event OperationCompleteHandler OnOperationComplete
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add => 
+                this.m_OnOperationComplete = (OperationCompleteHandler) Delegate.Combine(this.m_OnOperationComplete, value);
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove => 
+                this.m_OnOperationComplete = (OperationCompleteHandler) Delegate.Remove(this.m_OnOperationComplete, value);
+        }
+
+        [SpecialName]
+        protected void raise_OnOperationComplete()
+        {
+            OperationCompleteHandler handler = this.m_OnOperationComplete;
+            if (handler != null)
+            {
+                handler();
+            }
+        }
+
+        public StringSortedList GetComputerNames() => 
+            this.GetComputerNames(ServerTypeEnum.All);
+
+        /// <summary>
+        /// Lists every computer object in the domain. Async does not start a thread. When it is
+        /// true, each computer goes to OnFoundObject on the calling thread, the returned list stays
+        /// empty, and OnOperationComplete fires once after the last result.
+        /// </summary>
+        public CComputer.CComputerSortedList GetComputersFromAD([MarshalAs(UnmanagedType.U1)] bool Async)
+        {
+            List<CADDomainControllerInfo> domainControllers = new CADDomain(this.m_szDomainName).GetDomainControllers();
+            CComputer.CComputerSortedList list = new CComputer.CComputerSortedList();
+            DirectoryEntry searchRoot = new DirectoryEntry("LDAP://" + this.m_szDomainName);
+            // PageSize 1000 turns on paged searching, so results past the server's size limit are
+            // still returned. An empty property list makes the searcher load all properties.
+            DirectorySearcher searcher = new DirectorySearcher(searchRoot, "(&(objectCategory=computer)(objectClass=computer))", new string[0], SearchScope.Subtree) {
+                CacheResults = false,
+                PageSize = 0x3e8
+            };
+            IEnumerator enumerator = searcher.FindAll().GetEnumerator();
+            {
+                while (enumerator.MoveNext())
+                {
+                    SearchResult current = (SearchResult) enumerator.Current;
+                    // Every result must carry cn, or this line throws.
+                    string str = current.Properties["cn"][0].ToString();
+                    ServerTypeEnum serverType = ServerTypeEnum.NotDefined;
+                    using (List<CADDomainControllerInfo>.Enumerator enumerator2 = domainControllers.GetEnumerator())
+                    {
+                        while (true)
+                        {
+                            if (!enumerator2.MoveNext())
+                            {
+                                break;
+                            }
+                            CADDomainControllerInfo current2 = enumerator2.Current;
+                            // The match is ordinal and case-sensitive against the controller's
+                            // NetBIOS name.
+                            if (str.Equals(current2.NetBiosName))
+                            {
+                                if (current2.IsPDC)
+                                {
+                                    serverType = ServerTypeEnum.DomainController;
+                                }
+                                else
+                                {
+                                    serverType = ServerTypeEnum.BackupDomainController;
+                                }
+                                // Removing the matched controller shortens later scans, and each
+                                // controller classifies at most one result. The break right after
+                                // Remove stops the enumerator before it moves over the changed
+                                // list.
+                                domainControllers.Remove(current2);
+                                break;
+                            }
+                        }
+                    }
+                    // A computer that matches no controller keeps NotDefined.
+                    CComputer @object = new CComputer(current, serverType);
+                    string domainName = this.m_szDomainName;
+                    @object.DomainName = domainName;
+                    if (Async)
+                    {
+                        bool handled = false;
+                        this.raise_OnFoundObject(@object, ref handled);
+                    }
+                    else
+                    {
+                        this.AddComputerToSortedList(list, @object);
+                    }
+                }
+            }
+            if (Async)
+            {
+                OperationCompleteHandler handler = this.m_OnOperationComplete;
+                if (handler != null)
+                {
+                    handler();
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// accountFilter reaches GetUsers as its numeric value.
+        /// </summary>
+        public CUser.CUserSortedList GetFilteredUserAccounts(CComputer DC, AccountFilterEnum accountFilter, ServerTypeEnum ServerTypeFilter, [MarshalAs(UnmanagedType.U1)] bool Async)
+        {
+            CUser.CUserSortedList users = DC.GetUsers((uint) accountFilter);
+            return users;
+        }
+
+        /// <summary>
+        /// Throws when no primary controller name is found, so it never returns null.
+        /// </summary>
+        public CComputer GetPDC()
+        {
+            CComputer computer;
+            string pDCName = this.GetPDCName(this.m_szDomainName);
+            if ((pDCName != null) && (pDCName.Length > 0))
+            {
+                // A name starting with a backslash loses its first two characters, e.g. \\DC01
+                // becomes DC01.
+                if (pDCName.StartsWith(@"\"))
+                {
+                    pDCName = pDCName.Remove(0, 2);
+                }
+                (computer = new CComputer(pDCName)).Refresh();
+            }
+            else
+            {
+                Exception exception1 = new Exception("No PDC for this Domain!!!");
+                throw exception1;
+            }
+            return computer;
+        }
+
+        /// <summary>
+        /// Same name handling as GetPDC. It throws when no controller name is found.
+        /// </summary>
+        public CComputer GetAnyDC()
+        {
+            CComputer computer;
+            string anyDCName = this.GetAnyDCName(this.m_szDomainName);
+            if ((anyDCName != null) && (anyDCName.Length > 0))
+            {
+                if (anyDCName.StartsWith(@"\"))
+                {
+                    anyDCName = anyDCName.Remove(0, 2);
+                }
+                (computer = new CComputer(anyDCName)).Refresh();
+            }
+            else
+            {
+                Exception exception1 = new Exception("No DC for this Domain!!!");
+                throw exception1;
+            }
+            return computer;
+        }
+
+        public CUser.CUserSortedList GetUsers()
+        {
+            CComputer anyDC = this.GetAnyDC();
+            // GetAnyDC throws instead of returning null. This returns that controller's users with
+            // filter value 2.
+            return anyDC?.GetUsers(2);
+        }
+
+        public CUser.CUserSortedList GetUsersFromDC(CComputer DC) => 
+            DC.GetUsers(2);
+
+        /// <summary>
+        /// Uses the same paging and Async rules as GetComputersFromAD. When Async is true, users go
+        /// to OnFoundObject and the returned list is empty.
+        /// </summary>
+        public CUser.CUserSortedList GetUsersFromAD([MarshalAs(UnmanagedType.U1)] bool Async)
+        {
+            CUser user;
+            List<string> propertiesToLoad = new List<string>();
+            // Only these attributes are returned in each SearchResult.
+            foreach (object obj1 in new object[] { 
+                "AdsPath", "name", "sAMAccountType", "sAMAccountName", "description", "manager", "objectSid", "distinguishedName", "userPrincipalName", "accountExpires", 
+                "department", "homeDirectory", "homeDrive", "lastLogon", "lastLogoff", "logonCount", "logonHours", "lockoutTime", "mail", "title", 
+                "profilePath", "pwdLastSet", "scriptPath", "userWorkstations", "userAccountControl", "ms-DS-User-Account-Control-Computed", "msDS-User-Account-Control-Computed"
+             })
+            {
+                propertiesToLoad.Add((string) obj1);
+            }
+            CUser.CUserSortedList list = new CUser.CUserSortedList();
+            DirectoryEntry searchRoot = new DirectoryEntry("LDAP://" + this.m_szDomainName);
+            string[] strArray = propertiesToLoad.ToArray();
+            DirectorySearcher searcher = new DirectorySearcher(searchRoot, "(&(objectClass=user)(objectCategory=person))", strArray, SearchScope.Subtree) {
+                CacheResults = false,
+                PageSize = 0x3e8
+            };
+            SearchResultCollection all = searcher.FindAll();
+            // Looked up once and passed to every CUser, so all users get the same controller name.
+            string anyDCName = this.GetAnyDCName(this.m_szDomainName);
+            IEnumerator enumerator = all.GetEnumerator();
+            {
+                while (enumerator.MoveNext())
+                {
+                    SearchResult current = (SearchResult) enumerator.Current;
+                    user = new CUser(current, anyDCName);
+                    string domainName = this.m_szDomainName;
+                    user.DomainName = domainName;
+                    if (Async)
+                    {
+                        bool handled = false;
+                        this.raise_OnFoundObject(user, ref handled);
+                    }
+                    else
+                    {
+                        this.AddUserToSortedList(list, user);
+                    }
+                }
+            }
+            if (Async)
+            {
+                OperationCompleteHandler handler = this.m_OnOperationComplete;
+                if (handler != null)
+                {
+                    handler();
+                }
+            }
+            return list;
+        }
+
+        public CGroup.CGroupSortedList GetGroups()
+        {
+            CComputer anyDC = this.GetAnyDC();
+            return ((anyDC != null) ? this.GetGroupsFromDC(anyDC) : null);
+        }
+
+        /// <summary>
+        /// Uses the same paging and Async rules as GetUsersFromAD. The controller name is looked up
+        /// once before the search.
+        /// </summary>
+        public CGroup.CGroupSortedList GetGroupsFromAD([MarshalAs(UnmanagedType.U1)] bool Async)
+        {
+            CGroup group;
+            List<string> propertiesToLoad = new List<string>();
+            foreach (object obj1 in new object[] { "AdsPath", "name", "sAMAccountType", "sAMAccountName", "groupType", "primaryGroupToken", "description", "displayName", "objectSid" })
+            {
+                propertiesToLoad.Add((string) obj1);
+            }
+            CGroup.CGroupSortedList list = new CGroup.CGroupSortedList();
+            DirectoryEntry searchRoot = new DirectoryEntry("LDAP://" + this.m_szDomainName);
+            string anyDCName = this.GetAnyDCName(this.m_szDomainName);
+            string[] strArray = propertiesToLoad.ToArray();
+            DirectorySearcher searcher = new DirectorySearcher(searchRoot, "(objectCategory=group)", strArray, SearchScope.Subtree) {
+                CacheResults = false,
+                PageSize = 0x3e8
+            };
+            IEnumerator enumerator = searcher.FindAll().GetEnumerator();
+            {
+                while (enumerator.MoveNext())
+                {
+                    SearchResult current = (SearchResult) enumerator.Current;
+                    group = new CGroup(current, anyDCName);
+                    string domainName = this.m_szDomainName;
+                    group.DomainName = domainName;
+                    if (Async)
+                    {
+                        bool handled = false;
+                        this.raise_OnFoundObject(group, ref handled);
+                    }
+                    else
+                    {
+                        this.AddGroupToSortedList(list, group);
+                    }
+                }
+            }
+            if (Async)
+            {
+                OperationCompleteHandler handler = this.m_OnOperationComplete;
+                if (handler != null)
+                {
+                    handler();
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The later assignment wins, so IgnoreMachineAccounts starts true. DnsDomainName is not
+        /// set here and stays null.
+        /// </summary>
+        internal void Init()
+        {
+            this.m_bIgnoreMachineAccounts = false;
+            this.m_lServerTypeFilter = ServerTypeEnum.All;
+            this.m_szDomainName = "";
+            this.m_szComment = "";
+            this.m_szNetworkName = "";
+            this.m_bIgnoreMachineAccounts = true;
+            this.m_bAsyncFetch = false;
+        }
+
+        /// <summary>
+        /// pNR must point to a NETRESOURCEW. The offsets follow its 32-bit layout: lpRemoteName at
+        /// 20 and lpComment at 24, each read as a 4-byte pointer.
+        /// </summary>
+        internal unsafe void Fill(_NETRESOURCEW* pNR, string pNetworkName)
+        {
+            IntPtr ptr = new IntPtr(*((int*) (((byte*) pNR) + 20)));
+            this.m_szDomainName = Marshal.PtrToStringUni(ptr);
+            IntPtr ptr2 = new IntPtr(*((int*) (((byte*) pNR) + 0x18)));
+            this.m_szComment = Marshal.PtrToStringUni(ptr2);
+            this.m_szNetworkName = pNetworkName;
+        }
+
+        /// <summary>
+        /// Reads the domain and configuration naming contexts from rootDSE. It then finds the
+        /// crossRef under CN=Partitions whose ncName matches, and that entry's nETBIOSName is the
+        /// short name. FindOne must return a match, or reading Path fails. An empty short name
+        /// falls back to domainName.
+        /// </summary>
+        internal string GetNetBiosDomainName(string domainName)
+        {
+            DirectorySearcher searcher;
+            string arg = "LDAP://" + domainName;
+            DirectoryEntry entry = new DirectoryEntry(arg + "/rootDSE");
+            string str2 = (string) entry.Properties["defaultNamingContext"].Value;
+            string str3 = (string) entry.Properties["configurationNamingContext"].Value;
+            DirectoryEntry searchRoot = new DirectoryEntry("LDAP://CN=Partitions," + str3);
+            string filter = "(&(objectCategory=crossRef)(ncName=" + str2 + "))";
+            (searcher = new DirectorySearcher(searchRoot, filter)).PageSize = 100;
+            searcher.CacheResults = false;
+            string str4 = (string) new DirectoryEntry(searcher.FindOne().Path).Properties["nETBIOSName"].Value;
+            return (!string.IsNullOrEmpty(str4) ? str4 : domainName);
+        }
+
+        /// <summary>
+        /// SortedList rejects duplicate keys. A second computer with the same name is stored under
+        /// the name plus a new GUID, e.g. "PC01" followed by 36 GUID characters. Any other Add
+        /// failure is rethrown.
+        /// </summary>
+        internal void AddComputerToSortedList(CComputer.CComputerSortedList slComputer, CComputer oComputer)
+        {
+            try
+            {
+                slComputer.Add(oComputer.ComputerName, oComputer);
+            }
+            catch (Exception exception)
+            {
+                Exception exception2 = exception;
+                if (slComputer.ContainsKey(oComputer.ComputerName))
+                {
+                    Guid guid = Guid.NewGuid();
+                    string key = oComputer.ComputerName + guid.ToString();
+                    slComputer.Add(key, oComputer);
+                }
+                else
+                {
+                    throw exception2;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Uses the same duplicate handling as AddComputerToSortedList, keyed by UserName.
+        /// </summary>
+        internal void AddUserToSortedList(CUser.CUserSortedList slUser, CUser oUser)
+        {
+            try
+            {
+                slUser.Add(oUser.UserName, oUser);
+            }
+            catch (Exception exception)
+            {
+                Exception exception2 = exception;
+                if (slUser.ContainsKey(oUser.UserName))
+                {
+                    Guid guid = Guid.NewGuid();
+                    string key = oUser.UserName + guid.ToString();
+                    slUser.Add(key, oUser);
+                }
+                else
+                {
+                    throw exception2;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Uses the same duplicate handling as AddComputerToSortedList, keyed by GroupName.
+        /// </summary>
+        internal void AddGroupToSortedList(CGroup.CGroupSortedList slGroup, CGroup oGroup)
+        {
+            try
+            {
+                slGroup.Add(oGroup.GroupName, oGroup);
+            }
+            catch (Exception exception)
+            {
+                Exception exception2 = exception;
+                if (slGroup.ContainsKey(oGroup.GroupName))
+                {
+                    Guid guid = Guid.NewGuid();
+                    string key = oGroup.GroupName + guid.ToString();
+                    slGroup.Add(key, oGroup);
+                }
+                else
+                {
+                    throw exception2;
+                }
+            }
+        }
+
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool t)
+        {
+            if (t)
+            {
+                this.Cleanup();
+            }
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        [DefaultMember("Item")]
+        public class CDomainList : List<CDomain>
+        {
+        }
+
+        [DefaultMember("Item")]
+        public class CDomainSortedList : SortedList<string, CDomain>
+        {
+        }
+    }
+}

@@ -1,0 +1,841 @@
+using System;
+using System.Runtime;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.DirectoryServices;
+
+using SolneLio.Common.CoreServices;
+
+
+namespace SolneLio.Common.CoreServices
+{
+	[Serializable]
+	public partial class CUser : System.IDisposable
+	{
+		private void ReleaseResources()
+		{
+		}
+
+		[Serializable]
+		public class CUserList : List<CUser>
+		{
+		}
+
+		[Serializable]
+		public class CUserSortedList : SortedList<string, CUser>
+		{
+		}
+
+		/// <summary>
+		/// Builds a domain user from a directory search result. The computer name is stored first
+		/// because the objectsid case below uses it. samaccountname must be present; description
+		/// and name are optional.
+		/// </summary>
+		internal CUser(SearchResult searchResult, string computerName)
+		{
+			m_szComputerName = computerName;
+			m_eUserType = UserTypeEnum.Domain;
+			m_szUserName = searchResult.Properties["samaccountname"][0].ToString();
+			if (searchResult.Properties.Contains("description"))
+			{
+				m_szComment = searchResult.Properties["description"][0].ToString();
+			}
+			if (searchResult.Properties.Contains("name"))
+			{
+				m_szFullName = searchResult.Properties["name"][0].ToString();
+			}
+			// Every value of every returned property is visited, so for a multi-valued property
+			// the last value wins. Names are matched in lower case, so the directory's casing does
+			// not matter. Properties not listed below are ignored.
+			foreach (string szPropName in searchResult.Properties.PropertyNames)
+			{
+				foreach (object objValue in searchResult.Properties[szPropName])
+				{
+					switch (szPropName.ToLower())
+					{
+						case "accountexpires":
+						{
+							// TranslateValue must yield a DateTime here, or the cast throws.
+							m_dtAccountExpirationDate = ((DateTime)SolneLio.Common.CoreServices.CUtility.TranslateValue(objValue));
+							break;
+						}
+						case "homedirectory":
+						{
+							// The value must be a string; any other boxed type makes the cast
+							// throw. The same holds for the other string properties below.
+							m_szHomeDirectory = ((string)objValue);
+							break;
+						}
+						case "homedrive":
+						{
+							m_szHomeDriveLetter = ((string)objValue);
+							break;
+						}
+						case "lastlogon":
+						{
+							// Same rule as accountexpires: the translated value must be a
+							// DateTime.
+							m_dtLastLogon = ((DateTime)SolneLio.Common.CoreServices.CUtility.TranslateValue(objValue));
+							break;
+						}
+						case "logoncount":
+						{
+							// The value must be boxed as an int, or the cast throws.
+							m_iNumLogons = ((int)objValue);
+							break;
+						}
+						case "profilepath":
+						{
+							m_szProfilePath = ((string)objValue);
+							break;
+						}
+						case "scriptpath":
+						{
+							m_szScriptPath = ((string)objValue);
+							break;
+						}
+						case "userworkstations":
+						{
+							m_szWorkstations = ((string)objValue);
+							break;
+						}
+						case "useraccountcontrol":
+						{
+							// The signed value is reinterpreted as unsigned with its bit pattern
+							// kept, so -1 becomes 4294967295.
+							m_iFlags = ((uint)((int)objValue));
+							break;
+						}
+						case "objectsid":
+						{
+							// Each objectsid value builds a new identifier tied to the computer
+							// name set above.
+							m_pSid = new CSecurityIdentifier((byte[])objValue, m_szComputerName);
+							break;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Name, computer and type are set before Refresh so it runs against them.
+		/// </summary>
+		public CUser(string computerName, string userName, UserTypeEnum userType)
+		{
+			m_szComputerName = computerName;
+			m_szUserName = userName;
+			m_eUserType = userType;
+			Refresh();
+		}
+
+		public CUser()
+		{
+		}
+
+		protected string m_szComputerName;
+
+		protected string m_szDomainName;
+
+		protected string m_szUserName;
+
+		protected string m_szFullName;
+
+		protected string m_szComment;
+
+		protected string m_szUserComment;
+
+		protected UserTypeEnum m_eUserType;
+
+		protected bool m_bPasswordExpired;
+
+		protected string m_szHomeDirectory;
+
+		protected string m_szHomeDriveLetter;
+
+		protected string m_szScriptPath;
+
+		protected string m_szProfilePath;
+
+		protected DateTime m_dtAccountExpirationDate;
+
+		protected DateTime m_dtLastLogon;
+
+		protected int m_iNumLogons;
+
+		protected int m_iBadPasswordCount;
+
+		protected string m_szLogonServer;
+
+		protected uint m_iUnitsPerWeek;
+
+		protected byte[] m_byLogonHours;
+
+		protected string m_szWorkstations;
+
+		protected uint m_iFlags;
+
+		protected uint m_iPasswordAge;
+
+		protected uint m_iMaxStorage;
+
+		protected uint m_iCountryCode;
+
+		protected uint m_iCodePage;
+
+		protected uint m_iUserId;
+
+		protected uint m_iPrimaryGroupId;
+
+		protected CSecurityIdentifier m_pSid;
+
+		/// <summary>
+		/// Reads one entry of a native user buffer laid out for the given level. Each pointer or
+		/// number is read as a 32-bit value at a fixed offset, matching a layout with 4-byte
+		/// pointers. Levels 4 to 9, and any level not listed, leave the instance unchanged. Fields
+		/// that a level does not carry keep their previous values.
+		/// </summary>
+		internal unsafe void Fill(void* pData, uint dwLevel)
+		{
+			switch (dwLevel)
+			{
+				case 0:
+				{
+					byte* ptr = (byte*)((long)pData + 0);
+					IntPtr ptr2 = (IntPtr)(*(int*)ptr);
+					m_szUserName = Marshal.PtrToStringUni(ptr2);
+					break;
+				}
+				case 1:
+				{
+					byte* ptr3 = (byte*)((long)pData + 0);
+					IntPtr ptr4 = (IntPtr)(*(int*)ptr3);
+					m_szUserName = Marshal.PtrToStringUni(ptr4);
+					byte* ptr5 = (byte*)((long)pData + 8);
+					m_iPasswordAge = (uint)(*(int*)ptr5);
+					byte* ptr6 = (byte*)((long)pData + 16);
+					IntPtr ptr7 = (IntPtr)(*(int*)ptr6);
+					m_szHomeDirectory = Marshal.PtrToStringUni(ptr7);
+					byte* ptr8 = (byte*)((long)pData + 20);
+					IntPtr ptr9 = (IntPtr)(*(int*)ptr8);
+					m_szComment = Marshal.PtrToStringUni(ptr9);
+					byte* ptr10 = (byte*)((long)pData + 24);
+					m_iFlags = (uint)(*(int*)ptr10);
+					byte* ptr11 = (byte*)((long)pData + 28);
+					IntPtr ptr12 = (IntPtr)(*(int*)ptr11);
+					m_szScriptPath = Marshal.PtrToStringUni(ptr12);
+					break;
+				}
+				// Level 2 reads the level 1 fields at the same offsets, then continues from offset
+				// 36.
+				case 2:
+				{
+					byte* ptr13 = (byte*)((long)pData + 0);
+					IntPtr ptr14 = (IntPtr)(*(int*)ptr13);
+					m_szUserName = Marshal.PtrToStringUni(ptr14);
+					byte* ptr15 = (byte*)((long)pData + 8);
+					m_iPasswordAge = (uint)(*(int*)ptr15);
+					byte* ptr16 = (byte*)((long)pData + 16);
+					IntPtr ptr17 = (IntPtr)(*(int*)ptr16);
+					m_szHomeDirectory = Marshal.PtrToStringUni(ptr17);
+					byte* ptr18 = (byte*)((long)pData + 20);
+					IntPtr ptr19 = (IntPtr)(*(int*)ptr18);
+					m_szComment = Marshal.PtrToStringUni(ptr19);
+					byte* ptr20 = (byte*)((long)pData + 24);
+					m_iFlags = (uint)(*(int*)ptr20);
+					byte* ptr21 = (byte*)((long)pData + 28);
+					IntPtr ptr22 = (IntPtr)(*(int*)ptr21);
+					m_szScriptPath = Marshal.PtrToStringUni(ptr22);
+					byte* ptr23 = (byte*)((long)pData + 36);
+					IntPtr ptr24 = (IntPtr)(*(int*)ptr23);
+					m_szFullName = Marshal.PtrToStringUni(ptr24);
+					byte* ptr25 = (byte*)((long)pData + 40);
+					IntPtr ptr26 = (IntPtr)(*(int*)ptr25);
+					m_szUserComment = Marshal.PtrToStringUni(ptr26);
+					byte* ptr27 = (byte*)((long)pData + 48);
+					IntPtr ptr28 = (IntPtr)(*(int*)ptr27);
+					m_szWorkstations = Marshal.PtrToStringUni(ptr28);
+					byte* ptr29 = (byte*)((long)pData + 52);
+					// The raw 32-bit value is taken as unsigned and used directly as a tick count,
+					// so 10,000,000 becomes one second after DateTime.MinValue. The expiration
+					// date below follows the same rule.
+					m_dtLastLogon = new DateTime((long)(uint)(*(int*)ptr29));
+					byte* ptr30 = (byte*)((long)pData + 60);
+					m_dtAccountExpirationDate = new DateTime((long)(uint)(*(int*)ptr30));
+					byte* ptr33 = (byte*)((long)pData + 64);
+					m_iMaxStorage = (uint)(*(int*)ptr33);
+					byte* ptr34 = (byte*)((long)pData + 68);
+					m_iUnitsPerWeek = (uint)(*(int*)ptr34);
+					byte* ptr35 = (byte*)((long)pData + 72);
+					// A new array is allocated on each call, so arrays handed out earlier by
+					// LogonHours are not overwritten.
+					m_byLogonHours = new byte[21];
+					Marshal.Copy(new IntPtr((void*)ptr35), m_byLogonHours, 0, 21);
+					byte* ptr36 = (byte*)((long)pData + 76);
+					m_iBadPasswordCount = *(int*)ptr36;
+					byte* ptr37 = (byte*)((long)pData + 80);
+					m_iNumLogons = *(int*)ptr37;
+					byte* ptr38 = (byte*)((long)pData + 84);
+					IntPtr ptr39 = (IntPtr)(*(int*)ptr38);
+					m_szLogonServer = Marshal.PtrToStringUni(ptr39);
+					byte* ptr40 = (byte*)((long)pData + 88);
+					m_iCountryCode = (uint)(*(int*)ptr40);
+					byte* ptr41 = (byte*)((long)pData + 92);
+					m_iCodePage = (uint)(*(int*)ptr41);
+					break;
+				}
+				// Level 3 uses the level 2 offsets but does not read offset 40, so UserComment
+				// keeps its previous value. It adds offsets 96 to 112.
+				case 3:
+				{
+					byte* ptr42 = (byte*)((long)pData + 0);
+					IntPtr ptr43 = (IntPtr)(*(int*)ptr42);
+					m_szUserName = Marshal.PtrToStringUni(ptr43);
+					byte* ptr44 = (byte*)((long)pData + 8);
+					m_iPasswordAge = (uint)(*(int*)ptr44);
+					byte* ptr45 = (byte*)((long)pData + 16);
+					IntPtr ptr46 = (IntPtr)(*(int*)ptr45);
+					m_szHomeDirectory = Marshal.PtrToStringUni(ptr46);
+					byte* ptr47 = (byte*)((long)pData + 20);
+					IntPtr ptr48 = (IntPtr)(*(int*)ptr47);
+					m_szComment = Marshal.PtrToStringUni(ptr48);
+					byte* ptr49 = (byte*)((long)pData + 24);
+					m_iFlags = (uint)(*(int*)ptr49);
+					byte* ptr50 = (byte*)((long)pData + 28);
+					IntPtr ptr51 = (IntPtr)(*(int*)ptr50);
+					m_szScriptPath = Marshal.PtrToStringUni(ptr51);
+					byte* ptr52 = (byte*)((long)pData + 36);
+					IntPtr ptr53 = (IntPtr)(*(int*)ptr52);
+					m_szFullName = Marshal.PtrToStringUni(ptr53);
+					byte* ptr54 = (byte*)((long)pData + 48);
+					IntPtr ptr55 = (IntPtr)(*(int*)ptr54);
+					m_szWorkstations = Marshal.PtrToStringUni(ptr55);
+					byte* ptr56 = (byte*)((long)pData + 52);
+					m_dtLastLogon = new DateTime((long)(uint)(*(int*)ptr56));
+					byte* ptr57 = (byte*)((long)pData + 60);
+					m_dtAccountExpirationDate = new DateTime((long)(uint)(*(int*)ptr57));
+					byte* ptr60 = (byte*)((long)pData + 64);
+					m_iMaxStorage = (uint)(*(int*)ptr60);
+					byte* ptr61 = (byte*)((long)pData + 68);
+					m_iUnitsPerWeek = (uint)(*(int*)ptr61);
+					byte* ptr62 = (byte*)((long)pData + 72);
+					m_byLogonHours = new byte[21];
+					Marshal.Copy(new IntPtr((void*)ptr62), m_byLogonHours, 0, 21);
+					byte* ptr63 = (byte*)((long)pData + 76);
+					m_iBadPasswordCount = *(int*)ptr63;
+					byte* ptr64 = (byte*)((long)pData + 80);
+					m_iNumLogons = *(int*)ptr64;
+					byte* ptr65 = (byte*)((long)pData + 84);
+					IntPtr ptr66 = (IntPtr)(*(int*)ptr65);
+					m_szLogonServer = Marshal.PtrToStringUni(ptr66);
+					byte* ptr67 = (byte*)((long)pData + 88);
+					m_iCountryCode = (uint)(*(int*)ptr67);
+					byte* ptr68 = (byte*)((long)pData + 92);
+					m_iCodePage = (uint)(*(int*)ptr68);
+					byte* ptr69 = (byte*)((long)pData + 96);
+					m_iUserId = (uint)(*(int*)ptr69);
+					byte* ptr70 = (byte*)((long)pData + 100);
+					m_iPrimaryGroupId = (uint)(*(int*)ptr70);
+					byte* ptr71 = (byte*)((long)pData + 104);
+					IntPtr ptr72 = (IntPtr)(*(int*)ptr71);
+					m_szProfilePath = Marshal.PtrToStringUni(ptr72);
+					byte* ptr73 = (byte*)((long)pData + 108);
+					IntPtr ptr74 = (IntPtr)(*(int*)ptr73);
+					m_szHomeDriveLetter = Marshal.PtrToStringUni(ptr74);
+					byte* ptr75 = (byte*)((long)pData + 112);
+					// Any nonzero value counts as expired.
+					m_bPasswordExpired = *(int*)ptr75 != 0;
+					break;
+				}
+				case 4:
+				{
+					break;
+				}
+				case 5:
+				{
+					break;
+				}
+				case 6:
+				{
+					break;
+				}
+				case 7:
+				{
+					break;
+				}
+				case 8:
+				{
+					break;
+				}
+				case 9:
+				{
+					break;
+				}
+				// Level 10 holds four consecutive string pointers at offsets 0, 4, 8 and 12, and
+				// nothing else.
+				case 10:
+				{
+					byte* ptr76 = (byte*)((long)pData + 0);
+					IntPtr ptr77 = (IntPtr)(*(int*)ptr76);
+					m_szUserName = Marshal.PtrToStringUni(ptr77);
+					byte* ptr78 = (byte*)((long)pData + 4);
+					IntPtr ptr79 = (IntPtr)(*(int*)ptr78);
+					m_szComment = Marshal.PtrToStringUni(ptr79);
+					byte* ptr80 = (byte*)((long)pData + 8);
+					IntPtr ptr81 = (IntPtr)(*(int*)ptr80);
+					m_szUserComment = Marshal.PtrToStringUni(ptr81);
+					byte* ptr82 = (byte*)((long)pData + 12);
+					IntPtr ptr83 = (IntPtr)(*(int*)ptr82);
+					m_szFullName = Marshal.PtrToStringUni(ptr83);
+					break;
+				}
+			}
+		}
+
+		public string ComputerName
+		{
+			get
+			{
+				return m_szComputerName;
+			}
+			set
+			{
+				m_szComputerName = value;
+			}
+		}
+
+		public string DomainName
+		{
+			get
+			{
+				return m_szDomainName;
+			}
+			set
+			{
+				m_szDomainName = value;
+			}
+		}
+
+		public string UserName
+		{
+			get
+			{
+				return m_szUserName;
+			}
+			set
+			{
+				m_szUserName = value;
+			}
+		}
+
+		public string FullName
+		{
+			get
+			{
+				return m_szFullName;
+			}
+			set
+			{
+				m_szFullName = value;
+			}
+		}
+
+		public string Comment
+		{
+			get
+			{
+				return m_szComment;
+			}
+			set
+			{
+				m_szComment = value;
+			}
+		}
+
+		public string UserComment
+		{
+			get
+			{
+				return m_szUserComment;
+			}
+			set
+			{
+				m_szUserComment = value;
+			}
+		}
+
+		public UserTypeEnum UserType
+		{
+			get
+			{
+				return m_eUserType;
+			}
+			set
+			{
+				m_eUserType = value;
+			}
+		}
+
+		/// <summary>
+		/// (flags | bit) == flags is true exactly when the bit is already set. This test uses bit
+		/// 2: flags 514 (0x202) give 514 | 2 = 514, so the account reads as disabled. The flags
+		/// come from Fill levels 1 to 3, the useraccountcontrol property or the Flags setter.
+		/// </summary>
+		public bool AccountDisabled
+		{
+			[return: MarshalAs(UnmanagedType.I1)]
+			get
+			{
+				uint iFlags = m_iFlags;
+				return ((iFlags | 2L) == iFlags);
+			}
+		}
+
+		/// <summary>
+		/// Same test with bit 0x10000: flags 66048 (0x10200) read as true, and 512 reads as false.
+		/// </summary>
+		public bool PasswordNoExpire
+		{
+			[return: MarshalAs(UnmanagedType.I1)]
+			get
+			{
+				uint iFlags = m_iFlags;
+				return ((iFlags | 65536L) == iFlags);
+			}
+		}
+
+		/// <summary>
+		/// Same test with bit 0x40 (64).
+		/// </summary>
+		public bool PasswordNoChange
+		{
+			[return: MarshalAs(UnmanagedType.I1)]
+			get
+			{
+				uint iFlags = m_iFlags;
+				return ((iFlags | 64L) == iFlags);
+			}
+		}
+
+		/// <summary>
+		/// Same test with bit 0x10 (16).
+		/// </summary>
+		public bool AccountLocked
+		{
+			[return: MarshalAs(UnmanagedType.I1)]
+			get
+			{
+				uint iFlags = m_iFlags;
+				return ((iFlags | 16L) == iFlags);
+			}
+		}
+
+		/// <summary>
+		/// Kept apart from the flags; it is set from Fill level 3 or this setter, not derived from
+		/// m_iFlags.
+		/// </summary>
+		public bool PasswordExpired
+		{
+			[return: MarshalAs(UnmanagedType.I1)]
+			get
+			{
+				return m_bPasswordExpired;
+			}
+			[param: MarshalAs(UnmanagedType.I1)]
+			set
+			{
+				m_bPasswordExpired = value;
+			}
+		}
+
+		public string HomeDirectory
+		{
+			get
+			{
+				return m_szHomeDirectory;
+			}
+			set
+			{
+				m_szHomeDirectory = value;
+			}
+		}
+
+		public string HomeDriveLetter
+		{
+			get
+			{
+				return m_szHomeDriveLetter;
+			}
+			set
+			{
+				m_szHomeDriveLetter = value;
+			}
+		}
+
+		public string ScriptPath
+		{
+			get
+			{
+				return m_szScriptPath;
+			}
+			set
+			{
+				m_szScriptPath = value;
+			}
+		}
+
+		public string ProfilePath
+		{
+			get
+			{
+				return m_szProfilePath;
+			}
+			set
+			{
+				m_szProfilePath = value;
+			}
+		}
+
+		public DateTime AccountExpirationDate
+		{
+			get
+			{
+				return m_dtAccountExpirationDate;
+			}
+			set
+			{
+				m_dtAccountExpirationDate = value;
+			}
+		}
+
+		public DateTime LastLogon
+		{
+			get
+			{
+				return m_dtLastLogon;
+			}
+			set
+			{
+				m_dtLastLogon = value;
+			}
+		}
+
+		public int NumLogons
+		{
+			get
+			{
+				return m_iNumLogons;
+			}
+			set
+			{
+				m_iNumLogons = value;
+			}
+		}
+
+		public int BadPasswordCount
+		{
+			get
+			{
+				return m_iBadPasswordCount;
+			}
+			set
+			{
+				m_iBadPasswordCount = value;
+			}
+		}
+
+		public string LogonServer
+		{
+			get
+			{
+				return m_szLogonServer;
+			}
+			set
+			{
+				m_szLogonServer = value;
+			}
+		}
+
+		public uint UnitsPerWeek
+		{
+			get
+			{
+				return m_iUnitsPerWeek;
+			}
+			set
+			{
+				m_iUnitsPerWeek = value;
+			}
+		}
+
+		public byte[] LogonHours
+		{
+			get
+			{
+				return m_byLogonHours;
+			}
+			set
+			{
+				m_byLogonHours = value;
+			}
+		}
+
+		public string Workstations
+		{
+			get
+			{
+				return m_szWorkstations;
+			}
+			set
+			{
+				m_szWorkstations = value;
+			}
+		}
+
+		public uint Flags
+		{
+			get
+			{
+				return m_iFlags;
+			}
+			set
+			{
+				m_iFlags = value;
+			}
+		}
+
+		public uint PasswordAge
+		{
+			get
+			{
+				return m_iPasswordAge;
+			}
+			set
+			{
+				m_iPasswordAge = value;
+			}
+		}
+
+		public uint MaxStorage
+		{
+			get
+			{
+				return m_iMaxStorage;
+			}
+			set
+			{
+				m_iMaxStorage = value;
+			}
+		}
+
+		public uint CountryCode
+		{
+			get
+			{
+				return m_iCountryCode;
+			}
+			set
+			{
+				m_iCountryCode = value;
+			}
+		}
+
+		public uint CodePage
+		{
+			get
+			{
+				return m_iCodePage;
+			}
+			set
+			{
+				m_iCodePage = value;
+			}
+		}
+
+		public uint UserId
+		{
+			get
+			{
+				return m_iUserId;
+			}
+			set
+			{
+				m_iUserId = value;
+			}
+		}
+
+		public uint PrimaryGroupId
+		{
+			get
+			{
+				return m_iPrimaryGroupId;
+			}
+			set
+			{
+				m_iPrimaryGroupId = value;
+			}
+		}
+
+		public string AccountDisplayName
+		{
+			get
+			{
+				switch (m_eUserType)
+				{
+				case UserTypeEnum.Local:
+					return "\\\\" + m_szComputerName + "\\" + m_szUserName;
+				case UserTypeEnum.Domain:
+					return m_szDomainName + "\\" + m_szUserName;
+				case UserTypeEnum.Unknown:
+					return "(Account Unknown)";
+				default:
+					return m_szUserName;
+				}
+			}
+		}
+
+		public CSecurityIdentifier SID
+		{
+			get
+			{
+				// Resolves the SID by name and computer on first use and caches it. Unknown users
+				// are never looked up and return null unless the search result supplied a SID. A
+				// null lookup result is retried on the next access.
+				if ((m_pSid == null) && (m_eUserType != UserTypeEnum.Unknown))
+				{
+					string szUserName = m_szUserName;
+					string szComputerName = m_szComputerName;
+					m_pSid = CSecurityIdentifier.GetSidFromAccountName(szUserName, szComputerName);
+				}
+				return m_pSid;
+			}
+		}
+
+		/// <summary>
+		/// Releases all the resources used by the component
+		/// </summary>
+		/// <param name="bDisposing">true if called from Dispose, false from the destructor</param>
+		protected virtual void Dispose([MarshalAs(UnmanagedType.I1)] bool bDisposing)
+		{
+			// Managed cleanup runs only from Dispose(true).
+			if (bDisposing)
+			{
+				// This is a call to Dispose, user initiated, so we dispose resources
+
+				// Release managed resources here
+				ReleaseResources();
+			}
+		}
+
+		/// <summary>
+		/// Dispose method help implment the IDispodable interface
+		/// </summary>
+		public void Dispose()
+		{
+			Dispose(true);
+			System.GC.SuppressFinalize(this);
+		}
+	}
+}
