@@ -607,7 +607,7 @@ namespace SolneLio.Common.CoreServices
 
 		private unsafe void ReleaseACE()
 		{
-			Module1.LocalFree(m_pACE);
+			NativeMethods.API_LocalFree(m_pACE);
 			m_pACE = null;
 		}
 
@@ -721,25 +721,25 @@ namespace SolneLio.Common.CoreServices
 				ushort size = CalculateACESize();
 				// Writes the same layout Fill reads: type at byte 0, flags at byte 1, size at 2
 				// and mask at 4, then the SID is copied to offset 8.
-				_ACCESS_ALLOWED_ACE* ace = (_ACCESS_ALLOWED_ACE*)Module1.LocalAlloc(64u, size);
+				_ACCESS_ALLOWED_ACE* ace = (_ACCESS_ALLOWED_ACE*)NativeMethods.API_LocalAlloc(64u, size);
 				*((sbyte*)ace + 1) = (sbyte)m_eACEFlags;
 				*(ushort*)((byte*)ace + 2) = size;
 				*(sbyte*)ace = (sbyte)m_eACEType;
 				*(uint*)((byte*)ace + 4) = m_AccessMask;
 				CSecurityIdentifier pSid = m_pSid;
-				Module1.CopySid(pSid.Size, (void*)((byte*)ace + 8), pSid.pSid);
+				NativeMethods.API_CopySid(pSid.Size, (void*)((byte*)ace + 8), pSid.pSid);
 				return ace;
 			}
 			case ACETypeEnum.AccessDeniedAce:
 			{
 				ushort size = CalculateACESize();
-				_ACCESS_DENIED_ACE* ace = (_ACCESS_DENIED_ACE*)Module1.LocalAlloc(64u, size);
+				_ACCESS_DENIED_ACE* ace = (_ACCESS_DENIED_ACE*)NativeMethods.API_LocalAlloc(64u, size);
 				*((sbyte*)ace + 1) = (sbyte)m_eACEFlags;
 				*(ushort*)((byte*)ace + 2) = size;
 				*(sbyte*)ace = (sbyte)m_eACEType;
 				*(uint*)((byte*)ace + 4) = m_AccessMask;
 				CSecurityIdentifier pSid = m_pSid;
-				Module1.CopySid(pSid.Size, (void*)((byte*)ace + 8), pSid.pSid);
+				NativeMethods.API_CopySid(pSid.Size, (void*)((byte*)ace + 8), pSid.pSid);
 				return ace;
 			}
 			case ACETypeEnum.AccessAllowedObjectAce:
@@ -755,7 +755,7 @@ namespace SolneLio.Common.CoreServices
 
 		internal unsafe void FreeACE()
 		{
-			Module1.LocalFree(m_pACE);
+			NativeMethods.API_LocalFree(m_pACE);
 			m_pACE = null;
 		}
 
@@ -763,7 +763,7 @@ namespace SolneLio.Common.CoreServices
 		{
 			if (t)
 			{
-				Module1.LocalFree(m_pACE);
+				NativeMethods.API_LocalFree(m_pACE);
 				m_pACE = null;
 			}
 		}

@@ -110,15 +110,15 @@ namespace SolneLio.Common.CoreServices
 			bool inherited = true;
 			uint aclSize = CalculateACLSize();
 			FreeACL();
-			void* buffer = Module1.LocalAlloc(64u, aclSize);
+			void* buffer = NativeMethods.API_LocalAlloc(64u, aclSize);
 			m_pACL = (_ACL*)buffer;
-			if (!Module1.API_InitializeAcl((_ACL*)buffer, aclSize, 2u))
+			if (!NativeMethods.API_InitializeAcl((_ACL*)buffer, aclSize, 2u))
 			{
-				Module1.LocalFree(m_pACL);
+				NativeMethods.API_LocalFree(m_pACL);
 				throw new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error());
 			}
 			*(byte*)m_pACL = m_byRevision;
-			if (Module1.IsValidAcl(m_pACL) == 0)
+			if (NativeMethods.API_IsValidAcl(m_pACL) == 0)
 			{
 				throw new Exception("ACL Structure is not valid.");
 			}
@@ -136,7 +136,7 @@ namespace SolneLio.Common.CoreServices
 						// denials lead. Each new denial goes in front of the earlier ones, so
 						// explicit D1, A1, D2 end up as D2, D1, A1.
 						uint startIndex = (explicitEntry.ACEType != ACETypeEnum.AccessDeniedAce) ? uint.MaxValue : 0u;
-						if (!Module1.API_AddAce(m_pACL, 2u, startIndex, ace, aceSize))
+						if (!NativeMethods.API_AddAce(m_pACL, 2u, startIndex, ace, aceSize))
 						{
 							throw new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error());
 						}
@@ -157,7 +157,7 @@ namespace SolneLio.Common.CoreServices
 					{
 						void* ace = inheritedEntry.AllocateACE();
 						uint aceSize = inheritedEntry.CalculateACESize();
-						if (!Module1.API_AddAce(m_pACL, 2u, uint.MaxValue, ace, aceSize))
+						if (!NativeMethods.API_AddAce(m_pACL, 2u, uint.MaxValue, ace, aceSize))
 						{
 							throw new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error());
 						}
@@ -184,7 +184,7 @@ namespace SolneLio.Common.CoreServices
 			// Clearing m_pACL after release makes later calls skip the ACL buffer.
 			if (m_pACL != null)
 			{
-				Module1.LocalFree(m_pACL);
+				NativeMethods.API_LocalFree(m_pACL);
 				m_pACL = null;
 			}
 		}

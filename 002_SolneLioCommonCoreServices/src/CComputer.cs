@@ -190,14 +190,14 @@ namespace SolneLio.Common.CoreServices
 		public unsafe bool IsNetAppFiler
 		{get
 		{
-			void* hFile = DLL.dll.API_CreateFileA("\\\\" + this.m_szComputerName + @"\PIPE\NETAPPSVC", DLL.dll.GENERIC_READ | DLL.dll.GENERIC_WRITE, DLL.dll.FILE_SHARE_WRITE | DLL.dll.FILE_SHARE_READ, 0, DLL.dll.FILE_SHARE_WRITE | DLL.dll.FILE_SHARE_READ, 0, 0);
+			void* hFile = NativeMethods.API_CreateFileA("\\\\" + this.m_szComputerName + @"\PIPE\NETAPPSVC", Win32API.GENERIC_READ | Win32API.GENERIC_WRITE, Win32API.FILE_SHARE_WRITE | Win32API.FILE_SHARE_READ, null, Win32API.FILE_SHARE_WRITE | Win32API.FILE_SHARE_READ, 0, null);
 			// CreateFileA returns INVALID_HANDLE_VALUE (-1) on failure, so any other value means
 			// the pipe was opened on the remote machine. Every read makes a new network call and
 			// the result is not cached.
 			if(hFile != (void*)(-1))
 			{
 				// The handle is only a probe, so it is closed at once.
-				DLL.dll.CloseHandle(hFile);
+				NativeMethods.API_CloseHandle(hFile);
 				return true;
 			}
 			else

@@ -204,7 +204,7 @@ namespace SolneLio.Common.CoreServices
                                 }
                                 else
                                 {
-                                    serverType = ServerTypeEnum.BackupDomainController;
+                                    serverType = ServerTypeEnum.DomainBackupController;
                                 }
                                 // Removing the matched controller shortens later scans, and each
                                 // controller classifies at most one result. The break right after

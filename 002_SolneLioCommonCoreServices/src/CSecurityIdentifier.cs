@@ -162,7 +162,7 @@ namespace SolneLio.Common.CoreServices {
 
         private unsafe void InternalDispose() {
             if (m_pSid != null) {
-                Module1.LocalFree(m_pSid);
+                NativeMethods.API_LocalFree(m_pSid);
                 m_pSid = null;
             }
         }
@@ -280,7 +280,7 @@ namespace SolneLio.Common.CoreServices {
 
         internal unsafe uint Size {
             // Requires a valid SID in m_pSid.
-            get { return Module1.GetLengthSid(m_pSid); }
+            get { return NativeMethods.API_GetLengthSid(m_pSid); }
         }
 
         /// <summary>
@@ -388,7 +388,7 @@ namespace SolneLio.Common.CoreServices {
         /// </summary>
         internal unsafe void Fill(void* pSid, SecurityIdentifierTypeEnum SidType, string ComputerName, string DomainName
             ) {
-            if (0 == Module1.IsValidSid(pSid))
+            if (0 == NativeMethods.API_IsValidSid(pSid))
                 return;
 
             // A null computer name means the local machine.
@@ -400,14 +400,14 @@ namespace SolneLio.Common.CoreServices {
 
             // The flag 0x40 asks LocalAlloc for zero-filled memory. The buffer is exactly the
             // SID's length.
-            m_pSid = Module1.LocalAlloc(0x40u, Module1.GetLengthSid(pSid));
-            Module1.CopySid(Module1.GetLengthSid(pSid), m_pSid, pSid);
+            m_pSid = NativeMethods.API_LocalAlloc(0x40u, NativeMethods.API_GetLengthSid(pSid));
+            NativeMethods.API_CopySid(NativeMethods.API_GetLengthSid(pSid), m_pSid, pSid);
             m_szSidText = GetTextualSid(m_pSid);
             int iIsBuiltin;
             // A SID is 8 bytes plus 4 per sub-authority, so 16 bytes means at most two
             // sub-authorities. For example, S-1-5-32-544 (16 bytes) counts as builtin, while a SID
             // with five sub-authorities (28 bytes) does not.
-            if (Module1.GetLengthSid(pSid) > 16)
+            if (NativeMethods.API_GetLengthSid(pSid) > 16)
                 iIsBuiltin = 0;
             else
                 iIsBuiltin = 1;
@@ -468,7 +468,7 @@ namespace SolneLio.Common.CoreServices {
         /// </summary>
         internal unsafe void FreeSID() {
             if (m_pSid != null) {
-                Module1.LocalFree(m_pSid);
+                NativeMethods.API_LocalFree(m_pSid);
                 m_pSid = null;
             }
         }
@@ -483,7 +483,7 @@ namespace SolneLio.Common.CoreServices {
 
             int result;
 
-            if (0 == Module1.IsValidSid(m_pSid))
+            if (0 == NativeMethods.API_IsValidSid(m_pSid))
                 result = 0;
             else
                 result = 1;
@@ -496,10 +496,10 @@ namespace SolneLio.Common.CoreServices {
         /// invalid SID.
         /// </summary>
         private unsafe string GetTextualSid(void* pSid) {
-            if (0 == Module1.IsValidSid(pSid)) return string.Empty;
+            if (0 == NativeMethods.API_IsValidSid(pSid)) return string.Empty;
 
-            _SID_IDENTIFIER_AUTHORITY* pSia = Module1.GetSidIdentifierAuthority(pSid);
-            uint dwSubAuthorities = *Module1.GetSidSubAuthorityCount(pSid);
+            _SID_IDENTIFIER_AUTHORITY* pSia = NativeMethods.API_GetSidIdentifierAuthority(pSid);
+            uint dwSubAuthorities = *NativeMethods.API_GetSidSubAuthorityCount(pSid);
             var sidBuffer = new StringBuilder();
             // The revision is always written as "1" rather than read from the SID.
             sidBuffer.Append("S-");
@@ -534,7 +534,7 @@ namespace SolneLio.Common.CoreServices {
             if (dwLoop < dwSubAuthorities) {
                 do {
                     sidBuffer.Append("-");
-                    dwSubAuthority = *(uint*) Module1.GetSidSubAuthority(pSid, dwLoop);
+                    dwSubAuthority = *(uint*) NativeMethods.API_GetSidSubAuthority(pSid, dwLoop);
                     sidBuffer.Append(dwSubAuthority.ToString());
                     dwLoop++;
                 } while (dwLoop < dwSubAuthorities);

@@ -1,13 +1,9 @@
-using SolneLio.Common.Base;
-
 using System;
 using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
-
-using Microsoft.VisualC;
 
 namespace SolneLio.Common.CoreServices {
   
@@ -639,20 +635,20 @@ namespace SolneLio.Common.CoreServices {
       }
 
       //  Get a handle on the service, we need SERVICE_CHANGE_CONFIG rights to change the account
-      SC_HANDLE__* lpHandle = Module1.API_OpenService(sc_objSCM, m_szServiceName, 2);
+      SC_HANDLE__* lpHandle = NativeMethods.API_OpenService(sc_objSCM, m_szServiceName, 2);
       if ((IntPtr)lpHandle == new IntPtr(-1)) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
-        Module1.CloseServiceHandle(sc_objSCM);
+        NativeMethods.API_CloseServiceHandle(sc_objSCM);
         throw e;
       }
 
       //  Lock the database, we don't want to allow any changes to the service control manager while we
       //  are making our updates.
-      void* pointer = Module1.API_LockServiceDatabase(sc_objSCM);
+      void* pointer = NativeMethods.API_LockServiceDatabase(sc_objSCM);
       if (null == pointer) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
-        Module1.CloseServiceHandle(lpHandle);
-        Module1.CloseServiceHandle(sc_objSCM);
+        NativeMethods.API_CloseServiceHandle(lpHandle);
+        NativeMethods.API_CloseServiceHandle(sc_objSCM);
         throw e;
       }
 
@@ -662,22 +658,22 @@ namespace SolneLio.Common.CoreServices {
 
       // Every uint.MaxValue or null argument keeps the stored value. Only the service type (when
       // changed), the account name and the password are written.
-      if (!Module1.API_ChangeServiceConfig(lpHandle, serviceType, uint.MaxValue, uint.MaxValue, null, null, 0, null, UserName, Password, null)) {
+      if (!NativeMethods.API_ChangeServiceConfig(lpHandle, serviceType, uint.MaxValue, uint.MaxValue, null, null, null, null, UserName, Password, null)) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
         // Cleanup runs in reverse order of acquisition: unlock the database, then close the
         // service handle, then close the manager handle.
-        Module1.API_UnlockServiceDatabase(pointer);
-        Module1.CloseServiceHandle(lpHandle);
-        Module1.CloseServiceHandle(sc_objSCM);
+        NativeMethods.API_UnlockServiceDatabase(pointer);
+        NativeMethods.API_CloseServiceHandle(lpHandle);
+        NativeMethods.API_CloseServiceHandle(sc_objSCM);
         throw e;
       }
 
       //  We are done with the database so unlock it so other services can access it
-      Module1.API_UnlockServiceDatabase(pointer);
+      NativeMethods.API_UnlockServiceDatabase(pointer);
 
       //  Close all the open service handles
-      Module1.CloseServiceHandle(lpHandle);
-      Module1.CloseServiceHandle(sc_objSCM);
+      NativeMethods.API_CloseServiceHandle(lpHandle);
+      NativeMethods.API_CloseServiceHandle(sc_objSCM);
     }
 
     public unsafe void SetStartupType(ServiceStartTypeEnum startupType) {
@@ -693,39 +689,39 @@ namespace SolneLio.Common.CoreServices {
 
       //  Get a handle on the service, we need SERVICE_CHANGE_CONFIG rights
       //  to be able to set the start type
-      SC_HANDLE__* lpHandle = Module1.API_OpenService(sc_objSCM, m_szServiceName, 2);
+      SC_HANDLE__* lpHandle = NativeMethods.API_OpenService(sc_objSCM, m_szServiceName, 2);
       if ((IntPtr)lpHandle == new IntPtr(-1)) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
-        Module1.CloseServiceHandle(sc_objSCM);
+        NativeMethods.API_CloseServiceHandle(sc_objSCM);
         throw e;
       }
 
       //  Lock the database, we don't want to allow any changes to the service control manager while we
       //  are making our updates.
-      void* pointer = Module1.API_LockServiceDatabase(sc_objSCM);
+      void* pointer = NativeMethods.API_LockServiceDatabase(sc_objSCM);
       if (null == pointer) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
-        Module1.CloseServiceHandle(lpHandle);
-        Module1.CloseServiceHandle(sc_objSCM);
+        NativeMethods.API_CloseServiceHandle(lpHandle);
+        NativeMethods.API_CloseServiceHandle(sc_objSCM);
         throw e;
       }
 
       //  Configure the service to our liking.  Some things will say NULL (meaning retain current value)
       //  only the start type is changed
-      if (!Module1.API_ChangeServiceConfig(lpHandle, uint.MaxValue, (uint)startupType, uint.MaxValue, null, null, 0, null, null, null, null)) {
+      if (!NativeMethods.API_ChangeServiceConfig(lpHandle, uint.MaxValue, (uint)startupType, uint.MaxValue, null, null, null, null, null, null, null)) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
-        Module1.API_UnlockServiceDatabase(pointer);
-        Module1.CloseServiceHandle(lpHandle);
-        Module1.CloseServiceHandle(sc_objSCM);
+        NativeMethods.API_UnlockServiceDatabase(pointer);
+        NativeMethods.API_CloseServiceHandle(lpHandle);
+        NativeMethods.API_CloseServiceHandle(sc_objSCM);
         throw e;
       }
 
       //  We are done with the database so unlock it so other services can access it
-      Module1.API_UnlockServiceDatabase(pointer);
+      NativeMethods.API_UnlockServiceDatabase(pointer);
 
       //  Close all the open service handles
-      Module1.CloseServiceHandle(lpHandle);
-      Module1.CloseServiceHandle(sc_objSCM);
+      NativeMethods.API_CloseServiceHandle(lpHandle);
+      NativeMethods.API_CloseServiceHandle(sc_objSCM);
     }
 
 
@@ -749,38 +745,38 @@ namespace SolneLio.Common.CoreServices {
       }
 
       //  Get a handle on the service
-      SC_HANDLE__* lpHandle = Module1.API_OpenService(sc_objSCM, m_szServiceName, 65536);
+      SC_HANDLE__* lpHandle = NativeMethods.API_OpenService(sc_objSCM, m_szServiceName, 65536);
       if ((IntPtr)lpHandle == new IntPtr(-1)) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
-        Module1.CloseServiceHandle(sc_objSCM);
+        NativeMethods.API_CloseServiceHandle(sc_objSCM);
         throw e;
       }
 
       //  Lock the database, we don't want to allow any changes to the service control manager while we
       //  are removing an entry.
-      void* pointer = Module1.API_LockServiceDatabase(sc_objSCM);
+      void* pointer = NativeMethods.API_LockServiceDatabase(sc_objSCM);
       if (null == pointer) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
-        Module1.CloseServiceHandle(lpHandle);
-        Module1.CloseServiceHandle(sc_objSCM);
+        NativeMethods.API_CloseServiceHandle(lpHandle);
+        NativeMethods.API_CloseServiceHandle(sc_objSCM);
         throw e;
       }
 
       //  Delete the service
-      if (0 == Module1.API_DeleteService(lpHandle)) {
+      if (0 == NativeMethods.API_DeleteService(lpHandle)) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
-        Module1.API_UnlockServiceDatabase(pointer);
-        Module1.CloseServiceHandle(lpHandle);
-        Module1.CloseServiceHandle(sc_objSCM);
+        NativeMethods.API_UnlockServiceDatabase(pointer);
+        NativeMethods.API_CloseServiceHandle(lpHandle);
+        NativeMethods.API_CloseServiceHandle(sc_objSCM);
         throw e;
       }
 
       //  We are done with the database so unlock it so other services can access it
-      Module1.API_UnlockServiceDatabase(pointer);
+      NativeMethods.API_UnlockServiceDatabase(pointer);
 
       //  Close all the open service handles
-      Module1.CloseServiceHandle(lpHandle);
-      Module1.CloseServiceHandle(sc_objSCM);
+      NativeMethods.API_CloseServiceHandle(lpHandle);
+      NativeMethods.API_CloseServiceHandle(sc_objSCM);
 
     }
 
@@ -839,15 +835,15 @@ namespace SolneLio.Common.CoreServices {
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe bool WaitForServiceToReachState(SC_HANDLE__* hService, ServiceStateEnum DesiredState, _SERVICE_STATUS* ServiceStatus, uint Milliseconds) {
       //  Work out when we have to give up
-      uint uiDeadline = Module1.GetTickCount() + Milliseconds;
+      uint uiDeadline = NativeMethods.API_GetTickCount() + Milliseconds;
 
-      bool bSuccess = Module1.API_QueryServiceStatus(hService, ServiceStatus);
+      bool bSuccess = NativeMethods.API_QueryServiceStatus(hService, ServiceStatus);
       while (bSuccess) {
         //  Stopped and stop pending services are left alone, all others are interrogated
         switch (*(uint*)((byte*)ServiceStatus + 4)) {
           case 1: break;     // Service is stopped
           case 3: break;     // Service is stopping
-          default: bSuccess = Module1.API_ControlService(hService, 4, ServiceStatus); break;
+          default: bSuccess = NativeMethods.API_ControlService(hService, 4, ServiceStatus); break;
         }
 
         if (!bSuccess) {
@@ -860,7 +856,7 @@ namespace SolneLio.Common.CoreServices {
         }
 
         //  Make sure we haven't waited too long.  We can wait indefinitely by passing -1 for milliseconds
-        if (Milliseconds != uint.MaxValue && Module1.GetTickCount() >= uiDeadline) {
+        if (Milliseconds != uint.MaxValue && NativeMethods.API_GetTickCount() >= uiDeadline) {
           throw new Exception(CUtility.GetErrorText(1053));  // "Timed out waiting for the service"
         }
 
@@ -871,13 +867,13 @@ namespace SolneLio.Common.CoreServices {
 
         //  Sleep for the wait hint, but never longer than 1 second
         if (baseWaitHint > 1000) {
-          Module1.Sleep(1000);
+          NativeMethods.API_Sleep(1000);
         }
         else {
-          Module1.Sleep(baseWaitHint);
+          NativeMethods.API_Sleep(baseWaitHint);
         }
 
-        bSuccess = Module1.API_QueryServiceStatus(hService, ServiceStatus);
+        bSuccess = NativeMethods.API_QueryServiceStatus(hService, ServiceStatus);
       }
       
       // The loop exits only when API_QueryServiceStatus fails, so the last Win32 error comes from

@@ -82,7 +82,7 @@ public unsafe class CServiceControlManager : IDisposable {
 					szName = @"\\" + szName;
 				}
 
-				this.m_hSCM = Module1.API_OpenSCManager(szName, DatabaseName, (uint)RequestedAccess);
+				this.m_hSCM = NativeMethods.API_OpenSCManager(szName, DatabaseName, (uint)RequestedAccess);
 
 				// A null handle means the open failed. The Win32 error is read at once so that no
 				// later call can overwrite it.
@@ -137,7 +137,7 @@ public unsafe class CServiceControlManager : IDisposable {
 
 			// The handle is returned to the caller, not stored, so the caller owns it and must
 			// close it.
-			SC_HANDLE__* ret = Module1.API_OpenSCManager(szName, DatabaseName, (uint)RequestedAccess);
+			SC_HANDLE__* ret = NativeMethods.API_OpenSCManager(szName, DatabaseName, (uint)RequestedAccess);
 
 			if (ret == null)
 				throw new Win32Exception(Marshal.GetLastWin32Error());
@@ -232,7 +232,7 @@ public unsafe class CServiceControlManager : IDisposable {
 		//Close the SCM handle
 		if (this.m_hSCM != null) 
 		{
-			Module1.API_CloseServiceHandle(this.m_hSCM);
+			NativeMethods.API_CloseServiceHandle(this.m_hSCM);
 			// Clearing the handle makes repeated closes harmless and makes IsOpen report false.
 			this.m_hSCM = null;
 		}
@@ -350,7 +350,7 @@ public unsafe class CServiceControlManager : IDisposable {
 		// Close the SCM handle
 		if (this.m_hSCM != null)
 		{
-			Module1.API_CloseServiceHandle(this.m_hSCM);
+			NativeMethods.API_CloseServiceHandle(this.m_hSCM);
 			m_hSCM=null ;
 		}
 	}

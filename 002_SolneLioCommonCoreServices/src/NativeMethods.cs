@@ -413,4 +413,73 @@ internal static unsafe class NativeMethods
     /// </summary>
     [DllImport("kernel32.dll", EntryPoint = "WritePrivateProfileStringW", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
     public static extern bool API_WritePrivateProfileString([MarshalAs(UnmanagedType.LPTStr)] string lpAppName, [MarshalAs(UnmanagedType.LPTStr)] string lpKeyName, [MarshalAs(UnmanagedType.LPTStr)] string lpString, [MarshalAs(UnmanagedType.LPTStr)] string lpFileName);
+
+    /// <summary>
+    /// uFlags 0x40 (LMEM_ZEROINIT) zeroes the block. A null return means the allocation failed.
+    /// The block is released with LocalFree.
+    /// </summary>
+    [DllImport("kernel32.dll", EntryPoint = "LocalAlloc", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
+    public static extern void* API_LocalAlloc(uint uFlags, uint uBytes);
+
+    /// <summary>
+    /// Returns null on success, and the same pointer back on failure.
+    /// </summary>
+    [DllImport("kernel32.dll", EntryPoint = "LocalFree", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
+    public static extern void* API_LocalFree(void* hMem);
+
+    /// <summary>
+    /// nDestinationSidLength is the size of the destination buffer in bytes; it must be at least
+    /// GetLengthSid of the source.
+    /// </summary>
+    [DllImport("advapi32.dll", EntryPoint = "CopySid", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
+    public static extern bool API_CopySid(uint nDestinationSidLength, void* pDestinationSid, void* pSourceSid);
+
+    /// <summary>
+    /// The length in bytes, 8 plus 4 for each subauthority. The result is undefined for a SID that
+    /// is not valid, so test it with IsValidSid first.
+    /// </summary>
+    [DllImport("advapi32.dll", EntryPoint = "GetLengthSid", ExactSpelling = true, CharSet = CharSet.Unicode)]
+    public static extern uint API_GetLengthSid(void* pSid);
+
+    /// <summary>
+    /// Returns nonzero when the revision and the subauthority count are in range. It sets no last
+    /// error.
+    /// </summary>
+    [DllImport("advapi32.dll", EntryPoint = "IsValidSid", ExactSpelling = true, CharSet = CharSet.Unicode)]
+    public static extern int API_IsValidSid(void* pSid);
+
+    /// <summary>
+    /// The result points into the SID itself, at offset 2, and stays valid only as long as the SID.
+    /// </summary>
+    [DllImport("advapi32.dll", EntryPoint = "GetSidIdentifierAuthority", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
+    public static extern _SID_IDENTIFIER_AUTHORITY* API_GetSidIdentifierAuthority(void* pSid);
+
+    /// <summary>
+    /// The result points at the count byte inside the SID, at offset 1.
+    /// </summary>
+    [DllImport("advapi32.dll", EntryPoint = "GetSidSubAuthorityCount", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
+    public static extern byte* API_GetSidSubAuthorityCount(void* pSid);
+
+    /// <summary>
+    /// The result points at subauthority nSubAuthority inside the SID, at offset 8 + 4 *
+    /// nSubAuthority. The index is not checked against the count.
+    /// </summary>
+    [DllImport("advapi32.dll", EntryPoint = "GetSidSubAuthority", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
+    public static extern uint* API_GetSidSubAuthority(void* pSid, uint nSubAuthority);
+
+    /// <summary>
+    /// Returns nonzero when the revision is 2 or 4 and the ACEs fit within AclSize. It sets no
+    /// last error.
+    /// </summary>
+    [DllImport("advapi32.dll", EntryPoint = "IsValidAcl", ExactSpelling = true, CharSet = CharSet.Unicode)]
+    public static extern int API_IsValidAcl(_ACL* pAcl);
+
+    /// <summary>
+    /// Milliseconds since the system started. It wraps to zero after about 49.7 days.
+    /// </summary>
+    [DllImport("kernel32.dll", EntryPoint = "GetTickCount", ExactSpelling = true, CharSet = CharSet.Unicode)]
+    public static extern uint API_GetTickCount();
+
+    [DllImport("kernel32.dll", EntryPoint = "Sleep", ExactSpelling = true, CharSet = CharSet.Unicode)]
+    public static extern void API_Sleep(uint dwMilliseconds);
 }

@@ -31,7 +31,7 @@ namespace SolneLio.Common.CoreServices.Utility {
     #region Public Methods
   
     public void SaveItem(String SectionName, String KeyName, String Value) {
-      bool bSuccess = Win32API.API_WritePrivateProfileString(
+      bool bSuccess = NativeMethods.API_WritePrivateProfileString(
         SectionName,
         KeyName,
         Value,
@@ -45,7 +45,7 @@ namespace SolneLio.Common.CoreServices.Utility {
     /// A null value makes the API remove the key.
     /// </summary>
     public void DeleteItem(String SectionName, String KeyName) {
-      bool bSuccess = Win32API.API_WritePrivateProfileString(
+      bool bSuccess = NativeMethods.API_WritePrivateProfileString(
         SectionName,
         KeyName,
         null,
@@ -59,7 +59,7 @@ namespace SolneLio.Common.CoreServices.Utility {
     /// A null key and value remove the whole section.
     /// </summary>
     public void DeleteSection(String SectionName) {
-      bool bSuccess = Win32API.API_WritePrivateProfileString(
+      bool bSuccess = NativeMethods.API_WritePrivateProfileString(
         SectionName,
         null,
         null,

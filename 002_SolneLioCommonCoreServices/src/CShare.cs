@@ -1,0 +1,7 @@
+namespace SolneLio.Common.CoreServices {
+  /// <summary>
+  /// One share on a computer.
+  /// </summary>
+  public class CShare {
+  }
+}
