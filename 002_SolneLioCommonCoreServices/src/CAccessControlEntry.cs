@@ -670,6 +670,65 @@ namespace SolneLio.Common.CoreServices
 		}
 
 		/// <summary>
+		/// Replaces the generic rights in AccessMask with the descriptor type's own read, write,
+		/// execute and all-access rights, the masks SimplifiedPermissionsString tests. Other bits
+		/// stay, and a Named descriptor keeps the mask as it is.
+		/// </summary>
+		internal static uint TranslateAccessMask(uint AccessMask, SecurityDescriptorTypeEnum SDType)
+		{
+			uint read, write, execute, all;
+			switch (SDType)
+			{
+			case SecurityDescriptorTypeEnum.Folder:
+			case SecurityDescriptorTypeEnum.File:
+			case SecurityDescriptorTypeEnum.Share:
+				read = 0x120089u;
+				write = 0x120116u;
+				execute = 0x1200A0u;
+				all = 0x1F01FFu;
+				break;
+			case SecurityDescriptorTypeEnum.Registry:
+				read = 0x20019u;
+				write = 0x20006u;
+				execute = 0x20019u;
+				all = 0xF003Fu;
+				break;
+			case SecurityDescriptorTypeEnum.Service:
+				read = 0x2008Du;
+				write = 0x20002u;
+				execute = 0x20170u;
+				all = 0xF01FFu;
+				break;
+			case SecurityDescriptorTypeEnum.Printer:
+				read = 0x20008u;
+				write = 0x20008u;
+				execute = 0x20008u;
+				all = 0xF000Cu;
+				break;
+			default:
+				return AccessMask;
+			}
+			uint result = AccessMask & ~(uint)(GenericRightsEnum.Read | GenericRightsEnum.Write | GenericRightsEnum.Execute | GenericRightsEnum.All);
+			if ((AccessMask & (uint)GenericRightsEnum.Read) != 0)
+			{
+				result |= read;
+			}
+			if ((AccessMask & (uint)GenericRightsEnum.Write) != 0)
+			{
+				result |= write;
+			}
+			if ((AccessMask & (uint)GenericRightsEnum.Execute) != 0)
+			{
+				result |= execute;
+			}
+			if ((AccessMask & (uint)GenericRightsEnum.All) != 0)
+			{
+				result |= all;
+			}
+			return result;
+		}
+
+		/// <summary>
 		/// Byte size of the native ACE is the fixed part plus m_pSid.Size, so m_pSid must be set.
 		/// Plain allowed and denied ACEs have an 8-byte fixed part. Any other type outside the four
 		/// listed adds nothing beyond the SID.

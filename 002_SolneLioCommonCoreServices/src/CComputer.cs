@@ -4,7 +4,9 @@ namespace SolneLio.Common.CoreServices
 	using System.Collections;
 	using System.Collections.Generic;
 	using System.ComponentModel;
+	using System.DirectoryServices;
 	using System.Net;
+	using System.Runtime.InteropServices;
 
 	[Serializable()]
 	/// <summary>Represents and manages a domain resource</summary>
@@ -79,6 +81,26 @@ namespace SolneLio.Common.CoreServices
 		public CComputer()
 		{
 			this.m_uiFillLevel = 0;
+		}
+
+		/// <summary>Constructor from a directory search result</summary>
+		/// <param name="searchResult">A computer object found in the directory; it must carry cn</param>
+		/// <param name="ServerType">The role the caller found for the computer</param>
+		/// <remarks>
+		/// No API calls are made, so the fill level stays 0 and the first read of a refreshing
+		/// property calls Refresh. Values are read with ToString, since some directory clients hand
+		/// every attribute back as a string.
+		/// </remarks>
+		public CComputer(SearchResult searchResult, ServerTypeEnum ServerType)
+		{
+			this.m_uiFillLevel = 0;
+			this.m_szComputerName = searchResult.Properties["cn"][0].ToString();
+			this.m_eServerType = ServerType;
+
+			if (searchResult.Properties.Contains("dnshostname"))
+				this.m_szDnsComputerName = searchResult.Properties["dnshostname"][0].ToString();
+			if (searchResult.Properties.Contains("description"))
+				this.m_szComment = searchResult.Properties["description"][0].ToString();
 		}
 		#endregion
 
@@ -290,6 +312,123 @@ namespace SolneLio.Common.CoreServices
 				return null;
 
 			return this.GetUsers(2);
+		}
+
+		/// <summary>Reads the computer's details from the computer itself</summary>
+		/// <remarks>
+		/// Asks for level 102, then 101, then 100, and keeps the first level the computer answers
+		/// as the fill level. Throws a Win32Exception when no level is answered.
+		/// </remarks>
+		public unsafe void Refresh()
+		{
+			byte* pBuffer = null;
+			uint uiLevel = 102;
+			uint uiResult = NativeMethods.API_NetServerGetInfo(this.m_szComputerName, uiLevel, &pBuffer);
+
+			while (uiResult != 0 && uiLevel > 100)
+			{
+				uiLevel--;
+				uiResult = NativeMethods.API_NetServerGetInfo(this.m_szComputerName, uiLevel, &pBuffer);
+			}
+			if (uiResult != 0)
+				throw new Win32Exception((int)uiResult);
+
+			this.Fill(pBuffer, uiLevel);
+			NativeMethods.API_NetApiBufferFree(pBuffer);
+		}
+
+		/// <summary>Returns the NetBIOS name of this computer's primary domain</summary>
+		public string GetDomainName()
+		{
+			return GetDomainNameForComputer(this.m_szComputerName);
+		}
+
+		/// <summary>Returns the NetBIOS name of a computer's primary domain (or workgroup)</summary>
+		/// <param name="ComputerName">The computer to ask</param>
+		/// <remarks>Throws a Win32Exception when the computer does not answer.</remarks>
+		public static unsafe string GetDomainNameForComputer(string ComputerName)
+		{
+			byte* pBuffer = null;
+			uint uiResult = NativeMethods.API_NetWkstaGetInfo(ComputerName, 100, &pBuffer);
+			if (uiResult != 0)
+				throw new Win32Exception((int)uiResult);
+
+			// WKSTA_INFO_100: the langroup pointer sits at offset 8 (32-bit layout)
+			string szDomainName = Marshal.PtrToStringUni((IntPtr)(*(int*)(pBuffer + 8)));
+			NativeMethods.API_NetApiBufferFree(pBuffer);
+			return szDomainName;
+		}
+
+		/// <summary>Returns the user accounts kept on this computer</summary>
+		/// <param name="filter">NetUserEnum account filter (see AccountFilterEnum)</param>
+		/// <returns>The accounts keyed by user name</returns>
+		/// <remarks>
+		/// The accounts of a domain controller are the domain's, so they are typed Domain; all
+		/// others are Local. Throws a Win32Exception when the computer cannot be enumerated.
+		/// </remarks>
+		public unsafe CUser.CUserSortedList GetUsers(uint filter)
+		{
+			if(this.m_uiFillLevel < 101)
+				this.Refresh();
+
+			CUser.CUserSortedList lstUsers = new CUser.CUserSortedList();
+			UserTypeEnum eUserType = this.IsDC ? UserTypeEnum.Domain : UserTypeEnum.Local;
+			string szDomainName = this.DomainName;
+			uint uiResume = 0;
+			uint uiResult;
+
+			do
+			{
+				byte* pBuffer = null;
+				uint uiRead = 0;
+				uint uiTotal = 0;
+
+				// Level 3 records (USER_INFO_3) are 116 bytes long in the 32-bit layout
+				uiResult = NativeMethods.API_NetUserEnum(this.m_szComputerName, 3, filter, &pBuffer, 0xFFFFFFFF, &uiRead, &uiTotal, &uiResume);
+				if (uiResult != 0 && uiResult != 234)	// 234 = ERROR_MORE_DATA, more pages follow
+					throw new Win32Exception((int)uiResult);
+
+				for (uint i = 0; i < uiRead; i++)
+				{
+					CUser oUser = new CUser();
+					oUser.Fill(pBuffer + i * 116, 3);
+					oUser.ComputerName = this.m_szComputerName;
+					oUser.DomainName = szDomainName;
+					oUser.UserType = eUserType;
+					lstUsers.Add(oUser.UserName, oUser);
+				}
+
+				if (pBuffer != null)
+					NativeMethods.API_NetApiBufferFree(pBuffer);
+			} while (uiResult == 234);
+
+			return lstUsers;
+		}
+
+		/// <summary>Reads one SERVER_INFO_100, 101 or 102 record and sets the fill level to dwLevel</summary>
+		/// <remarks>
+		/// Pointers are read as 32-bit values at the offsets of the 32-bit layout: platform 0,
+		/// name 4; level 101 adds version 8 and 12, type 16 and comment 20; level 102 adds hidden
+		/// at 32.
+		/// </remarks>
+		internal unsafe void Fill(void* pData, uint dwLevel)
+		{
+			byte* pRecord = (byte*)pData;
+
+			this.m_iPlatformID = *(int*)(pRecord + 0);
+			this.m_szComputerName = Marshal.PtrToStringUni((IntPtr)(*(int*)(pRecord + 4)));
+			if (dwLevel >= 101)
+			{
+				// The high bits of the major version carry flags (MAJOR_VERSION_MASK is 0x0F)
+				this.m_iVersionMajor = *(int*)(pRecord + 8) & 0x0F;
+				this.m_iVersionMinor = *(int*)(pRecord + 12);
+				this.m_eServerType = (ServerTypeEnum)(*(uint*)(pRecord + 16));
+				this.m_szComment = Marshal.PtrToStringUni((IntPtr)(*(int*)(pRecord + 20)));
+			}
+			if (dwLevel >= 102)
+				this.m_bHidden = *(int*)(pRecord + 32) != 0;
+
+			this.m_uiFillLevel = dwLevel;
 		}
 
 

@@ -4,6 +4,7 @@ namespace SolneLio.Common.CoreServices
     using System;
     using System.Collections;
     using System.Collections.Generic;
+    using System.ComponentModel;
     using System.DirectoryServices;
     using System.Reflection;
     using System.Runtime.CompilerServices;
@@ -158,8 +159,131 @@ namespace SolneLio.Common.CoreServices
             }
         }
 
+        /// <summary>
+        /// Finds a controller of the domain and takes the domain's NetBIOS name from it. A name
+        /// given in another form, the DNS name, is kept as DnsDomainName. Throws when no controller
+        /// is found for the name.
+        /// </summary>
+        public void Refresh()
+        {
+            string domainName = this.GetAnyDC().DomainName;
+            if (!domainName.Equals(this.m_szDomainName, StringComparison.OrdinalIgnoreCase))
+            {
+                this.m_szDnsDomainName = this.m_szDomainName;
+            }
+            this.m_szDomainName = domainName;
+        }
+
         public StringSortedList GetComputerNames() => 
             this.GetComputerNames(ServerTypeEnum.All);
+
+        /// <summary>
+        /// The names of the domain's computers of the given types, each stored under its own name.
+        /// Throws a Win32Exception when the domain's computers cannot be listed.
+        /// </summary>
+        public unsafe StringSortedList GetComputerNames(ServerTypeEnum ServerType)
+        {
+            StringSortedList list = new StringSortedList();
+            byte* buffer = null;
+            uint entriesRead = 0;
+            uint totalEntries = 0;
+            uint result = NativeMethods.API_NetServerEnum(null, 100, &buffer, uint.MaxValue, &entriesRead, &totalEntries, (uint) ServerType, this.m_szDomainName, null);
+            if (result != 0)
+            {
+                throw new Win32Exception((int) result);
+            }
+            for (uint i = 0; i < entriesRead; i++)
+            {
+                // SERVER_INFO_100 is 8 bytes, with the name pointer at offset 4.
+                string name = Marshal.PtrToStringUni(new IntPtr(*((int*) ((buffer + (i * 8)) + 4))));
+                list[name] = name;
+            }
+            if (buffer != null)
+            {
+                NativeMethods.API_NetApiBufferFree(buffer);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The domain's computers of the given types, each filled from its SERVER_INFO_101 record
+        /// (name, platform, version, type and comment). Async does not start a thread: it follows
+        /// the rules of GetComputersFromAD. Throws a Win32Exception when the domain's computers
+        /// cannot be listed.
+        /// </summary>
+        public unsafe CComputer.CComputerSortedList GetComputers(ServerTypeEnum ServerType, [MarshalAs(UnmanagedType.U1)] bool Async)
+        {
+            CComputer.CComputerSortedList list = new CComputer.CComputerSortedList();
+            byte* buffer = null;
+            uint entriesRead = 0;
+            uint totalEntries = 0;
+            uint result = NativeMethods.API_NetServerEnum(null, 0x65, &buffer, uint.MaxValue, &entriesRead, &totalEntries, (uint) ServerType, this.m_szDomainName, null);
+            if (result != 0)
+            {
+                throw new Win32Exception((int) result);
+            }
+            for (uint i = 0; i < entriesRead; i++)
+            {
+                // SERVER_INFO_101 records are 24 bytes long.
+                CComputer @object = new CComputer();
+                @object.Fill(buffer + (i * 0x18), 0x65);
+                string domainName = this.m_szDomainName;
+                @object.DomainName = domainName;
+                if (Async)
+                {
+                    bool handled = false;
+                    this.raise_OnFoundObject(@object, ref handled);
+                }
+                else
+                {
+                    this.AddComputerToSortedList(list, @object);
+                }
+            }
+            if (buffer != null)
+            {
+                NativeMethods.API_NetApiBufferFree(buffer);
+            }
+            if (Async)
+            {
+                OperationCompleteHandler handler = this.m_OnOperationComplete;
+                if (handler != null)
+                {
+                    handler();
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The primary controller's name, with its leading "\\", or null when none is found.
+        /// </summary>
+        public unsafe string GetPDCName(string DomainName)
+        {
+            byte* buffer = null;
+            if (NativeMethods.API_NetGetDCName(null, DomainName, &buffer) != 0)
+            {
+                return null;
+            }
+            string name = Marshal.PtrToStringUni((IntPtr) buffer);
+            NativeMethods.API_NetApiBufferFree(buffer);
+            return name;
+        }
+
+        /// <summary>
+        /// The name of any controller of the domain, with its leading "\\", or null when none is
+        /// found.
+        /// </summary>
+        public unsafe string GetAnyDCName(string DomainName)
+        {
+            byte* buffer = null;
+            if (NativeMethods.API_NetGetAnyDCName(null, DomainName, &buffer) != 0)
+            {
+                return null;
+            }
+            string name = Marshal.PtrToStringUni((IntPtr) buffer);
+            NativeMethods.API_NetApiBufferFree(buffer);
+            return name;
+        }
 
         /// <summary>
         /// Lists every computer object in the domain. Async does not start a thread. When it is
@@ -370,6 +494,50 @@ namespace SolneLio.Common.CoreServices
         {
             CComputer anyDC = this.GetAnyDC();
             return ((anyDC != null) ? this.GetGroupsFromDC(anyDC) : null);
+        }
+
+        /// <summary>
+        /// The domain's groups as the controller keeps them: its global groups (Domain), then its
+        /// local groups (DomainLocal), each tied to the controller and this domain. Throws a
+        /// Win32Exception when the controller cannot be enumerated.
+        /// </summary>
+        public unsafe CGroup.CGroupSortedList GetGroupsFromDC(CComputer DC)
+        {
+            CGroup.CGroupSortedList list = new CGroup.CGroupSortedList();
+            for (int pass = 0; pass < 2; pass++)
+            {
+                bool local = pass == 1;
+                uint resume = 0;
+                uint result;
+                do
+                {
+                    byte* buffer = null;
+                    uint entriesRead = 0;
+                    uint totalEntries = 0;
+                    result = local
+                        ? NativeMethods.API_NetLocalGroupEnum(DC.ComputerName, 1, &buffer, uint.MaxValue, &entriesRead, &totalEntries, &resume)
+                        : NativeMethods.API_NetGroupEnum(DC.ComputerName, 1, &buffer, uint.MaxValue, &entriesRead, &totalEntries, &resume);
+                    // 0xEA (ERROR_MORE_DATA) means more pages follow.
+                    if ((result != 0) && (result != 0xea))
+                    {
+                        throw new Win32Exception((int) result);
+                    }
+                    for (uint i = 0; i < entriesRead; i++)
+                    {
+                        CGroup group = new CGroup();
+                        group.Fill(buffer + (i * 8), 1, local, local);
+                        group.ComputerName = DC.ComputerName;
+                        group.DomainName = this.m_szDomainName;
+                        this.AddGroupToSortedList(list, group);
+                    }
+                    if (buffer != null)
+                    {
+                        NativeMethods.API_NetApiBufferFree(buffer);
+                    }
+                }
+                while (result == 0xea);
+            }
+            return list;
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.Runtime;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows.Forms;
 using System.DirectoryServices;
 
@@ -112,6 +113,101 @@ namespace SolneLio.Common.CoreServices
 				return GetGlobalGroupMembers(false);
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// Reads the members of a local group from the group's computer, with the SID and account
+		/// type of each (LOCALGROUP_MEMBERS_INFO_2), keyed by SID text. Throws a Win32Exception
+		/// when the group or the computer is not found.
+		/// </summary>
+		private unsafe CSecurityIdentifier.CSecurityIdentifierSortedList GetLocalGroupMembers()
+		{
+			CSecurityIdentifier.CSecurityIdentifierSortedList lstMembers = new CSecurityIdentifier.CSecurityIdentifierSortedList();
+			uint uiResume = 0;
+			uint uiResult;
+
+			do
+			{
+				byte* pBuffer = null;
+				uint uiRead = 0;
+				uint uiTotal = 0;
+				uiResult = NativeMethods.API_NetLocalGroupGetMembers(m_szComputerName, m_szGroupName, 2, &pBuffer, 0xFFFFFFFF, &uiRead, &uiTotal, &uiResume);
+				// 234 (ERROR_MORE_DATA) means more pages follow
+				if ((uiResult != 0) && (uiResult != 234))
+				{
+					throw new Win32Exception((int)uiResult);
+				}
+				for (uint i = 0; i < uiRead; i++)
+				{
+					// 12-byte records: SID pointer at 0, SID use at 4, domain\name at 8
+					byte* pMember = pBuffer + i * 12;
+					CSecurityIdentifier pSid = new CSecurityIdentifier((IntPtr)(*(int*)pMember), (SecurityIdentifierTypeEnum)(*(int*)(pMember + 4)), m_szComputerName);
+					if (!lstMembers.ContainsKey(pSid.SidText))
+					{
+						lstMembers.Add(pSid.SidText, pSid);
+					}
+				}
+				if (pBuffer != null)
+				{
+					NativeMethods.API_NetApiBufferFree(pBuffer);
+				}
+			} while (uiResult == 234);
+
+			return lstMembers;
+		}
+
+		/// <summary>
+		/// Reads the member names of a global group from the group's computer (a domain
+		/// controller), then resolves each name to its SID there; the result is keyed by SID text.
+		/// A member that cannot be resolved throws, unless suppressExceptions is set, in which case
+		/// it is left out. A group or computer that is not found always throws a Win32Exception.
+		/// </summary>
+		private unsafe CSecurityIdentifier.CSecurityIdentifierSortedList GetGlobalGroupMembers(bool suppressExceptions)
+		{
+			CSecurityIdentifier.CSecurityIdentifierSortedList lstMembers = new CSecurityIdentifier.CSecurityIdentifierSortedList();
+			List<string> lstNames = new List<string>();
+			uint uiResume = 0;
+			uint uiResult;
+
+			do
+			{
+				byte* pBuffer = null;
+				uint uiRead = 0;
+				uint uiTotal = 0;
+				uiResult = NativeMethods.API_NetGroupGetUsers(m_szComputerName, m_szGroupName, 0, &pBuffer, 0xFFFFFFFF, &uiRead, &uiTotal, &uiResume);
+				if ((uiResult != 0) && (uiResult != 234))
+				{
+					throw new Win32Exception((int)uiResult);
+				}
+				for (uint i = 0; i < uiRead; i++)
+				{
+					// 4-byte records: the name pointer
+					lstNames.Add(Marshal.PtrToStringUni((IntPtr)(*(int*)(pBuffer + i * 4))));
+				}
+				if (pBuffer != null)
+				{
+					NativeMethods.API_NetApiBufferFree(pBuffer);
+				}
+			} while (uiResult == 234);
+
+			foreach (string szMemberName in lstNames)
+			{
+				CSecurityIdentifier pSid = CSecurityIdentifier.GetSidFromAccountName(szMemberName, m_szComputerName);
+				if (pSid == null)
+				{
+					if (suppressExceptions)
+					{
+						continue;
+					}
+					throw new Exception("Unable to resolve the group member " + szMemberName);
+				}
+				if (!lstMembers.ContainsKey(pSid.SidText))
+				{
+					lstMembers.Add(pSid.SidText, pSid);
+				}
+			}
+
+			return lstMembers;
 		}
 
 		/// <summary>

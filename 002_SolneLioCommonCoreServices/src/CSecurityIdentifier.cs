@@ -555,6 +555,178 @@ namespace SolneLio.Common.CoreServices {
             return GetTextualSid(m_pSid);
         }
 
+        /// <summary>
+        /// The well-known group SIDs that CacheWellKnownSids adds, with the group each stands for.
+        /// </summary>
+        private static readonly Dictionary<string, WellKnownGroupTypeEnum> m_WellKnownSids =
+            new Dictionary<string, WellKnownGroupTypeEnum> {
+                {"S-1-1-0", WellKnownGroupTypeEnum.World},
+                {"S-1-3-0", WellKnownGroupTypeEnum.CreatorOwner},
+                {"S-1-3-1", WellKnownGroupTypeEnum.CreatorGroup},
+                {"S-1-5-1", WellKnownGroupTypeEnum.Dialup},
+                {"S-1-5-2", WellKnownGroupTypeEnum.Network},
+                {"S-1-5-3", WellKnownGroupTypeEnum.Batch},
+                {"S-1-5-4", WellKnownGroupTypeEnum.Interactive},
+                {"S-1-5-6", WellKnownGroupTypeEnum.Service},
+                {"S-1-5-7", WellKnownGroupTypeEnum.Anonymous},
+                {"S-1-5-11", WellKnownGroupTypeEnum.AuthenticatedUser},
+                {"S-1-5-13", WellKnownGroupTypeEnum.TerminalServer},
+                {"S-1-5-14", WellKnownGroupTypeEnum.RemoteLogon},
+                {"S-1-5-18", WellKnownGroupTypeEnum.LocalSystem},
+                {"S-1-5-19", WellKnownGroupTypeEnum.LocalService},
+                {"S-1-5-20", WellKnownGroupTypeEnum.NetworkService}
+            };
+
+        /// <summary>
+        /// Builds the SID from its authority and sub-authorities and keeps a copy through Fill, on
+        /// the local machine. A failure throws when bThrowExceptionOnFailure is nonzero and leaves
+        /// the instance empty otherwise.
+        /// </summary>
+        private unsafe void AllocAndInitSid(_SID_IDENTIFIER_AUTHORITY* IdentifierAuthority, byte nSubAuthorityCount,
+            uint dwSubAuthority0, uint dwSubAuthority1, uint dwSubAuthority2, uint dwSubAuthority3, uint dwSubAuthority4,
+            uint dwSubAuthority5, uint dwSubAuthority6, uint dwSubAuthority7, int bThrowExceptionOnFailure) {
+            m_bSidLookupComplete = false;
+            m_bTranslateBuiltinToMachineName = false;
+
+            void* pSid = null;
+            if (0 == NativeMethods.API_AllocateAndInitializeSid(IdentifierAuthority, nSubAuthorityCount, dwSubAuthority0,
+                dwSubAuthority1, dwSubAuthority2, dwSubAuthority3, dwSubAuthority4, dwSubAuthority5, dwSubAuthority6,
+                dwSubAuthority7, &pSid)) {
+                if (bThrowExceptionOnFailure != 0)
+                    throw new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error());
+
+                return;
+            }
+
+            Fill(pSid, SecurityIdentifierTypeEnum.NotDefined, null, null);
+            NativeMethods.API_FreeSid(pSid);
+        }
+
+        /// <summary>
+        /// Resolves the SID on m_szComputerName to its account name, domain and type. Only a
+        /// successful lookup marks it complete. After a failed one the type reads Unknown, unless
+        /// it was already given, and the next read tries again.
+        /// </summary>
+        private unsafe void LookupSidInformation() {
+            uint cchName = 0;
+            uint cchDomain = 0;
+            _SID_NAME_USE eUse;
+
+            // The first call only reports the buffer sizes, in characters.
+            NativeMethods.API_LookupAccountSid(m_szComputerName, m_pSid, null, &cchName, null, &cchDomain, &eUse);
+            char* pName = stackalloc char[(int) cchName + 1];
+            char* pDomain = stackalloc char[(int) cchDomain + 1];
+
+            if (!NativeMethods.API_LookupAccountSid(m_szComputerName, m_pSid, pName, &cchName, pDomain, &cchDomain,
+                &eUse)) {
+                if (m_SidUse == SecurityIdentifierTypeEnum.NotDefined)
+                    m_SidUse = SecurityIdentifierTypeEnum.Unknown;
+
+                return;
+            }
+
+            m_szSAMAccountName = new string(pName);
+            m_szSAMAccountDomain = new string(pDomain);
+            m_SidUse = (SecurityIdentifierTypeEnum) eUse;
+            m_bSidLookupComplete = true;
+        }
+
+        /// <summary>
+        /// A CUser for a user SID, and a CGroup for a group, alias or well-known group, with the
+        /// names the lookup found; null for any other kind. Nothing more is read. An account
+        /// whose domain is the SID's computer is local, and so is a builtin alias.
+        /// </summary>
+        private static object GetAccountObjectFromSid(CSecurityIdentifier Sid) {
+            SecurityIdentifierTypeEnum eSidType = Sid.SidType;
+            string szComputerName = (Sid.m_szComputerName ?? "").Replace(@"\", "");
+
+            if (szComputerName.IndexOf(".") != -1)
+                szComputerName = szComputerName.Substring(0, szComputerName.IndexOf("."));
+
+            bool bLocal = szComputerName.Equals(Sid.m_szSAMAccountDomain, StringComparison.CurrentCultureIgnoreCase);
+
+            switch (eSidType) {
+                case SecurityIdentifierTypeEnum.User:
+                    var user = new CUser();
+                    user.ComputerName = Sid.m_szComputerName;
+                    user.DomainName = Sid.m_szSAMAccountDomain;
+                    user.UserName = Sid.m_szSAMAccountName;
+                    user.UserType = bLocal ? UserTypeEnum.Local : UserTypeEnum.Domain;
+                    return user;
+
+                case SecurityIdentifierTypeEnum.Group:
+                case SecurityIdentifierTypeEnum.Alias:
+                case SecurityIdentifierTypeEnum.WellKnownGroup:
+                    var group = new CGroup();
+                    group.ComputerName = Sid.m_szComputerName;
+                    group.DomainName = Sid.m_szSAMAccountDomain;
+                    group.GroupName = Sid.m_szSAMAccountName;
+
+                    if (eSidType == SecurityIdentifierTypeEnum.Group)
+                        group.GroupType = GroupTypeEnum.Domain;
+                    else if (eSidType == SecurityIdentifierTypeEnum.Alias)
+                        group.GroupType = (bLocal || Sid.m_bIsBuiltinAccount) ? GroupTypeEnum.Local : GroupTypeEnum.DomainLocal;
+                    else {
+                        group.GroupType = GroupTypeEnum.WellKnown;
+                        WellKnownGroupTypeEnum eWellKnownType;
+                        if (m_WellKnownSids.TryGetValue(Sid.m_szSidText, out eWellKnownType))
+                            group.WellKnownGroupType = eWellKnownType;
+                    }
+
+                    return group;
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Creates the cache when needed and adds each well-known group SID, built from its text,
+        /// that it does not hold yet. Fill does the adding.
+        /// </summary>
+        private static unsafe void CacheWellKnownSids() {
+            if (m_SidCache == null)
+                m_SidCache = new HybridDictionary(1);
+
+            foreach (string szSidText in m_WellKnownSids.Keys) {
+                if (m_SidCache.Contains(szSidText))
+                    continue;
+
+                void* pSid = null;
+                if (!NativeMethods.API_ConvertStringSidToSid(szSidText, &pSid))
+                    throw new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error());
+
+                new CSecurityIdentifier((IntPtr) pSid, null);
+                NativeMethods.API_LocalFree(pSid);
+            }
+        }
+
+        /// <summary>
+        /// Looks the account up on ComputerName and returns its SID, with the type and domain the
+        /// lookup gave. Returns null when no such account exists or the lookup fails.
+        /// </summary>
+        public static unsafe CSecurityIdentifier GetSidFromAccountName(string AccountName, string ComputerName) {
+            uint cbSid = 0;
+            uint cchDomain = 0;
+            _SID_NAME_USE eUse;
+
+            // The first call reports the SID size in bytes and the domain size in characters.
+            NativeMethods.API_LookupAccountName(ComputerName, AccountName, null, &cbSid, null, &cchDomain, &eUse);
+            if (cbSid == 0)
+                return null;
+
+            void* pSid = NativeMethods.API_LocalAlloc(0x40u, cbSid);
+            char* pDomain = stackalloc char[(int) cchDomain + 1];
+            CSecurityIdentifier result = null;
+
+            if (NativeMethods.API_LookupAccountName(ComputerName, AccountName, pSid, &cbSid, pDomain, &cchDomain, &eUse)) {
+                result = new CSecurityIdentifier();
+                result.Fill(pSid, (SecurityIdentifierTypeEnum) eUse, ComputerName, new string(pDomain));
+            }
+
+            NativeMethods.API_LocalFree(pSid);
+            return result;
+        }
+
         #endregion
 
         #region IDisposable Members

@@ -417,49 +417,49 @@ namespace SolneLio.Common.CoreServices {
     public bool Stopped {
       [return: MarshalAs(UnmanagedType.U1)]
       get {
-        return ((m_eCurrentState | ServiceStateEnum.Stopped) == m_eCurrentState);
+        return (m_eCurrentState == ServiceStateEnum.Stopped);
       }
     }
 
     public bool StartPending {
       [return: MarshalAs(UnmanagedType.U1)]
       get {
-        return ((m_eCurrentState | ServiceStateEnum.StartPending) == m_eCurrentState);
+        return (m_eCurrentState == ServiceStateEnum.StartPending);
       }
     }
 
     public bool StopPending {
       [return: MarshalAs(UnmanagedType.U1)]
       get {
-        return ((m_eCurrentState | ServiceStateEnum.StopPending) == m_eCurrentState);
+        return (m_eCurrentState == ServiceStateEnum.StopPending);
       }
     }
 
     public bool Running {
       [return: MarshalAs(UnmanagedType.U1)]
       get {
-        return ((m_eCurrentState | ServiceStateEnum.Running) == m_eCurrentState);
+        return (m_eCurrentState == ServiceStateEnum.Running);
       }
     }
 
     public bool ContinuePending {
       [return: MarshalAs(UnmanagedType.U1)]
       get {
-        return ((m_eCurrentState | ServiceStateEnum.ContinuePending) == m_eCurrentState);
+        return (m_eCurrentState == ServiceStateEnum.ContinuePending);
       }
     }
 
     public bool PausePending {
       [return: MarshalAs(UnmanagedType.U1)]
       get {
-        return ((m_eCurrentState | ServiceStateEnum.PausePending) == m_eCurrentState);
+        return (m_eCurrentState == ServiceStateEnum.PausePending);
       }
     }
 
     public bool Paused {
       [return: MarshalAs(UnmanagedType.U1)]
       get {
-        return ((m_eCurrentState | ServiceStateEnum.Paused) == m_eCurrentState);
+        return (m_eCurrentState == ServiceStateEnum.Paused);
       }
     }
 
@@ -623,6 +623,50 @@ namespace SolneLio.Common.CoreServices {
       Start(null);
     }
 
+    /// <summary>
+    /// Starts the service with the given arguments (null for none), waits until it runs and then
+    /// reads its status. A service that does not reach Running in 30 seconds, the time the
+    /// service manager itself allows, gives error 1053.
+    /// </summary>
+    public unsafe void Start(string[] Arguments) {
+      //  Open the service control manager
+      SC_HANDLE__* sc_objSCM = CServiceControlManager.Open(this.m_szComputerName, ServiceControlManagerAccessEnum.Connect);
+
+      //  Get a handle on the service, we need the rights to start it and to follow its state
+      SC_HANDLE__* lpHandle = NativeMethods.API_OpenService(sc_objSCM, m_szServiceName, (uint)(ServiceAccessEnum.Start | ServiceAccessEnum.QueryStatus | ServiceAccessEnum.Interrogate));
+      if (null == lpHandle) {
+        Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
+        NativeMethods.API_CloseServiceHandle(sc_objSCM);
+        throw e;
+      }
+
+      //  The arguments go to the service as an array of wide strings
+      int iArgs = (null == Arguments) ? 0 : Arguments.Length;
+      char** pArgs = stackalloc char*[iArgs];
+      for (int iCount = 0; iCount < iArgs; iCount++) {
+        pArgs[iCount] = CUtility.AllocAPIString(Arguments[iCount]);
+      }
+
+      try {
+        if (!NativeMethods.API_StartService(lpHandle, (uint)iArgs, (0 == iArgs) ? null : pArgs)) {
+          throw new Win32Exception(Marshal.GetLastWin32Error());
+        }
+
+        _SERVICE_STATUS serviceStatus;
+        WaitForServiceToReachState(lpHandle, ServiceStateEnum.Running, &serviceStatus, 30000);
+        LoadServiceStatus(&serviceStatus);
+      }
+      finally {
+        for (int iCount = 0; iCount < iArgs; iCount++) {
+          CUtility.FreeAPIString(pArgs[iCount]);
+        }
+
+        //  Close all the open service handles
+        NativeMethods.API_CloseServiceHandle(lpHandle);
+        NativeMethods.API_CloseServiceHandle(sc_objSCM);
+      }
+    }
+
     public unsafe void SetStartupAccount(string UserName, string Password) {
       //  Open the service control manager
       SC_HANDLE__* sc_objSCM = null;
@@ -636,7 +680,7 @@ namespace SolneLio.Common.CoreServices {
 
       //  Get a handle on the service, we need SERVICE_CHANGE_CONFIG rights to change the account
       SC_HANDLE__* lpHandle = NativeMethods.API_OpenService(sc_objSCM, m_szServiceName, 2);
-      if ((IntPtr)lpHandle == new IntPtr(-1)) {
+      if (null == lpHandle) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
         NativeMethods.API_CloseServiceHandle(sc_objSCM);
         throw e;
@@ -690,7 +734,7 @@ namespace SolneLio.Common.CoreServices {
       //  Get a handle on the service, we need SERVICE_CHANGE_CONFIG rights
       //  to be able to set the start type
       SC_HANDLE__* lpHandle = NativeMethods.API_OpenService(sc_objSCM, m_szServiceName, 2);
-      if ((IntPtr)lpHandle == new IntPtr(-1)) {
+      if (null == lpHandle) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
         NativeMethods.API_CloseServiceHandle(sc_objSCM);
         throw e;
@@ -746,7 +790,7 @@ namespace SolneLio.Common.CoreServices {
 
       //  Get a handle on the service
       SC_HANDLE__* lpHandle = NativeMethods.API_OpenService(sc_objSCM, m_szServiceName, 65536);
-      if ((IntPtr)lpHandle == new IntPtr(-1)) {
+      if (null == lpHandle) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
         NativeMethods.API_CloseServiceHandle(sc_objSCM);
         throw e;
@@ -784,6 +828,105 @@ namespace SolneLio.Common.CoreServices {
 
 
     #region internal methods
+
+    /// <summary>
+    /// Reads the configuration, the status, the description and the recovery actions of the
+    /// service. The dependencies arrive as names each ending in a null and are kept separated by
+    /// spaces, the form GetMyDependentServices splits. Records are read at their 32-bit offsets.
+    /// </summary>
+    internal unsafe void GetServiceInfo() {
+      //  Open the service control manager
+      SC_HANDLE__* sc_objSCM = CServiceControlManager.Open(this.m_szComputerName, ServiceControlManagerAccessEnum.Connect);
+
+      //  Get a handle on the service, reading needs only the query rights
+      SC_HANDLE__* lpHandle = NativeMethods.API_OpenService(sc_objSCM, m_szServiceName, (uint)(ServiceAccessEnum.QueryConfig | ServiceAccessEnum.QueryStatus));
+      if (null == lpHandle) {
+        Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
+        NativeMethods.API_CloseServiceHandle(sc_objSCM);
+        throw e;
+      }
+
+      byte* pBuffer = null;
+      try {
+        //  QUERY_SERVICE_CONFIG: ask for the size first, its strings follow it in the same buffer
+        uint cbNeeded = 0;
+        NativeMethods.API_QueryServiceConfig(lpHandle, null, 0, &cbNeeded);
+        pBuffer = (byte*)NativeMethods.API_LocalAlloc(0x40u, cbNeeded);
+        if (!NativeMethods.API_QueryServiceConfig(lpHandle, (_QUERY_SERVICE_CONFIGW*)pBuffer, cbNeeded, &cbNeeded)) {
+          throw new Win32Exception(Marshal.GetLastWin32Error());
+        }
+
+        this.m_eServiceType = (ServiceTypeEnum)(*(uint*)(pBuffer + 0));
+        this.m_eStartType = (ServiceStartTypeEnum)(*(uint*)(pBuffer + 4));
+        this.m_eErrorControl = (ServiceErrorControlEnum)(*(uint*)(pBuffer + 8));
+        this.m_szBinaryPathName = Marshal.PtrToStringUni((IntPtr)(*(int*)(pBuffer + 12)));
+        this.m_szLoadOrderGroup = Marshal.PtrToStringUni((IntPtr)(*(int*)(pBuffer + 16)));
+        this.m_iTagId = *(uint*)(pBuffer + 20);
+        this.m_szServiceStartName = Marshal.PtrToStringUni((IntPtr)(*(int*)(pBuffer + 28)));
+        this.m_szDisplayName = Marshal.PtrToStringUni((IntPtr)(*(int*)(pBuffer + 32)));
+
+        //  "a\0b\0\0" becomes "a b"
+        this.m_szDependencies = "";
+        char* pDependency = (char*)(*(int*)(pBuffer + 24));
+        while (null != pDependency && 0 != *pDependency) {
+          string szDependency = new string(pDependency);
+          this.m_szDependencies = (0 == this.m_szDependencies.Length) ? szDependency : String.Concat(this.m_szDependencies, " ", szDependency);
+          pDependency += szDependency.Length + 1;
+        }
+        NativeMethods.API_LocalFree(pBuffer);
+        pBuffer = null;
+
+        //  The current status
+        _SERVICE_STATUS serviceStatus;
+        if (!NativeMethods.API_QueryServiceStatus(lpHandle, &serviceStatus)) {
+          throw new Win32Exception(Marshal.GetLastWin32Error());
+        }
+        LoadServiceStatus(&serviceStatus);
+
+        //  SERVICE_DESCRIPTION: one string pointer
+        pBuffer = QueryServiceConfig2(lpHandle, 1);
+        this.m_szDescription = Marshal.PtrToStringUni((IntPtr)(*(int*)pBuffer));
+        NativeMethods.API_LocalFree(pBuffer);
+        pBuffer = null;
+
+        //  SERVICE_FAILURE_ACTIONS: reset period 0, reboot message 4, command 8, action count 12
+        //  and a pointer at 16 to the actions, 8 bytes each (type, delay)
+        pBuffer = QueryServiceConfig2(lpHandle, 2);
+        this.m_uiRecoveryResetPeriod = *(uint*)(pBuffer + 0);
+        this.m_szRecoveryRebootMessage = Marshal.PtrToStringUni((IntPtr)(*(int*)(pBuffer + 4)));
+        this.m_szRecoveryCommand = Marshal.PtrToStringUni((IntPtr)(*(int*)(pBuffer + 8)));
+        uint iActions = *(uint*)(pBuffer + 12);
+        byte* pActions = (byte*)(*(int*)(pBuffer + 16));
+        for (uint iCount = 0; iCount < iActions; iCount++) {
+          this.m_lstRecoveryActions.Add(new RecoveryAction((ServiceRecoveryActionEnum)(*(uint*)(pActions + 8 * iCount)), *(uint*)(pActions + 8 * iCount + 4)));
+        }
+      }
+      finally {
+        if (null != pBuffer) {
+          NativeMethods.API_LocalFree(pBuffer);
+        }
+
+        //  Close all the open service handles
+        NativeMethods.API_CloseServiceHandle(lpHandle);
+        NativeMethods.API_CloseServiceHandle(sc_objSCM);
+      }
+    }
+
+    /// <summary>
+    /// Returns the QueryServiceConfig2 record of the given level in a LocalAlloc block that the
+    /// caller frees.
+    /// </summary>
+    private static unsafe byte* QueryServiceConfig2(SC_HANDLE__* hService, uint InfoLevel) {
+      uint cbNeeded = 0;
+      NativeMethods.API_QueryServiceConfig2(hService, InfoLevel, null, 0, &cbNeeded);
+      byte* pBuffer = (byte*)NativeMethods.API_LocalAlloc(0x40u, cbNeeded);
+      if (!NativeMethods.API_QueryServiceConfig2(hService, InfoLevel, pBuffer, cbNeeded, &cbNeeded)) {
+        Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
+        NativeMethods.API_LocalFree(pBuffer);
+        throw e;
+      }
+      return pBuffer;
+    }
 
     /// <summary>
     /// Reads one entry of an array of 36-byte records. Each record is a service-name pointer at

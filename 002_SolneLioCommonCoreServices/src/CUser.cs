@@ -3,6 +3,7 @@ using System.Runtime;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows.Forms;
 using System.DirectoryServices;
 
@@ -192,6 +193,27 @@ namespace SolneLio.Common.CoreServices
 		protected CSecurityIdentifier m_pSid;
 
 		/// <summary>
+		/// The native account records count their times in seconds from this moment.
+		/// </summary>
+		private static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+		/// <summary>
+		/// Reads the account from its computer (USER_INFO_3). Throws a Win32Exception when the
+		/// account or the computer is not found.
+		/// </summary>
+		public unsafe void Refresh()
+		{
+			byte* pBuffer = null;
+			uint uiResult = NativeMethods.API_NetUserGetInfo(m_szComputerName, m_szUserName, 3, &pBuffer);
+			if (uiResult != 0)
+			{
+				throw new Win32Exception((int)uiResult);
+			}
+			Fill(pBuffer, 3);
+			NativeMethods.API_NetApiBufferFree(pBuffer);
+		}
+
+		/// <summary>
 		/// Reads one entry of a native user buffer laid out for the given level. Each pointer or
 		/// number is read as a 32-bit value at a fixed offset, matching a layout with 4-byte
 		/// pointers. Levels 4 to 9, and any level not listed, leave the instance unchanged. Fields
@@ -258,21 +280,21 @@ namespace SolneLio.Common.CoreServices
 					IntPtr ptr28 = (IntPtr)(*(int*)ptr27);
 					m_szWorkstations = Marshal.PtrToStringUni(ptr28);
 					byte* ptr29 = (byte*)((long)pData + 52);
-					// The raw 32-bit value is taken as unsigned and used directly as a tick count,
-					// so 10,000,000 becomes one second after DateTime.MinValue. The expiration
-					// date below follows the same rule.
-					m_dtLastLogon = new DateTime((long)(uint)(*(int*)ptr29));
+					// The raw 32-bit value is taken as unsigned seconds since 1970-01-01 UTC, so
+					// 86,400 becomes 1970-01-02. The expiration date below follows the same rule.
+					m_dtLastLogon = UnixEpoch.AddSeconds((uint)(*(int*)ptr29));
 					byte* ptr30 = (byte*)((long)pData + 60);
-					m_dtAccountExpirationDate = new DateTime((long)(uint)(*(int*)ptr30));
+					m_dtAccountExpirationDate = UnixEpoch.AddSeconds((uint)(*(int*)ptr30));
 					byte* ptr33 = (byte*)((long)pData + 64);
 					m_iMaxStorage = (uint)(*(int*)ptr33);
 					byte* ptr34 = (byte*)((long)pData + 68);
 					m_iUnitsPerWeek = (uint)(*(int*)ptr34);
 					byte* ptr35 = (byte*)((long)pData + 72);
-					// A new array is allocated on each call, so arrays handed out earlier by
-					// LogonHours are not overwritten.
+					// Offset 72 holds a pointer to the 21 logon-hour bytes, and the bytes are copied
+					// from where it points. A new array is allocated on each call, so arrays handed
+					// out earlier by LogonHours are not overwritten.
 					m_byLogonHours = new byte[21];
-					Marshal.Copy(new IntPtr((void*)ptr35), m_byLogonHours, 0, 21);
+					Marshal.Copy((IntPtr)(*(int*)ptr35), m_byLogonHours, 0, 21);
 					byte* ptr36 = (byte*)((long)pData + 76);
 					m_iBadPasswordCount = *(int*)ptr36;
 					byte* ptr37 = (byte*)((long)pData + 80);
@@ -313,16 +335,16 @@ namespace SolneLio.Common.CoreServices
 					IntPtr ptr55 = (IntPtr)(*(int*)ptr54);
 					m_szWorkstations = Marshal.PtrToStringUni(ptr55);
 					byte* ptr56 = (byte*)((long)pData + 52);
-					m_dtLastLogon = new DateTime((long)(uint)(*(int*)ptr56));
+					m_dtLastLogon = UnixEpoch.AddSeconds((uint)(*(int*)ptr56));
 					byte* ptr57 = (byte*)((long)pData + 60);
-					m_dtAccountExpirationDate = new DateTime((long)(uint)(*(int*)ptr57));
+					m_dtAccountExpirationDate = UnixEpoch.AddSeconds((uint)(*(int*)ptr57));
 					byte* ptr60 = (byte*)((long)pData + 64);
 					m_iMaxStorage = (uint)(*(int*)ptr60);
 					byte* ptr61 = (byte*)((long)pData + 68);
 					m_iUnitsPerWeek = (uint)(*(int*)ptr61);
 					byte* ptr62 = (byte*)((long)pData + 72);
 					m_byLogonHours = new byte[21];
-					Marshal.Copy(new IntPtr((void*)ptr62), m_byLogonHours, 0, 21);
+					Marshal.Copy((IntPtr)(*(int*)ptr62), m_byLogonHours, 0, 21);
 					byte* ptr63 = (byte*)((long)pData + 76);
 					m_iBadPasswordCount = *(int*)ptr63;
 					byte* ptr64 = (byte*)((long)pData + 80);

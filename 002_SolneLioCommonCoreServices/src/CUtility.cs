@@ -244,6 +244,37 @@ namespace SolneLio.Common.CoreServices
             return true;
         }
 
+        /// <summary>
+        /// The system's message for a Win32 error code.
+        /// </summary>
+        public static String GetErrorText(int iErrorCode)
+        {
+            return new System.ComponentModel.Win32Exception(iErrorCode).Message;
+        }
+
+        /// <summary>
+        /// Turns a directory time value, a FILETIME count of 100-nanosecond intervals since 1601,
+        /// into a local DateTime. The value comes as an Int64, or as its decimal text where the
+        /// directory hands every value over as a string. 0 and Int64.MaxValue mean never and give
+        /// DateTime.MaxValue. Any other kind of value is returned unchanged.
+        /// </summary>
+        public static object TranslateValue(object Value)
+        {
+            long lFileTime;
+
+            if (Value is long)
+                lFileTime = (long)Value;
+            else if (Value is string)
+                lFileTime = Int64.Parse((string)Value);
+            else
+                return Value;
+
+            if (lFileTime == 0 || lFileTime == Int64.MaxValue)
+                return DateTime.MaxValue;
+
+            return DateTime.FromFileTime(lFileTime);
+        }
+
      }
 
 }

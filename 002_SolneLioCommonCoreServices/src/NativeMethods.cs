@@ -415,6 +415,26 @@ internal static unsafe class NativeMethods
     public static extern bool API_WritePrivateProfileString([MarshalAs(UnmanagedType.LPTStr)] string lpAppName, [MarshalAs(UnmanagedType.LPTStr)] string lpKeyName, [MarshalAs(UnmanagedType.LPTStr)] string lpString, [MarshalAs(UnmanagedType.LPTStr)] string lpFileName);
 
     /// <summary>
+    /// Releases a buffer that a netapi32 function returned. A null buffer is accepted.
+    /// </summary>
+    [DllImport("netapi32.dll", EntryPoint = "NetApiBufferFree", ExactSpelling = true, CharSet = CharSet.Unicode)]
+    public static extern uint API_NetApiBufferFree(void* Buffer);
+
+    /// <summary>
+    /// Like NetGetDCName, but any controller of the domain will do, not only the primary one. The
+    /// name carries a leading "\\".
+    /// </summary>
+    [DllImport("netapi32.dll", EntryPoint = "NetGetAnyDCName", ExactSpelling = true, CharSet = CharSet.Unicode)]
+    public static extern uint API_NetGetAnyDCName([MarshalAs(UnmanagedType.LPWStr)] string servername, [MarshalAs(UnmanagedType.LPWStr)] string domainname, byte** bufptr);
+
+    /// <summary>
+    /// Level 2 (SHARE_INFO_2) needs administrator rights on the server; NERR_NetNameNotFound means
+    /// no such share.
+    /// </summary>
+    [DllImport("netapi32.dll", EntryPoint = "NetShareGetInfo", ExactSpelling = true, CharSet = CharSet.Unicode)]
+    public static extern uint API_NetShareGetInfo([MarshalAs(UnmanagedType.LPWStr)] string servername, [MarshalAs(UnmanagedType.LPWStr)] string netname, uint level, byte** bufptr);
+
+    /// <summary>
     /// uFlags 0x40 (LMEM_ZEROINIT) zeroes the block. A null return means the allocation failed.
     /// The block is released with LocalFree.
     /// </summary>
@@ -482,4 +502,10 @@ internal static unsafe class NativeMethods
 
     [DllImport("kernel32.dll", EntryPoint = "Sleep", ExactSpelling = true, CharSet = CharSet.Unicode)]
     public static extern void API_Sleep(uint dwMilliseconds);
+
+    /// <summary>
+    /// Frees a SID from AllocateAndInitializeSid. Returns null on success.
+    /// </summary>
+    [DllImport("advapi32.dll", EntryPoint = "FreeSid", ExactSpelling = true, CharSet = CharSet.Unicode)]
+    public static extern void* API_FreeSid(void* pSid);
 }

@@ -28,6 +28,29 @@ namespace SolneLio.Common.CoreServices.ActiveDirectory {
 
         #endregion
 
+        /// <summary>
+        /// Lists the domain's primary and backup controllers as the domain's browse list names
+        /// them, and marks the one NetGetDCName gives as the PDC. The list is the caller's to
+        /// change.
+        /// </summary>
+        public List<CADDomainControllerInfo> GetDomainControllers() {
+            var domainControllers = new List<CADDomainControllerInfo>();
+            var domain = new CDomain {DomainName = m_szDomainName};
+            string szPDCName = domain.GetPDCName(m_szDomainName);
+
+            foreach (string szName in domain.GetComputerNames(ServerTypeEnum.DomainController |
+                                                               ServerTypeEnum.DomainBackupController).Keys) {
+                var dcInfo = new CADDomainControllerInfo();
+                dcInfo.NetBiosName = szName;
+                // The PDC's name comes back with a leading "\\".
+                dcInfo.IsPDC = szPDCName != null &&
+                               szPDCName.TrimStart('\\').Equals(szName, StringComparison.OrdinalIgnoreCase);
+                domainControllers.Add(dcInfo);
+            }
+
+            return domainControllers;
+        }
+
         #endregion
 
         [System.Reflection.DefaultMember("Item")]
