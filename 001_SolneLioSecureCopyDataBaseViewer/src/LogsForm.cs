@@ -93,8 +93,8 @@ namespace SolneLio.SecureCopy.DataBaseViewer
         /// </summary>
         private string m_sLoggingSort;
 
-        private ExportLogFile.eFormat _eExportFormat = ExportLogFile.eFormat.Csv;
-        private ExportLogFile.eScope _eExportScope = ExportLogFile.eScope.Verbose;
+        private ExportLogFile.eFormat _eExportFormat = ExportLogFile.eFormat.CSV;
+        private ExportLogFile.eScope _eExportScope = ExportLogFile.eScope.All;
 
         /// <summary>
         /// This window of items starts at m_nFirstLoggingCacheItem. It is null when nothing is
@@ -358,10 +358,10 @@ namespace SolneLio.SecureCopy.DataBaseViewer
                 // Clear the list and its cache
                 ClearLoggingList();
 
-                // Fill the list
-                lvLogging.VirtualListSize = (int)totalItems;
                 // This is -1 for an empty result, so no index matches the last-item shortcut.
                 m_nLastLoggingItemIndex = (int)totalItems - 1;
+                // Fill the list
+                lvLogging.VirtualListSize = (int)totalItems;
 
                 tsbExport.Enabled = false;
 
@@ -897,11 +897,11 @@ namespace SolneLio.SecureCopy.DataBaseViewer
                                             _eUserSpecifiedType == "All" ? null : _eUserSpecifiedType,
                                             null, -1, -1, null))
                 {
-                    // Rows are only written for CSV in verbose scope. Any other choice leaves the
+                    // Rows are only written for CSV in the All scope. Any other choice leaves the
                     // truncated file empty.
-                    if (_eExportFormat == ExportLogFile.eFormat.Csv)
+                    if (_eExportFormat == ExportLogFile.eFormat.CSV)
                     {
-                        if (_eExportScope == ExportLogFile.eScope.Verbose)
+                        if (_eExportScope == ExportLogFile.eScope.All)
                         {
                             string sData = "";
 
