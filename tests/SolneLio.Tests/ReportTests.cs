@@ -58,21 +58,19 @@ namespace SolneLio.Tests
         private string MakeLog(string sFile, bool bWithMarkers)
         {
             string sPath = Path.Combine(m_sFolder, sFile);
-            using (SQLiteConnection oConnection = new SQLiteConnection("Data Source=" + sPath))
+            using (LogDb oDb = new LogDb(sPath))
             {
-                oConnection.Open();
-                Execute(oConnection, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LogDatabase.sql")));
-                Execute(oConnection, "INSERT INTO Job (Name, StartTime, EndTime) VALUES ('Job1', '2024:03:01:10:00:00', '2024:03:01:10:00:10')");
-                AddMessage(oConnection, "2024:03:01:10:00:04", "Copied", "Copy", @"C:\src\a.txt", "Copied", ".txt", 1024);
-                AddMessage(oConnection, "2024:03:01:10:00:05", "Copied", "Copy", @"C:\src\b.txt", "Copied", ".txt", 3072);
-                AddMessage(oConnection, "2024:03:01:10:00:06", "Info", "Copy", @"C:\src", "Job started", null, null);
+                oDb.Execute("INSERT INTO Job (Name, StartTime, EndTime) VALUES ('Job1', '2024:03:01:10:00:00', '2024:03:01:10:00:10')");
+                AddMessage(oDb, "2024:03:01:10:00:04", "Copied", "Copy", @"C:\src\a.txt", "Copied", ".txt", 1024);
+                AddMessage(oDb, "2024:03:01:10:00:05", "Copied", "Copy", @"C:\src\b.txt", "Copied", ".txt", 3072);
+                AddMessage(oDb, "2024:03:01:10:00:06", "Info", "Copy", @"C:\src", "Job started", null, null);
                 if (bWithMarkers)
                 {
                     foreach (KeyValuePair<string, string[]> oMarker in m_oMarkers)
                     {
                         foreach (string[] asRow in m_aRows)
                         {
-                            AddMessage(oConnection, asRow[0], oMarker.Value[0], oMarker.Value[1], oMarker.Key + asRow[1], asRow[2] + " " + oMarker.Key, null, null);
+                            AddMessage(oDb, asRow[0], oMarker.Value[0], oMarker.Value[1], oMarker.Key + asRow[1], asRow[2] + " " + oMarker.Key, null, null);
                         }
                     }
                 }
@@ -80,29 +78,9 @@ namespace SolneLio.Tests
             return sPath;
         }
 
-        private static void Execute(SQLiteConnection oConnection, string sSql)
+        private static void AddMessage(LogDb oDb, string sDate, string sStatus, string sLogger, string sSource, string sMessage, string sExtension, long? nSize)
         {
-            using (SQLiteCommand oCommand = new SQLiteCommand(sSql, oConnection))
-            {
-                oCommand.ExecuteNonQuery();
-            }
-        }
-
-        private static void AddMessage(SQLiteConnection oConnection, string sDate, string sStatus, string sLogger, string sSource, string sMessage, string sExtension, long? nSize)
-        {
-            using (SQLiteCommand oCommand = new SQLiteCommand(
-                "INSERT INTO JobMessages (Date, Level, Logger, Status, Source, Message, Extension, Size)"
-                + " VALUES (@Date, 'INFO', @Logger, @Status, @Source, @Message, @Extension, @Size)", oConnection))
-            {
-                oCommand.Parameters.AddWithValue("@Date", sDate);
-                oCommand.Parameters.AddWithValue("@Logger", sLogger);
-                oCommand.Parameters.AddWithValue("@Status", sStatus);
-                oCommand.Parameters.AddWithValue("@Source", sSource);
-                oCommand.Parameters.AddWithValue("@Message", sMessage);
-                oCommand.Parameters.AddWithValue("@Extension", (object)sExtension ?? DBNull.Value);
-                oCommand.Parameters.AddWithValue("@Size", (object)nSize ?? DBNull.Value);
-                oCommand.ExecuteNonQuery();
-            }
+            oDb.Insert("JobMessages", sDate, "INFO", sLogger, sStatus, sSource, sMessage, "", sExtension, nSize);
         }
 
         /// <summary>
