@@ -260,13 +260,7 @@ namespace SolneLio.Common.CoreServices
         public unsafe string GetPDCName(string DomainName)
         {
             byte* buffer = null;
-            if (NativeMethods.API_NetGetDCName(null, DomainName, &buffer) != 0)
-            {
-                return null;
-            }
-            string name = Marshal.PtrToStringUni((IntPtr) buffer);
-            NativeMethods.API_NetApiBufferFree(buffer);
-            return name;
+            return TakeDCName(NativeMethods.API_NetGetDCName(null, DomainName, &buffer), buffer);
         }
 
         /// <summary>
@@ -276,7 +270,16 @@ namespace SolneLio.Common.CoreServices
         public unsafe string GetAnyDCName(string DomainName)
         {
             byte* buffer = null;
-            if (NativeMethods.API_NetGetAnyDCName(null, DomainName, &buffer) != 0)
+            return TakeDCName(NativeMethods.API_NetGetAnyDCName(null, DomainName, &buffer), buffer);
+        }
+
+        /// <summary>
+        /// The name a NetGetDCName-like call returned in buffer, which it frees, or null when
+        /// result is an error.
+        /// </summary>
+        private static unsafe string TakeDCName(uint result, byte* buffer)
+        {
+            if (result != 0)
             {
                 return null;
             }
