@@ -364,13 +364,14 @@ namespace SolneLio.SecureCopy.DataBaseViewer
 		}
 
 		/// <summary>
-		/// Any close other than Cancel is refused until a file name is set. Only Browse or the
-		/// FileName setter fills _sFileName; text typed into the box is not read.
+		/// Any close other than Cancel takes the file name from the box, and is refused while the
+		/// box is empty.
 		/// </summary>
 		private void ExportLogFile_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			if (!bUserCancelledRequested)
 			{
+				_sFileName = tbFileName.Text;
 				if (String.IsNullOrEmpty(_sFileName))
 				{
 					MessageBox.Show("Please select a file to export too.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);

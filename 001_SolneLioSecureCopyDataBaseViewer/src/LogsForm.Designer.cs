@@ -450,8 +450,8 @@ namespace SolneLio.SecureCopy.DataBaseViewer
             // 
             // tabLogs
             // 
-            this.tabLogs.Controls.Add(this.lvLogging);
             this.tabLogs.Controls.Add(this.lblInformation);
+            this.tabLogs.Controls.Add(this.lvLogging);
             this.tabLogs.Controls.Add(this.panel3);
             this.tabLogs.Controls.Add(this.tsLogging);
             this.tabLogs.Location = new System.Drawing.Point(4, 22);

@@ -647,11 +647,11 @@ namespace SolneLio.SecureCopy.DataBaseViewer
 
         private string GetDatabaseDirectoryName(string sDBFolderPath)
         {
-            // The result ends in a backslash, so "X:\Logs\job.db" gives "X:\Logs\".
+            // The result ends in the system's separator, so "X:\Logs\job.db" gives "X:\Logs\".
             string sDirectoryName = Path.GetDirectoryName(sDBFolderPath);
-            if (!sDirectoryName.EndsWith(@"\"))
+            if (!sDirectoryName.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                sDirectoryName += @"\";
+                sDirectoryName += Path.DirectorySeparatorChar;
             }
             return sDirectoryName;
         }
@@ -897,7 +897,7 @@ namespace SolneLio.SecureCopy.DataBaseViewer
                                             _eUserSpecifiedType == "All" ? null : _eUserSpecifiedType,
                                             null, -1, -1, null))
                 {
-                    // Rows are only written for CSV in the All scope. Any other choice leaves the
+                    // Rows are only written in the All scope. Any other choice leaves the
                     // truncated file empty.
                     if (_eExportFormat == ExportLogFile.eFormat.CSV)
                     {
@@ -958,6 +958,13 @@ namespace SolneLio.SecureCopy.DataBaseViewer
                                 reader.Close();
                             }
                         }
+                    }
+                    else if (_eExportScope == ExportLogFile.eScope.All)
+                    {
+                        // XML holds the same rows and columns, as a table.
+                        DataTable oTable = new DataTable("JobMessages");
+                        oTable.Load(reader);
+                        oTable.WriteXml(streamFile);
                     }
 
                     streamFile.Close();

@@ -74,18 +74,18 @@ namespace SolneLio.Tests
             {
                 Assert.Equal(asLogged, Messages(oLDS.LoadJobMessages(null, null, null, null, -1, -1, sSort)));
             }
-            Assert.Equal(asLogged.Reverse(), Messages(oLDS.LoadJobMessages(null, null, null, null, -1, -1, "+Date")));
+            Assert.Equal(Enumerable.Reverse(asLogged), Messages(oLDS.LoadJobMessages(null, null, null, null, -1, -1, "+Date")));
             Assert.Equal(new[] { "m0", "m3", "m6", "m9" }, Messages(oLDS.LoadJobMessages(null, null, null, null, 4, 0, "+Level")));
         }
 
         [Fact]
-        public void ConnectFindsTheFileAfterATrailingBackslashAndRefusesWithoutThrowing()
+        public void ConnectFindsTheFileAndRefusesWithoutThrowing()
         {
             string sFileName = LogDb.Sample(m_sFolder);
             LoggingDataService oLDS = new LoggingDataService();
-            Assert.True(oLDS.ConnectToDatabase(m_sFolder + @"\", "job.db"));
+            Assert.True(oLDS.ConnectToDatabase(m_sFolder, "job.db"));
             Assert.Equal(7, oLDS.CountJobMessages(null, null, null));
-            Assert.False(oLDS.ConnectToDatabase(m_sFolder + @"\", ""));
+            Assert.False(oLDS.ConnectToDatabase(m_sFolder, ""));
             Assert.False(oLDS.ConnectToDatabase(m_sFolder, "missing.db"));
             Assert.False(oLDS.ConnectToDatabase(m_sFolder, "a\0b.db"));
         }

@@ -84,12 +84,12 @@ namespace SolneLio.Tests
         }
 
         /// <summary>
-        /// Opens a report as LogsForm.ViewReport does, with the folder ending in a backslash.
+        /// Opens a report as LogsForm.ViewReport does, with the folder ending in the separator.
         /// </summary>
         private ReportBase OpenReport(string sKey, string sFile, string sSorting)
         {
             IReport r = ReportManager.Instance.GetReport(sKey);
-            r.SetDB(m_sFolder + @"\", sFile);
+            r.SetDB(m_sFolder + Path.DirectorySeparatorChar, sFile);
             r.SetSorting(sSorting);
             return (ReportBase)r;
         }

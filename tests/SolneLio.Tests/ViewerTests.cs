@@ -185,7 +185,7 @@ namespace SolneLio.Tests
             ClickColumn(oList, 0);
             Assert.Equal(asByDate, Messages(oForm));
             ClickColumn(oList, 0);
-            Assert.Equal(asByDate.Reverse(), Messages(oForm));
+            Assert.Equal(Enumerable.Reverse(asByDate), Messages(oForm));
             Choose(oForm, "tssbReset", "Columns");
             Assert.Equal(asAll, Messages(oForm));
 
@@ -199,28 +199,39 @@ namespace SolneLio.Tests
             Choose(oForm, "tssbLevels", "Fatal");
             Assert.Equal(0, oList.VirtualListSize);
             Assert.True(oInfo.Visible);
+            Assert.True(oInfo.Parent.Controls.GetChildIndex(oInfo) < oInfo.Parent.Controls.GetChildIndex(oList));
             Assert.Equal("There is no information for the level: Fatal with a status: All.", oInfo.Text);
         }
 
         [Fact]
-        public void ExportWritesTheListedRowsAsCsvAndRefusesNoFileName()
+        public void ExportWritesTheListedRowsAsCsvOrXmlAndRefusesAnEmptyName()
         {
-            Form oForm = Start(Settings(), LogDb.Sample(m_sFolder));
+            string sLog = LogDb.Sample(m_sFolder);
+            Form oForm = Start(Settings(), sLog);
             Choose(oForm, "tssbStatus", "Copied");
             string sCsv = Path.Combine(m_sFolder, "copied.csv");
             ExportLogFile oDialog = null;
             bool bRefused = false;
 
             Drive(
-                () => { oDialog = Dialog<ExportLogFile>(); if (oDialog == null) return false; oDialog.FileName = ""; oDialog.BeginInvoke(new Action(() => oDialog.DialogResult = DialogResult.OK)); return true; },
+                () => { oDialog = Dialog<ExportLogFile>(); if (oDialog == null) return false; Get<TextBox>(oDialog, "tbFileName").Text = ""; oDialog.BeginInvoke(new Action(() => oDialog.DialogResult = DialogResult.OK)); return true; },
                 () => { Form m = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Error"); if (m == null) return false; m.Close(); return true; },
-                () => { bRefused = Dialog<ExportLogFile>() == oDialog && oDialog.Visible; oDialog.FileName = sCsv; oDialog.DialogResult = DialogResult.OK; return true; });
+                () => { bRefused = Dialog<ExportLogFile>() == oDialog && oDialog.Visible; Get<TextBox>(oDialog, "tbFileName").Text = sCsv; oDialog.DialogResult = DialogResult.OK; return true; });
             Tool(oForm, "tsbExport").PerformClick();
 
             Assert.True(bRefused);
             string[] asLines = File.ReadAllLines(sCsv);
             Assert.Equal(new[] { "/src/b.txt,copied b,", "/src/a.txt,copied a,", "/src/c.doc,copied c," }, asLines.Select(s => s.Substring(s.IndexOf("/src"))));
             Assert.All(asLines, s => Assert.Contains(",INFO,SecureCopy,Copied,", s));
+
+            Drive(() => { oDialog = Dialog<ExportLogFile>(); if (oDialog == null) return false; Get<CheckBox>(oDialog, "cbXMLFormat").Checked = true; oDialog.DialogResult = DialogResult.OK; return true; });
+            Tool(oForm, "tsbExport").PerformClick();
+
+            System.Data.DataSet oXml = new System.Data.DataSet();
+            oXml.ReadXml(Path.ChangeExtension(sLog, "xml"));
+            System.Data.DataTable oRows = oXml.Tables["JobMessages"];
+            Assert.Equal(new[] { "copied b", "copied a", "copied c" }, oRows.Rows.Cast<System.Data.DataRow>().Select(r => r["Message"]));
+            Assert.Equal(7, oRows.Columns.Count);
         }
 
         [Fact]
@@ -240,10 +251,7 @@ namespace SolneLio.Tests
         {
             string sOld = Directory.CreateDirectory(Path.Combine(m_sFolder, "old")).FullName;
             string sNew = Directory.CreateDirectory(Path.Combine(m_sFolder, "new")).FullName;
-            Form oForm = Start(Settings("# logs", "LoggingRepository=" + sOld));
-            TextBox oFolder = Get<TextBox>(oForm, "tbUserSelectedDatabase");
-            Assert.Equal(sOld, oFolder.Text);
-
+            // Driven from the start, so that an error box there is closed after 10 s.
             Drive(() =>
             {
                 Form oDialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Browse For Folder");
@@ -252,9 +260,13 @@ namespace SolneLio.Tests
                 oDialog.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
                 return true;
             });
+            Form oForm = Start(Settings("# logs", "LoggingRepository=" + sOld), LogDb.Sample(sOld));
+            TextBox oFolder = Get<TextBox>(oForm, "tbUserSelectedDatabase");
+            Assert.Equal(sOld + Path.DirectorySeparatorChar, oFolder.Text);
             Get<Button>(oForm, "btnFindDatabase").PerformClick();
 
             Assert.Equal(sNew, oFolder.Text);
+            Assert.DoesNotContain(Directory.GetDirectories(m_sFolder), s => s.EndsWith(@"\"));
             Assert.Equal(sNew, new ConfigurationManager(Path.Combine(m_sFolder, "Viewer.settings")).LoggingRepository);
             Assert.Equal("# logs", File.ReadAllLines(Path.Combine(m_sFolder, "Viewer.settings"))[0]);
         }

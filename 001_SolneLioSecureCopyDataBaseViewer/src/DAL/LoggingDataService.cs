@@ -26,9 +26,8 @@ namespace SolneLio.SecureCopy.DAL
         #region Methods
 
         /// <summary>
-        /// Chooses the log database sFile in sFolder. A trailing backslash on sFolder stands for
-        /// the folder separator of the system. Returns false, and never throws, when the file is
-        /// not named or not found.
+        /// Chooses the log database sFile in sFolder. Returns false, and never throws, when the
+        /// file is not named or not found.
         /// </summary>
         public bool ConnectToDatabase(string sFolder, string sFile)
         {
@@ -40,13 +39,7 @@ namespace SolneLio.SecureCopy.DAL
                     return false;
                 }
 
-                sFolder = sFolder ?? string.Empty;
-                if (sFolder.EndsWith(@"\"))
-                {
-                    sFolder = sFolder.Substring(0, sFolder.Length - 1) + Path.DirectorySeparatorChar;
-                }
-
-                string sPath = Path.Combine(sFolder, sFile);
+                string sPath = Path.Combine(sFolder ?? string.Empty, sFile);
                 if (!File.Exists(sPath))
                 {
                     return false;

@@ -7,7 +7,7 @@ namespace SolneLio.SecureCopy.Reporting
     public interface IReport
     {
         /// <summary>
-        /// Chooses the log database sFile in sFolder; sFolder may end in a backslash.
+        /// Chooses the log database sFile in sFolder.
         /// </summary>
         void SetDB(string sFolder, string sFile);
 
