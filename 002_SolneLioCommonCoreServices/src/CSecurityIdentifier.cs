@@ -453,9 +453,6 @@ namespace SolneLio.Common.CoreServices {
 
                 m_SidUse = cachedSID.m_SidUse;
                 m_bTranslateBuiltinToMachineName = cachedSID.m_bTranslateBuiltinToMachineName;
-                // On a cache hit the argument is stored exactly as given, so a null ComputerName
-                // replaces the machine name set above.
-                m_szComputerName = ComputerName;
                 m_szSidText = cachedSID.m_szSidText;
                 // Copied results count as resolved, so this instance never runs its own lookup.
                 m_bSidLookupComplete = true;

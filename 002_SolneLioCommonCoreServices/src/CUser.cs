@@ -308,8 +308,7 @@ namespace SolneLio.Common.CoreServices
 					m_iCodePage = (uint)(*(int*)ptr41);
 					break;
 				}
-				// Level 3 uses the level 2 offsets but does not read offset 40, so UserComment
-				// keeps its previous value. It adds offsets 96 to 112.
+				// Level 3 uses the level 2 offsets. It adds offsets 96 to 112.
 				case 3:
 				{
 					byte* ptr42 = (byte*)((long)pData + 0);
@@ -331,6 +330,9 @@ namespace SolneLio.Common.CoreServices
 					byte* ptr52 = (byte*)((long)pData + 36);
 					IntPtr ptr53 = (IntPtr)(*(int*)ptr52);
 					m_szFullName = Marshal.PtrToStringUni(ptr53);
+					byte* ptr53a = (byte*)((long)pData + 40);
+					IntPtr ptr53b = (IntPtr)(*(int*)ptr53a);
+					m_szUserComment = Marshal.PtrToStringUni(ptr53b);
 					byte* ptr54 = (byte*)((long)pData + 48);
 					IntPtr ptr55 = (IntPtr)(*(int*)ptr54);
 					m_szWorkstations = Marshal.PtrToStringUni(ptr55);

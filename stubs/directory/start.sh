@@ -3,7 +3,8 @@
 # with slapd.conf, directory.schema and seed.ldif beside this script, its database in
 # /tmp/solnelio-directory, listening on ldap://127.0.0.1:389 only, and waits until it answers.
 # The library searches LDAP://<domain>, so the domain's name (seed.ldif's "# domain:" line) must
-# lead to this machine: unless it resolves already, a hosts entry points it here.
+# lead to this machine: unless it resolves already to the domain's DNS name (from the base DN), a
+# hosts entry points both names here, the DNS name first, as a domain's DNS gives it.
 # The test command runs this before the tests. Run again, it leaves a slapd that answers with the
 # same seed as it is, and restarts one that it started with another seed.
 set -euo pipefail
@@ -16,8 +17,13 @@ DOMAIN=$(sed -n 's/^# domain: //p' seed.ldif)
 
 answers() { ldapsearch -x -LLL -H "$URI" -b "$BASE" -s base dn >/dev/null 2>&1; }
 
-if ! getent hosts "$DOMAIN" >/dev/null; then
-	echo "127.0.0.1 $DOMAIN" | $SUDO tee -a /etc/hosts >/dev/null
+DNSNAME=$(echo "$BASE" | sed 's/DC=//g; s/,/./g')
+
+if [ "$(getent hosts "$DOMAIN" | awk '{print $2}')" != "$DNSNAME" ]; then
+	# An entry naming the domain alone, as earlier runs wrote it, is dropped; /etc/hosts is
+	# rewritten in place, since it may be mounted.
+	HOSTS=$(grep -v "^127\.0\.0\.1[[:space:]]\+$DOMAIN\$" /etc/hosts || true)
+	printf '%s\n127.0.0.1 %s %s\n' "$HOSTS" "$DNSNAME" "$DOMAIN" | $SUDO tee /etc/hosts >/dev/null
 fi
 
 if answers && cmp -s seed.ldif "$RUN/seed.ldif"; then

@@ -34,6 +34,7 @@ namespace SolneLio.Tests
             Assert.False(srv.Hidden);
             Assert.False(srv.IsDC);
             Assert.Equal("SOLNELIO", srv.DomainName);
+            Assert.Equal("solnelio.test", srv.DnsDomainName);
             Assert.Equal("SOLNELIO", CDomain.GetDomainFromComputerName("SRV01").DomainName);
             Assert.True(new CComputer("DC02").IsDC);
         }
@@ -155,6 +156,7 @@ namespace SolneLio.Tests
             var guest = new CUser("SRV01", "Guest", UserTypeEnum.Local);
 
             Assert.Equal("Backup Operator", backup.FullName);
+            Assert.Equal("Service account", backup.UserComment);
             Assert.Equal(@"D:\Home\backup", backup.HomeDirectory);
             Assert.Equal("H:", backup.HomeDriveLetter);
             Assert.Equal(1001u, backup.UserId);

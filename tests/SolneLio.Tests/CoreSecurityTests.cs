@@ -41,6 +41,12 @@ namespace SolneLio.Tests
             Assert.Equal(Solnelio + "-1104", alice.SidText);
             Assert.Equal(SecurityIdentifierTypeEnum.User, alice.SidType);
             Assert.Equal(@"SOLNELIO\alice", alice.AccountDisplayName);
+
+            // Built again with no computer, the SID takes its names from the cache and keeps the
+            // local machine as its computer.
+            var aliceAgain = new CSecurityIdentifier(&nt, 5, 21, 1004336348, 1177238915, 682003330, 1104, 0, 0, 0, 1);
+            Assert.Equal(Environment.MachineName, aliceAgain.ComputerName);
+            Assert.Equal(@"SOLNELIO\alice", aliceAgain.AccountDisplayName);
         }
 
         [Fact]
