@@ -325,7 +325,7 @@ namespace SolneLio.SecureCopy.DataBaseViewer
 
 		private void btnBrowseExportDirectory_Click(object sender, System.EventArgs e)
 		{
-			SaveFileDialog dlgFoldBrowser = new SaveFileDialog();
+			using SaveFileDialog dlgFoldBrowser = new SaveFileDialog();
 			dlgFoldBrowser.Title = "Select the directory to save the log file in.";
 
 			// Splits at the last backslash: "C:\logs\run.txt" gives file "run.txt" and directory

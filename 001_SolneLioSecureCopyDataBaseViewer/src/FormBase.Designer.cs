@@ -17,6 +17,10 @@ namespace SolneLio.SecureCopy.DataBaseViewer
             {
                 components.Dispose();
             }
+            if (disposing && m_oConfigurationManager != null)
+            {
+                m_oConfigurationManager.ShowToolTipsStatusChangedEvent -= ToolTipStatusChanged;
+            }
             base.Dispose(disposing);
         }
 

@@ -819,10 +819,11 @@ namespace SolneLio.SecureCopy.DataBaseViewer
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 // Restores the cursor in case LoadTabs threw after setting the wait cursor.
                 Cursor = Cursors.Default;
+                MessageBox.Show(e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
         #endregion Database Load
@@ -886,6 +887,7 @@ namespace SolneLio.SecureCopy.DataBaseViewer
             {
                 if (!_oLDS.ConnectToDatabase(_sDBFolderPath, _sDBFileName))
                 {
+                    MessageBox.Show("Unable to connect to database!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
 
@@ -919,7 +921,7 @@ namespace SolneLio.SecureCopy.DataBaseViewer
                                         // fields add only their separating comma.
                                         if (numColumn <= 6)
                                         {
-                                            sData += reader.GetString(n);
+                                            sData += CsvField(reader.GetString(n));
 
                                             // sData holds just the first field at this point, so
                                             // the whole string is parsed as the date and replaced
@@ -934,7 +936,7 @@ namespace SolneLio.SecureCopy.DataBaseViewer
                                                         timeStamp = DateTime.Now;
                                                     }
                                                 }
-                                                sData = timeStamp.ToString(CultureInfo.CurrentCulture);
+                                                sData = CsvField(timeStamp.ToString(CultureInfo.CurrentCulture));
                                             }
                                         }
 
@@ -975,6 +977,18 @@ namespace SolneLio.SecureCopy.DataBaseViewer
             {
                 MessageBox.Show(e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
+            finally
+            {
+                streamFile.Close();
+            }
+        }
+
+        /// <summary>
+        /// A field that holds a comma, a quote or a line break is quoted, with its quotes doubled.
+        /// </summary>
+        private static string CsvField(string sField)
+        {
+            return sField.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? sField : "\"" + sField.Replace("\"", "\"\"") + "\"";
         }
         #endregion Export
 
@@ -1740,7 +1754,7 @@ namespace SolneLio.SecureCopy.DataBaseViewer
 
             try
             {
-                // Any failure to find, configure or preview a report is swallowed. The cursor is
+                // Any failure to find, configure or preview a report is shown. The cursor is
                 // still restored below.
                 IReport r = ReportManager.Instance.GetReport(sType);
                 r.SetDB(_sDBFolderPath, _sDBFileName);
@@ -1749,8 +1763,9 @@ namespace SolneLio.SecureCopy.DataBaseViewer
 
                 r.Preview();
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                MessageBox.Show(e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
             Cursor = Cursors.Default;

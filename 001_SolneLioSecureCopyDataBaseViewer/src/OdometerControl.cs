@@ -100,14 +100,14 @@ namespace SolneLio.SecureCopy.DataBaseViewer
             graphics.DrawImage(Resources.Odometer, rcOdom);
 
             // Draw the digital read-back at the bottom of the gauge
-            Brush bi = new SolidBrush(Color.White);
+            using Brush bi = new SolidBrush(Color.White);
             // Font size scales with the gauge, for example 200 / 15 = 13.3.
             float fontHeight = ((float)rcOdom.Width) / 15;
             if (fontHeight < 1) { fontHeight = 1; }
 
-            Font fontDigits = new Font("Arial", fontHeight);
+            using Font fontDigits = new Font("Arial", fontHeight);
 
-            StringFormat stringFormat = new StringFormat();
+            using StringFormat stringFormat = new StringFormat();
             stringFormat.Alignment = StringAlignment.Center;
             stringFormat.LineAlignment = StringAlignment.Center;
             graphics.DrawString(m_value.ToString("F2"), fontDigits, bi,

@@ -207,6 +207,13 @@ namespace SolneLio.Tests
         public void ExportWritesTheListedRowsAsCsvOrXmlAndRefusesAnEmptyName()
         {
             string sLog = LogDb.Sample(m_sFolder);
+            using (var oDb = new System.Data.SQLite.SQLiteConnection("Data Source=" + sLog))
+            using (var oUpdate = new System.Data.SQLite.SQLiteCommand("UPDATE JobMessages SET Message = @p0 WHERE Source = '/src/c.doc'", oDb))
+            {
+                oDb.Open();
+                oUpdate.Parameters.AddWithValue("@p0", "copied \"c\", twice");
+                oUpdate.ExecuteNonQuery();
+            }
             Form oForm = Start(Settings(), sLog);
             Choose(oForm, "tssbStatus", "Copied");
             string sCsv = Path.Combine(m_sFolder, "copied.csv");
@@ -221,7 +228,7 @@ namespace SolneLio.Tests
 
             Assert.True(bRefused);
             string[] asLines = File.ReadAllLines(sCsv);
-            Assert.Equal(new[] { "/src/b.txt,copied b,", "/src/a.txt,copied a,", "/src/c.doc,copied c," }, asLines.Select(s => s.Substring(s.IndexOf("/src"))));
+            Assert.Equal(new[] { "/src/b.txt,copied b,", "/src/a.txt,copied a,", "/src/c.doc,\"copied \"\"c\"\", twice\"," }, asLines.Select(s => s.Substring(s.IndexOf("/src"))));
             Assert.All(asLines, s => Assert.Contains(",INFO,SecureCopy,Copied,", s));
 
             Drive(() => { oDialog = Dialog<ExportLogFile>(); if (oDialog == null) return false; Get<CheckBox>(oDialog, "cbXMLFormat").Checked = true; oDialog.DialogResult = DialogResult.OK; return true; });
@@ -230,7 +237,7 @@ namespace SolneLio.Tests
             System.Data.DataSet oXml = new System.Data.DataSet();
             oXml.ReadXml(Path.ChangeExtension(sLog, "xml"));
             System.Data.DataTable oRows = oXml.Tables["JobMessages"];
-            Assert.Equal(new[] { "copied b", "copied a", "copied c" }, oRows.Rows.Cast<System.Data.DataRow>().Select(r => r["Message"]));
+            Assert.Equal(new[] { "copied b", "copied a", "copied \"c\", twice" }, oRows.Rows.Cast<System.Data.DataRow>().Select(r => r["Message"]));
             Assert.Equal(7, oRows.Columns.Count);
         }
 
