@@ -618,13 +618,6 @@ namespace SolneLio.Common.CoreServices
 			// Header layout: the type is byte 0 and the flags are byte 1.
 			m_eACEFlags = (ACEFlagsEnum)(*((byte*)pAce + 1));
 			m_eACEType = (ACETypeEnum)(*(byte*)pAce);
-			// For descriptor types 0 to 5, a type byte of 5 or more is lowered by 5 in the
-			// caller's buffer before the switch, so 6 becomes 1. m_eACEType keeps the value read
-			// before this change.
-			if ((int)SDType >= 0 && (int)SDType <= 5 && *(byte*)pAce >= 5)
-			{
-				*(byte*)pAce = (byte)(*(byte*)pAce - 5);
-			}
 			// Types 3, 8, 14 and 16 throw. Type 4 and any value above 16 read nothing further,
 			// which leaves the mask zero and the SID null.
 			switch (*(byte*)pAce)
@@ -654,17 +647,28 @@ namespace SolneLio.Common.CoreServices
 			case 11:
 			case 12:
 			case 15:
-				// Object layout, read at fixed offsets: the mask is at 4, the object type GUID at
-				// 12, the inherited object type GUID at 28 and the SID at 44.
+				// Object layout: the mask is at 4 and the object flags at 8. From 12 come the object
+				// type GUID (flag 1) and the inherited object type GUID (flag 2), each only when its
+				// flag is set, then the SID.
 				m_AccessMask = (uint)(*(int*)((byte*)pAce + 4));
+				uint objectFlags = *(uint*)((byte*)pAce + 8);
+				byte* pNext = (byte*)pAce + 12;
 				byte[] objectType = new byte[16];
-				Marshal.Copy((IntPtr)((byte*)pAce + 12), objectType, 0, 16);
+				if ((objectFlags & 1) != 0)
+				{
+					Marshal.Copy((IntPtr)pNext, objectType, 0, 16);
+					pNext += 16;
+				}
 				m_ObjectType = new Guid(objectType);
 				byte[] inheritedObjectType = new byte[16];
-				Marshal.Copy((IntPtr)((byte*)pAce + 28), inheritedObjectType, 0, 16);
+				if ((objectFlags & 2) != 0)
+				{
+					Marshal.Copy((IntPtr)pNext, inheritedObjectType, 0, 16);
+					pNext += 16;
+				}
 				m_InheritedObjectType = new Guid(inheritedObjectType);
 				m_pSid = new CSecurityIdentifier();
-				m_pSid.Fill((void*)((byte*)pAce + 44), SecurityIdentifierTypeEnum.NotDefined, m_szComputerName, null);
+				m_pSid.Fill((void*)pNext, SecurityIdentifierTypeEnum.NotDefined, m_szComputerName, null);
 				break;
 			}
 		}
@@ -747,16 +751,14 @@ namespace SolneLio.Common.CoreServices
 			case ACETypeEnum.AccessAllowedObjectAce:
 			case ACETypeEnum.AccessDeniedObjectAce:
 			{
-				// Object ACEs start at 44 and lose 16 bytes each for ObjectInheritAce and
-				// ContainerInheritAce. With both flags set the fixed part is 12.
+				// Object ACEs start at 44 and lose 16 bytes for each GUID they don't carry (an
+				// empty one). With neither GUID the fixed part is 12.
 				size = 44;
-				ACEFlagsEnum aceFlags = m_eACEFlags;
-				if ((aceFlags & ACEFlagsEnum.ObjectInheritAce) != 0)
+				if (m_ObjectType == Guid.Empty)
 				{
 					size = (ushort)(44 - sizeof(Guid));
 				}
-				aceFlags = m_eACEFlags;
-				if ((aceFlags & ACEFlagsEnum.ContainerInheritAce) != 0)
+				if (m_InheritedObjectType == Guid.Empty)
 				{
 					size = (ushort)(size - sizeof(Guid));
 				}

@@ -13,7 +13,7 @@ namespace SolneLio.Common.CoreServices
 
 		protected ACLTypeEnum m_eACLType;
 
-		protected byte m_byRevision;
+		protected byte m_byRevision = 2;
 
 		protected bool m_bIsProtected;
 
@@ -103,7 +103,7 @@ namespace SolneLio.Common.CoreServices
 		/// <summary>
 		/// Rebuilds the native ACL from Aces. The size is taken from all entries and any earlier
 		/// buffer is freed first. The list is then initialised at revision 2, and its revision byte
-		/// is overwritten with Revision before validation.
+		/// is overwritten with Revision (2 unless set) before validation.
 		/// </summary>
 		internal unsafe _ACL* AllocateACL()
 		{
@@ -115,6 +115,7 @@ namespace SolneLio.Common.CoreServices
 			if (!NativeMethods.API_InitializeAcl((_ACL*)buffer, aclSize, 2u))
 			{
 				NativeMethods.API_LocalFree(m_pACL);
+				m_pACL = null;
 				throw new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error());
 			}
 			*(byte*)m_pACL = m_byRevision;

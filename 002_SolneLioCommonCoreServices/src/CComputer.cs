@@ -235,7 +235,7 @@ namespace SolneLio.Common.CoreServices
 
 		/// <summary>Tells if the object is a registered domain controller (maintains a domain record)</summary>
 		public bool IsDC
-		{ get {return((this.m_eServerType & ServerTypeEnum.DomainController) == ServerTypeEnum.DomainController || (this.m_eServerType & ServerTypeEnum.DomainBackupController) == ServerTypeEnum.DomainBackupController);}}
+		{ get {if(this.m_uiFillLevel < 101) this.Refresh();return((this.m_eServerType & ServerTypeEnum.DomainController) == ServerTypeEnum.DomainController || (this.m_eServerType & ServerTypeEnum.DomainBackupController) == ServerTypeEnum.DomainBackupController);}}
 
 		#endregion
 

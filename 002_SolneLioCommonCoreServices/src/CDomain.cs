@@ -297,14 +297,15 @@ namespace SolneLio.Common.CoreServices
         {
             List<CADDomainControllerInfo> domainControllers = new CADDomain(this.m_szDomainName).GetDomainControllers();
             CComputer.CComputerSortedList list = new CComputer.CComputerSortedList();
-            DirectoryEntry searchRoot = new DirectoryEntry("LDAP://" + this.m_szDomainName);
+            using DirectoryEntry searchRoot = new DirectoryEntry("LDAP://" + this.m_szDomainName);
             // PageSize 1000 turns on paged searching, so results past the server's size limit are
             // still returned. An empty property list makes the searcher load all properties.
-            DirectorySearcher searcher = new DirectorySearcher(searchRoot, "(&(objectCategory=computer)(objectClass=computer))", new string[0], SearchScope.Subtree) {
+            using DirectorySearcher searcher = new DirectorySearcher(searchRoot, "(&(objectCategory=computer)(objectClass=computer))", new string[0], SearchScope.Subtree) {
                 CacheResults = false,
                 PageSize = 0x3e8
             };
-            IEnumerator enumerator = searcher.FindAll().GetEnumerator();
+            using SearchResultCollection results = searcher.FindAll();
+            IEnumerator enumerator = results.GetEnumerator();
             {
                 while (enumerator.MoveNext())
                 {
@@ -454,13 +455,13 @@ namespace SolneLio.Common.CoreServices
                 propertiesToLoad.Add((string) obj1);
             }
             CUser.CUserSortedList list = new CUser.CUserSortedList();
-            DirectoryEntry searchRoot = new DirectoryEntry("LDAP://" + this.m_szDomainName);
+            using DirectoryEntry searchRoot = new DirectoryEntry("LDAP://" + this.m_szDomainName);
             string[] strArray = propertiesToLoad.ToArray();
-            DirectorySearcher searcher = new DirectorySearcher(searchRoot, "(&(objectClass=user)(objectCategory=person))", strArray, SearchScope.Subtree) {
+            using DirectorySearcher searcher = new DirectorySearcher(searchRoot, "(&(objectClass=user)(objectCategory=person))", strArray, SearchScope.Subtree) {
                 CacheResults = false,
                 PageSize = 0x3e8
             };
-            SearchResultCollection all = searcher.FindAll();
+            using SearchResultCollection all = searcher.FindAll();
             // Looked up once and passed to every CUser, so all users get the same controller name.
             string anyDCName = this.GetAnyDCName(this.m_szDomainName);
             IEnumerator enumerator = all.GetEnumerator();
@@ -556,14 +557,15 @@ namespace SolneLio.Common.CoreServices
                 propertiesToLoad.Add((string) obj1);
             }
             CGroup.CGroupSortedList list = new CGroup.CGroupSortedList();
-            DirectoryEntry searchRoot = new DirectoryEntry("LDAP://" + this.m_szDomainName);
+            using DirectoryEntry searchRoot = new DirectoryEntry("LDAP://" + this.m_szDomainName);
             string anyDCName = this.GetAnyDCName(this.m_szDomainName);
             string[] strArray = propertiesToLoad.ToArray();
-            DirectorySearcher searcher = new DirectorySearcher(searchRoot, "(objectCategory=group)", strArray, SearchScope.Subtree) {
+            using DirectorySearcher searcher = new DirectorySearcher(searchRoot, "(objectCategory=group)", strArray, SearchScope.Subtree) {
                 CacheResults = false,
                 PageSize = 0x3e8
             };
-            IEnumerator enumerator = searcher.FindAll().GetEnumerator();
+            using SearchResultCollection results = searcher.FindAll();
+            IEnumerator enumerator = results.GetEnumerator();
             {
                 while (enumerator.MoveNext())
                 {
@@ -631,14 +633,15 @@ namespace SolneLio.Common.CoreServices
         {
             DirectorySearcher searcher;
             string arg = "LDAP://" + domainName;
-            DirectoryEntry entry = new DirectoryEntry(arg + "/rootDSE");
+            using DirectoryEntry entry = new DirectoryEntry(arg + "/rootDSE");
             string str2 = (string) entry.Properties["defaultNamingContext"].Value;
             string str3 = (string) entry.Properties["configurationNamingContext"].Value;
-            DirectoryEntry searchRoot = new DirectoryEntry("LDAP://CN=Partitions," + str3);
+            using DirectoryEntry searchRoot = new DirectoryEntry("LDAP://CN=Partitions," + str3);
             string filter = "(&(objectCategory=crossRef)(ncName=" + str2 + "))";
             (searcher = new DirectorySearcher(searchRoot, filter)).PageSize = 100;
             searcher.CacheResults = false;
-            string str4 = (string) new DirectoryEntry(searcher.FindOne().Path).Properties["nETBIOSName"].Value;
+            using DirectoryEntry crossRef = new DirectoryEntry(searcher.FindOne().Path);
+            string str4 = (string) crossRef.Properties["nETBIOSName"].Value;
             return (!string.IsNullOrEmpty(str4) ? str4 : domainName);
         }
 

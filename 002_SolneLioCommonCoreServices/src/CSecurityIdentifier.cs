@@ -340,9 +340,9 @@ namespace SolneLio.Common.CoreServices {
                         return m_szSAMAccountDomain + @"\" + m_szSAMAccountName;
                     }
 
-                    // Unlike the User branch, this is a prefix test, so computer "srv01a" also
-                    // matches domain "srv01".
-                    if (m_szComputerName.Replace(@"\", "").ToUpper().StartsWith(
+                    // As in the User branch, the computer's short name (before the first dot) must
+                    // equal the domain, so computer "srv01a" does not match domain "srv01".
+                    if (m_szComputerName.Replace(@"\", "").ToUpper().Split('.')[0].Equals(
                         m_szSAMAccountDomain.Replace(@"\", "").ToUpper())) {
                         if (m_szSAMAccountDomain.StartsWith(@"\\"))
                             return m_szSAMAccountDomain + @"\" + m_szSAMAccountName;
@@ -513,13 +513,14 @@ namespace SolneLio.Common.CoreServices {
                 sidBuffer.Append(dwIdentifierAuthority.ToString());
             }
             else {
-                // Otherwise all six bytes are appended in decimal, each padded to at least two
-                // digits, with no separators.
+                // Otherwise all six bytes are appended as "0x" and two hex digits each, with no
+                // separators.
                 int cb = 0;
+                sidBuffer.Append("0x");
 
                 do {
                     byte b = *((byte*) pSia + cb);
-                    sidBuffer.Append(b.ToString("00"));
+                    sidBuffer.Append(b.ToString("x2"));
                     cb++;
                 } while (cb <= 5);
             }

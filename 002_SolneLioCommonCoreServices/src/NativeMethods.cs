@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Text;
 
 /// <summary>
 /// Every import below that returns bool with no MarshalAs gets the default marshalling, a 4-byte
@@ -106,7 +107,7 @@ internal static unsafe class NativeMethods
     /// don't fit the current code page cannot be passed through this import.
     /// </summary>
     [DllImport("kernel32.dll", EntryPoint = "CreateFileA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
-    public static extern void* API_CreateFileA([MarshalAs(UnmanagedType.LPTStr)] string lpFileName, uint dwDesiredMode, uint dwShareMode, _SECURITY_ATTRIBUTES* lpSecurityAttributes, uint dwCreationDisposition, uint dwFlagsAndAttributes, void* hTemplateFile);
+    public static extern void* API_CreateFileA([MarshalAs(UnmanagedType.LPStr)] string lpFileName, uint dwDesiredMode, uint dwShareMode, _SECURITY_ATTRIBUTES* lpSecurityAttributes, uint dwCreationDisposition, uint dwFlagsAndAttributes, void* hTemplateFile);
 
     [DllImport("netapi32.dll", EntryPoint = "NetDfsGetInfo", ExactSpelling = true, CharSet = CharSet.Unicode)]
     public static extern uint API_NetDfsGetInfo([MarshalAs(UnmanagedType.LPWStr)] string DfsEntryPath, [MarshalAs(UnmanagedType.LPWStr)] string ServerName, [MarshalAs(UnmanagedType.LPWStr)] string ShareName, uint Level, byte** Buffer);
@@ -128,7 +129,7 @@ internal static unsafe class NativeMethods
     public static extern void* API_FindFirstFile([MarshalAs(UnmanagedType.LPTStr)] string lpFileName, _WIN32_FIND_DATAW* lpFindFileData);
 
     [DllImport("shlwapi.dll", EntryPoint = "PathCompactPathExW", ExactSpelling = true, CharSet = CharSet.Unicode)]
-    public static extern int API_PathCompactPathEx([MarshalAs(UnmanagedType.LPWStr)] string pszOut, [MarshalAs(UnmanagedType.LPWStr)] string pszSrc, uint cchMax, uint dwFlags);
+    public static extern int API_PathCompactPathEx([MarshalAs(UnmanagedType.LPWStr)] StringBuilder pszOut, [MarshalAs(UnmanagedType.LPWStr)] string pszSrc, uint cchMax, uint dwFlags);
 
     [DllImport("kernel32.dll", EntryPoint = "CreateDirectoryW", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
     public static extern bool API_CreateDirectory([MarshalAs(UnmanagedType.LPTStr)] string lpFileName, _SECURITY_ATTRIBUTES* lpSecurityAttributes);

@@ -37,6 +37,7 @@ namespace SolneLio.Tests
             Assert.Equal("solnelio.test", srv.DnsDomainName);
             Assert.Equal("SOLNELIO", CDomain.GetDomainFromComputerName("SRV01").DomainName);
             Assert.True(new CComputer("DC02").IsDC);
+            Assert.True(new CComputer("DC02", true).IsDC);
         }
 
         // NAS01 refuses level 102 to a caller that is not its administrator: Refresh falls back to

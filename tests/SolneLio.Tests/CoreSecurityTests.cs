@@ -122,11 +122,11 @@ namespace SolneLio.Tests
         }
 
         [Fact]
-        public void AclBuiltFromAcesPutsDenialsFirstAndDescribesEachAce()
+        public unsafe void AclBuiltFromAcesPutsDenialsFirstAndDescribesEachAce()
         {
             var everyone = new CSecurityIdentifier(Sid(1, 0), "SRV01");
             var administrators = new CSecurityIdentifier(Sid(5, 32, 544), "SRV01");
-            var acl = new CAccessControlList(ACLTypeEnum.DACL) { Revision = 2 };
+            var acl = new CAccessControlList(ACLTypeEnum.DACL);
             acl.Aces.Add(new CAccessControlEntry(SecurityDescriptorTypeEnum.Folder, "SRV01")
             {
                 ACEType = ACETypeEnum.AccessAllowedAce,
@@ -158,6 +158,35 @@ namespace SolneLio.Tests
                 @"Allowed BUILTIN\Administrators Full Control LfRaRxCsCfWaWxTfDsRpWpDeTo Subfolders only",
             }, aces.Select(a => string.Join(" ", a.ACEType == ACETypeEnum.AccessDeniedAce ? "Denied" : "Allowed", a.SID.AccountDisplayName, a.SimplifiedPermissionsString, a.ExtendedPermissionsString, a.InheritanceString)));
             Assert.Equal(new[] { true, true, false }, aces.Select(a => a.AppliesToThisObject));
+
+            // Past 64 KB the ACL can't be initialised, and its buffer is released once only.
+            for (int i = 0; i < 3300; i++)
+                acl.Aces.Add(new CAccessControlEntry(SecurityDescriptorTypeEnum.Folder, "SRV01") { ACEType = ACETypeEnum.AccessAllowedAce, SID = everyone });
+            Assert.IsType<System.ComponentModel.Win32Exception>(Assert.Throws<TargetInvocationException>(() => BuildAndReadBack(acl, SecurityDescriptorTypeEnum.Folder)).InnerException);
+            object pFreed = typeof(CAccessControlList).GetMethod("get_pACL", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(acl, null);
+            Assert.True(pFreed is IntPtr ? (IntPtr)pFreed == IntPtr.Zero : Pointer.Unbox(pFreed) == null);
+        }
+
+        [Fact]
+        public unsafe void ObjectAceReadsOnlyTheGuidsItsFlagsMark()
+        {
+            // Allowed object ACE: header, mask, object flags 2 (inherited object type only), that GUID, then Everyone.
+            Guid inherited = Guid.NewGuid();
+            var bytes = new List<byte> { 5, 0, 40, 0 };
+            bytes.AddRange(BitConverter.GetBytes(0x10u));
+            bytes.AddRange(BitConverter.GetBytes(2u));
+            bytes.AddRange(inherited.ToByteArray());
+            bytes.AddRange(Sid(1, 0));
+            byte[] ace = bytes.ToArray();
+            fixed (byte* pAce = ace)
+            {
+                var entry = new CAccessControlEntry(pAce, SecurityDescriptorTypeEnum.Folder, "SRV01");
+                Assert.Equal(ACETypeEnum.AccessAllowedObjectAce, entry.ACEType);
+                Assert.Equal(Guid.Empty, entry.ObjectType);
+                Assert.Equal(inherited, entry.InheritedObjectType);
+                Assert.Equal("S-1-1-0", entry.SID.SidText);
+                Assert.Equal(5, ace[0]);
+            }
         }
     }
 }

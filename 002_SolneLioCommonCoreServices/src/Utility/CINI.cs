@@ -17,11 +17,11 @@ namespace SolneLio.Common.CoreServices.Utility {
 
     /// <summary>
     /// The file must exist when the object is built, else ERROR_FILE_NOT_FOUND is thrown; later
-    /// calls never check again.
+    /// calls never check again. A relative name is kept as the full path of the file found.
     /// </summary>
     public CINI(String iniFileName) {
       if (File.Exists(iniFileName)) 
-        m_szFileName = iniFileName;
+        m_szFileName = Path.GetFullPath(iniFileName);
       else 
         throw new Win32Exception(Win32API.ERROR_FILE_NOT_FOUND);
     }
