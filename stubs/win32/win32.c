@@ -1,5 +1,5 @@
 /*
- * Stand-in for the Windows API that the core services library (002_SolneLioCommonCoreServices)
+ * Stand-in for the Windows API that the core services library (SolneLioCommonCoreServices)
  * calls through NativeMethods: advapi32, netapi32, kernel32 and ws2_32 (the library's
  * SolneLioCommonCoreServices.dll.config maps those and mpr, secur32, shlwapi and winspool.drv to
  * libwin32stub.so, built from this file). It is not Windows. It serves one stand-in machine and its
