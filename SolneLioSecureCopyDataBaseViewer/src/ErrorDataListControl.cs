@@ -68,24 +68,19 @@ namespace SolneLio.SecureCopy.DataBaseViewer
 				// exception from CompareString is not caught.
 				DateTime fileModifydateX = DateTime.Parse(listviewX.SubItems[ColumnToSort].Text);
 				DateTime fileModifydateY = DateTime.Parse(listviewY.SubItems[ColumnToSort].Text);
-				int iComparisonResult = DateTime.Compare(fileModifydateX, fileModifydateY);
-
-				return iComparisonResult;
+				return DateTime.Compare(fileModifydateX, fileModifydateY);
 			}
 
 			public int CompareDecimal(ListViewItem listviewX, ListViewItem listviewY)
 			{
 				decimal decX = Decimal.Parse(listviewX.SubItems[ColumnToSort].Text);
 				decimal decY = Decimal.Parse(listviewY.SubItems[ColumnToSort].Text);
-				int iComparisonResult = Decimal.Compare(decX, decY);
-
-				return iComparisonResult;
+				return Decimal.Compare(decX, decY);
 			}
 
 			public int CompareString(ListViewItem listviewX, ListViewItem listviewY)
 			{
-				int iComparisonResult = ObjectCompare.Compare(listviewX.SubItems[ColumnToSort].Text, listviewY.SubItems[ColumnToSort].Text);
-				return iComparisonResult;
+				return ObjectCompare.Compare(listviewX.SubItems[ColumnToSort].Text, listviewY.SubItems[ColumnToSort].Text);
 			}
 
 			public int SortColumn

@@ -383,8 +383,7 @@ namespace SolneLio.SecureCopy.DataBaseViewer
                     lvLogging.SelectedIndices.Add(0);
                 }
 
-                string n = string.Format("Total items: {0}", totalItems);
-                lblTotalItems.Text = n;
+                lblTotalItems.Text = string.Format("Total items: {0}", totalItems);
 
                 tsbExport.Enabled = true;
             }
@@ -566,7 +565,7 @@ namespace SolneLio.SecureCopy.DataBaseViewer
             // This array must keep the column order of lvLogging (Date, Level, Logger, Status,
             // Source, Message). The clicked index is used to pick the field name sent as the sort
             // key.
-            string[] f = {
+            string[] fields = {
                 "Date",
                 "Level",
                 "Logger",
@@ -583,13 +582,13 @@ namespace SolneLio.SecureCopy.DataBaseViewer
             // The sort key is a sign followed by a field name. Clicking the same column again
             // flips the sign, so "+Source" becomes "-Source". Clicking a new column starts at "+",
             // and null means no sort is passed.
-            if (m_sLoggingSort != null && m_sLoggingSort.Substring(1) == f[e.Column])
+            if (m_sLoggingSort != null && m_sLoggingSort.Substring(1) == fields[e.Column])
             {
-                m_sLoggingSort = (m_sLoggingSort[0] == '-' ? "+" : "-") + f[e.Column];
+                m_sLoggingSort = (m_sLoggingSort[0] == '-' ? "+" : "-") + fields[e.Column];
             }
             else
             {
-                m_sLoggingSort = "+" + f[e.Column];
+                m_sLoggingSort = "+" + fields[e.Column];
             }
 
             LoadLogsViewerTab();
@@ -658,9 +657,7 @@ namespace SolneLio.SecureCopy.DataBaseViewer
 
         private string GetDatabaseFileName(string sDBName)
         {
-            string sFileName = Path.GetFileName(sDBName);
-
-            return sFileName;
+            return Path.GetFileName(sDBName);
         }
 
         #endregion Get Log Database Name
@@ -1193,13 +1190,13 @@ namespace SolneLio.SecureCopy.DataBaseViewer
             AddReportListItem("Job speed", m_RepData.JobSpeedText, 0);
             AddReportListItem("Number of errors", m_RepData.Errors.ToString(), 0);
             AddReportListItem("Number of files copied", m_RepData.FileCopied.ToString(), 0);
-            AddReportListItem("Total size of files copied", HelperUtilitySupport.GetReadableBytes((double)m_RepData.FileCopiedSize), 0);
+            AddReportListItem("Total size of files copied", HelperUtilitySupport.GetReadableBytes(m_RepData.FileCopiedSize), 0);
             // This is computed the same way as the dashboard's average, with the same zero guard.
             AddReportListItem("Average file size copied", HelperUtilitySupport.GetReadableBytes(m_RepData.FileCopied == 0 ? 0 : Math.Sqrt(m_RepData.FileCopiedSize2 / m_RepData.FileCopied)), 0);
             AddReportListItem("Number of files skipped", m_RepData.FileSkipped.ToString(), 0);
-            AddReportListItem("Total size of files skipped", HelperUtilitySupport.GetReadableBytes((double)m_RepData.FileSkippedSize), 0);
+            AddReportListItem("Total size of files skipped", HelperUtilitySupport.GetReadableBytes(m_RepData.FileSkippedSize), 0);
             AddReportListItem("Number of files purged", m_RepData.FilePurged.ToString(), 0);
-            AddReportListItem("Total size of files purged", HelperUtilitySupport.GetReadableBytes((double)m_RepData.FilePurgedSize), 0);
+            AddReportListItem("Total size of files purged", HelperUtilitySupport.GetReadableBytes(m_RepData.FilePurgedSize), 0);
             AddReportListItem("Number of folders skipped", m_RepData.FolderSkipped.ToString(), 0);
             AddReportListItem("Number of folders purged", m_RepData.FolderPurged.ToString(), 0);
             AddReportListItem("Number of shares migrated", m_RepData.ShareMigrated.ToString(), 0);
@@ -1216,7 +1213,7 @@ namespace SolneLio.SecureCopy.DataBaseViewer
 
                 foreach (KeyValuePair<string, ExtensionData> entry in m_RepData.Extensions)
                 {
-                    AddReportListItem(entry.Key + " (" + entry.Value.nCopiedCount + ")", HelperUtilitySupport.GetReadableBytes((double)entry.Value.nCopiedSize) + " copied", 1);
+                    AddReportListItem(entry.Key + " (" + entry.Value.nCopiedCount + ")", HelperUtilitySupport.GetReadableBytes(entry.Value.nCopiedSize) + " copied", 1);
                 }
             }
 
@@ -1606,8 +1603,7 @@ namespace SolneLio.SecureCopy.DataBaseViewer
             string s = new string(' ', tab * 4) + name;
             Infragistics.Win.UltraWinListView.UltraListViewItem i = ulvReports.Items.Add(null, s);
             // SubItems[0] is the "Value" column defined in the designer.
-            Infragistics.Win.UltraWinListView.UltraListViewSubItem x = i.SubItems[0];
-            x.Value = value;
+            i.SubItems[0].Value = value;
         }
 
         private StatTypesColumnSorter m_lvStatTypesColumnSorter = new StatTypesColumnSorter();

@@ -7,15 +7,15 @@ namespace SolneLio.SecureCopy.DataBaseViewer
     public partial class OdometerControl : UserControl
     {
         /// <summary>
-        /// Needle angles in degrees, paired by index with m_nn; both tables must keep the same
+        /// Needle angles in degrees, paired by index with m_scaleValues; both tables must keep the same
         /// length and rise in order.
         /// </summary>
-        private static double[] m_aa = { 151, 180, 210, 240, 270, 300, 330, 360, 390 };
+        private static double[] m_angles = { 151, 180, 210, 240, 270, 300, 330, 360, 390 };
         /// <summary>
         /// Gauge values at each angle; the uneven steps give the non-linear scale, with 0 to 5
         /// taking half the sweep.
         /// </summary>
-        private static double[] m_nn = { 0, 0.5, 1, 3, 5, 10, 20, 30, 50 };
+        private static double[] m_scaleValues = { 0, 0.5, 1, 3, 5, 10, 20, 30, 50 };
 
         private double m_value;
         private float m_pointerAngle;
@@ -32,14 +32,14 @@ namespace SolneLio.SecureCopy.DataBaseViewer
                 if (m_value < 0) { m_value = 0; }
                 if (m_value > 50) { m_value = 50; }
 
-                double angleInDegrees = m_aa[0];
+                double angleInDegrees = m_angles[0];
 
                 // Eight segments between nine breakpoints; i + 1 reaches the last entry.
                 for (int i = 0; i < 8; i++)
                 {
-                    double n1 = m_nn[i];
+                    double n1 = m_scaleValues[i];
                     double n2 = m_value;
-                    double n3 = m_nn[i + 1];
+                    double n3 = m_scaleValues[i + 1];
 
                     // A value on a breakpoint matches the lower segment first; both give the same
                     // angle.
@@ -48,8 +48,8 @@ namespace SolneLio.SecureCopy.DataBaseViewer
                         // Example: value 4 in segment 3..5 gives x = 50, then 270 + 30 * 50 / 100
                         // = 285 degrees.
                         double x = ((n2 - n1) * 100) / (n3 - n1);
-                        double angle1 = m_aa[i];
-                        double angle2 = m_aa[i + 1];
+                        double angle1 = m_angles[i];
+                        double angle2 = m_angles[i + 1];
                         angleInDegrees = ((angle2 - angle1) * x / 100) + angle1;
 
                         break;

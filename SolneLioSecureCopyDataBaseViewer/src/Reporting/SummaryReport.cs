@@ -29,12 +29,12 @@ namespace SolneLio.SecureCopy.Reporting
             AddRow(oTable, "Job speed", oData.JobSpeedText, 0);
             AddRow(oTable, "Number of errors", oData.Errors.ToString(), 0);
             AddRow(oTable, "Number of files copied", oData.FileCopied.ToString(), 0);
-            AddRow(oTable, "Total size of files copied", HelperUtilitySupport.GetReadableBytes((double)oData.FileCopiedSize), 0);
+            AddRow(oTable, "Total size of files copied", HelperUtilitySupport.GetReadableBytes(oData.FileCopiedSize), 0);
             AddRow(oTable, "Average file size copied", HelperUtilitySupport.GetReadableBytes(oData.FileCopied == 0 ? 0 : Math.Sqrt(oData.FileCopiedSize2 / oData.FileCopied)), 0);
             AddRow(oTable, "Number of files skipped", oData.FileSkipped.ToString(), 0);
-            AddRow(oTable, "Total size of files skipped", HelperUtilitySupport.GetReadableBytes((double)oData.FileSkippedSize), 0);
+            AddRow(oTable, "Total size of files skipped", HelperUtilitySupport.GetReadableBytes(oData.FileSkippedSize), 0);
             AddRow(oTable, "Number of files purged", oData.FilePurged.ToString(), 0);
-            AddRow(oTable, "Total size of files purged", HelperUtilitySupport.GetReadableBytes((double)oData.FilePurgedSize), 0);
+            AddRow(oTable, "Total size of files purged", HelperUtilitySupport.GetReadableBytes(oData.FilePurgedSize), 0);
             AddRow(oTable, "Number of folders skipped", oData.FolderSkipped.ToString(), 0);
             AddRow(oTable, "Number of folders purged", oData.FolderPurged.ToString(), 0);
             AddRow(oTable, "Number of shares migrated", oData.ShareMigrated.ToString(), 0);
@@ -49,7 +49,7 @@ namespace SolneLio.SecureCopy.Reporting
                 AddRow(oTable, "Summary of file types:", "", 0);
                 foreach (KeyValuePair<string, ExtensionData> entry in oData.Extensions)
                 {
-                    AddRow(oTable, entry.Key + " (" + entry.Value.nCopiedCount + ")", HelperUtilitySupport.GetReadableBytes((double)entry.Value.nCopiedSize) + " copied", 1);
+                    AddRow(oTable, entry.Key + " (" + entry.Value.nCopiedCount + ")", HelperUtilitySupport.GetReadableBytes(entry.Value.nCopiedSize) + " copied", 1);
                 }
             }
 
