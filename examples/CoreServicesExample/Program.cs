@@ -33,7 +33,7 @@ namespace SolneLio.Examples
 				Console.WriteLine("Domain user {0}: {1} ({2})", user.AccountDisplayName, user.FullName, user.Comment);
 
 			CAccessControlList acl = new CAccessControlList(ACLTypeEnum.DACL);
-			acl.Aces.Add(new CAccessControlEntry(SecurityDescriptorTypeEnum.Folder, ComputerName) { ACEType = ACETypeEnum.AccessAllowedAce, AccessMask = 0x1F01FF, SID = CSecurityIdentifier.GetSidFromAccountName("Administrators", ComputerName) });
+			acl.Aces.Add(new CAccessControlEntry(SecurityDescriptorTypeEnum.Folder, ComputerName) { ACEType = ACETypeEnum.AccessAllowedAce, AccessMask = (uint)FolderAccessEnum.FullControl, SID = CSecurityIdentifier.GetSidFromAccountName("Administrators", ComputerName) });
 			acl.Aces.Add(new CAccessControlEntry(SecurityDescriptorTypeEnum.Folder, ComputerName) { ACEType = ACETypeEnum.AccessAllowedAce, ACEFlags = ACEFlagsEnum.ContainerInheritAce | ACEFlagsEnum.ObjectInheritAce, AccessMask = 0x1200A9, SID = sid });
 			foreach (CAccessControlEntry ace in acl.Aces)
 				Console.WriteLine("ACE {0} {1}: {2}, {3}", ace.ACEType, ace.SID.AccountDisplayName, ace.SimplifiedPermissionsString, ace.InheritanceString);
