@@ -146,7 +146,7 @@ namespace SolneLio.Common.CoreServices
 				{
 					result = 1;
 				}
-				return (byte)result != 0;
+				return result != 0;
 			}
 		}
 
@@ -820,9 +820,9 @@ namespace SolneLio.Common.CoreServices
 			m_pACE = null;
 		}
 
-		protected virtual unsafe void Dispose(bool t)
+		protected virtual unsafe void Dispose(bool disposing)
 		{
-			if (t)
+			if (disposing)
 			{
 				NativeMethods.API_LocalFree(m_pACE);
 				m_pACE = null;
@@ -831,7 +831,7 @@ namespace SolneLio.Common.CoreServices
 
 		public void Dispose()
 		{
-			Dispose(t: true);
+			Dispose(disposing: true);
 			GC.SuppressFinalize(this);
 		}
 	}

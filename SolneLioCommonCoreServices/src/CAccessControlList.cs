@@ -107,7 +107,6 @@ namespace SolneLio.Common.CoreServices
 		/// </summary>
 		internal unsafe _ACL* AllocateACL()
 		{
-			bool inherited = true;
 			uint aclSize = CalculateACLSize();
 			FreeACL();
 			void* buffer = NativeMethods.API_LocalAlloc(64u, aclSize);
@@ -154,7 +153,7 @@ namespace SolneLio.Common.CoreServices
 				do
 				{
 					CAccessControlEntry inheritedEntry = m_lstAces[index];
-					if (inheritedEntry.IsInherited == inherited)
+					if (inheritedEntry.IsInherited)
 					{
 						void* ace = inheritedEntry.AllocateACE();
 						uint aceSize = inheritedEntry.CalculateACESize();
@@ -208,9 +207,9 @@ namespace SolneLio.Common.CoreServices
 			return size;
 		}
 
-		protected virtual void Dispose(bool t)
+		protected virtual void Dispose(bool disposing)
 		{
-			if (t)
+			if (disposing)
 			{
 				FreeACL();
 			}
@@ -218,7 +217,7 @@ namespace SolneLio.Common.CoreServices
 
 		public void Dispose()
 		{
-			Dispose(t: true);
+			Dispose(disposing: true);
 			GC.SuppressFinalize(this);
 		}
 	}

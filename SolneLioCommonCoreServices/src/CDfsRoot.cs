@@ -91,7 +91,7 @@ namespace SolneLio.Common.CoreServices
         /// <summary>
         /// Releases nothing, so Dispose only suppresses finalization.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool t)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
         }
 

@@ -54,9 +54,9 @@ namespace SolneLio.Common.CoreServices
                 this.m_szShareName = value;
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool t)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (t)
+            if (disposing)
             {
                 this.Cleanup();
             }

@@ -722,9 +722,9 @@ namespace SolneLio.Common.CoreServices
             }
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool t)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (t)
+            if (disposing)
             {
                 this.Cleanup();
             }

@@ -24,9 +24,9 @@ namespace SolneLio.Common.CoreServices
             FreeLibrary(m_hLibrary);
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool t)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (t)
+            if (disposing)
             {
                 this.Cleanup();
             }

@@ -421,11 +421,10 @@ namespace SolneLio.Common.CoreServices {
                 m_SidUse = SidType;
 
             // now see if we already have this guy in the cache
-            string localSidText = m_szSidText;
 
             // m_SidCache may still be null here. The null-conditional turns that case into a miss
             // instead of an exception.
-            CSecurityIdentifier cachedSID = m_SidCache?[localSidText] as CSecurityIdentifier;
+            CSecurityIdentifier cachedSID = m_SidCache?[m_szSidText] as CSecurityIdentifier;
 
 
             if (cachedSID == null)
@@ -501,7 +500,7 @@ namespace SolneLio.Common.CoreServices {
             // The revision is always written as "1" rather than read from the SID.
             sidBuffer.Append("S-");
 
-            sidBuffer.Append("1".ToString());
+            sidBuffer.Append("1");
             sidBuffer.Append("-");
 
             // When the top two of the six big-endian authority bytes are zero, the low four are
@@ -532,7 +531,7 @@ namespace SolneLio.Common.CoreServices {
             if (dwLoop < dwSubAuthorities) {
                 do {
                     sidBuffer.Append("-");
-                    dwSubAuthority = *(uint*) NativeMethods.API_GetSidSubAuthority(pSid, dwLoop);
+                    dwSubAuthority = *NativeMethods.API_GetSidSubAuthority(pSid, dwLoop);
                     sidBuffer.Append(dwSubAuthority.ToString());
                     dwLoop++;
                 } while (dwLoop < dwSubAuthorities);

@@ -107,7 +107,7 @@ internal static unsafe class NativeMethods
     /// don't fit the current code page cannot be passed through this import.
     /// </summary>
     [DllImport("kernel32.dll", EntryPoint = "CreateFileA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
-    public static extern void* API_CreateFileA([MarshalAs(UnmanagedType.LPStr)] string lpFileName, uint dwDesiredMode, uint dwShareMode, _SECURITY_ATTRIBUTES* lpSecurityAttributes, uint dwCreationDisposition, uint dwFlagsAndAttributes, void* hTemplateFile);
+    public static extern void* API_CreateFileA([MarshalAs(UnmanagedType.LPStr)] string lpFileName, uint dwDesiredAccess, uint dwShareMode, _SECURITY_ATTRIBUTES* lpSecurityAttributes, uint dwCreationDisposition, uint dwFlagsAndAttributes, void* hTemplateFile);
 
     [DllImport("netapi32.dll", EntryPoint = "NetDfsGetInfo", ExactSpelling = true, CharSet = CharSet.Unicode)]
     public static extern uint API_NetDfsGetInfo([MarshalAs(UnmanagedType.LPWStr)] string DfsEntryPath, [MarshalAs(UnmanagedType.LPWStr)] string ServerName, [MarshalAs(UnmanagedType.LPWStr)] string ShareName, uint Level, byte** Buffer);
@@ -245,7 +245,7 @@ internal static unsafe class NativeMethods
     /// which of owner, group, DACL and SACL are applied; the others are ignored.
     /// </summary>
     [DllImport("advapi32.dll", EntryPoint = "SetNamedSecurityInfoW", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
-    public static extern uint API_SetNamedSecurityInfo([MarshalAs(UnmanagedType.LPTStr)] string lpObjectName, _SE_OBJECT_TYPE ObjectType, uint SecurityInformation, void* ppsidOwner, void* ppsidGroup, _ACL* ppDacl, _ACL* ppSacl);
+    public static extern uint API_SetNamedSecurityInfo([MarshalAs(UnmanagedType.LPTStr)] string lpObjectName, _SE_OBJECT_TYPE ObjectType, uint SecurityInformation, void* psidOwner, void* psidGroup, _ACL* pDacl, _ACL* pSacl);
 
     [DllImport("advapi32.dll", EntryPoint = "SetFileSecurityW", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
     public static extern bool API_SetFileSecurity([MarshalAs(UnmanagedType.LPTStr)] string lpFileName, uint SecurityInformation, void* pSecurityDescriptor);
@@ -269,7 +269,7 @@ internal static unsafe class NativeMethods
     /// On failure this returns INVALID_HANDLE_VALUE, which is (void*)-1, not null.
     /// </summary>
     [DllImport("kernel32.dll", EntryPoint = "CreateFileW", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
-    public static extern void* API_CreateFile([MarshalAs(UnmanagedType.LPTStr)] string lpFileName, uint dwDesiredMode, uint dwShareMode, _SECURITY_ATTRIBUTES* lpSecurityAttributes, uint dwCreationDisposition, uint dwFlagsAndAttributes, void* hTemplateFile);
+    public static extern void* API_CreateFile([MarshalAs(UnmanagedType.LPTStr)] string lpFileName, uint dwDesiredAccess, uint dwShareMode, _SECURITY_ATTRIBUTES* lpSecurityAttributes, uint dwCreationDisposition, uint dwFlagsAndAttributes, void* hTemplateFile);
 
     /// <summary>
     /// Call first with nLength zero to learn the required size in bytes, then allocate and call

@@ -6,7 +6,7 @@ namespace SolneLio.Common.CoreServices {
   /// </summary>
   [FlagsAttribute]
   public enum PolicyAuditEventTypeEnum : uint {
-    Unchanged = (uint)Win32API.POLICY_AUDIT_EVENT_UNCHANGED,
+    Unchanged = Win32API.POLICY_AUDIT_EVENT_UNCHANGED,
     Success = Win32API.POLICY_AUDIT_EVENT_SUCCESS,
     Failure = Win32API.POLICY_AUDIT_EVENT_FAILURE,
     None = Win32API.POLICY_AUDIT_EVENT_NONE 

@@ -7,7 +7,7 @@ namespace SolneLio.Common.CoreServices {
   /// </summary>
   [FlagsAttribute]
   public enum ServiceAccessEnum : uint {
-    NotDefined = (uint)0,
+    NotDefined = 0,
     AllAccess = Win32API.SERVICE_ALL_ACCESS,
     ChangeConfig = Win32API.SERVICE_CHANGE_CONFIG,
     EnumerateDependents = Win32API.SERVICE_ENUMERATE_DEPENDENTS,
