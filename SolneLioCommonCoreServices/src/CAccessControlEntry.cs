@@ -331,39 +331,39 @@ namespace SolneLio.Common.CoreServices
 				{
 				case SecurityDescriptorTypeEnum.Folder:
 				case SecurityDescriptorTypeEnum.Share:
-					if ((m_AccessMask & 1) == 1)
+					if ((m_AccessMask & Win32API.FILE_LIST_DIRECTORY) == Win32API.FILE_LIST_DIRECTORY)
 					{
 						result += "Lf";
 					}
-					if ((m_AccessMask & 0x80) == 128)
+					if ((m_AccessMask & Win32API.FILE_READ_ATTRIBUTES) == Win32API.FILE_READ_ATTRIBUTES)
 					{
 						result += "Ra";
 					}
-					if ((m_AccessMask & 8) == 8)
+					if ((m_AccessMask & Win32API.FILE_READ_EA) == Win32API.FILE_READ_EA)
 					{
 						result += "Rx";
 					}
-					if ((m_AccessMask & 4) == 4)
+					if ((m_AccessMask & Win32API.FILE_ADD_SUBDIRECTORY) == Win32API.FILE_ADD_SUBDIRECTORY)
 					{
 						result += "Cs";
 					}
-					if ((m_AccessMask & 2) == 2)
+					if ((m_AccessMask & Win32API.FILE_ADD_FILE) == Win32API.FILE_ADD_FILE)
 					{
 						result += "Cf";
 					}
-					if ((m_AccessMask & 0x100) == 256)
+					if ((m_AccessMask & Win32API.FILE_WRITE_ATTRIBUTES) == Win32API.FILE_WRITE_ATTRIBUTES)
 					{
 						result += "Wa";
 					}
-					if ((m_AccessMask & 0x10) == 16)
+					if ((m_AccessMask & Win32API.FILE_WRITE_EA) == Win32API.FILE_WRITE_EA)
 					{
 						result += "Wx";
 					}
-					if ((m_AccessMask & 0x20) == 32)
+					if ((m_AccessMask & Win32API.FILE_TRAVERSE) == Win32API.FILE_TRAVERSE)
 					{
 						result += "Tf";
 					}
-					if ((m_AccessMask & 0x40) == 64)
+					if ((m_AccessMask & Win32API.FILE_DELETE_CHILD) == Win32API.FILE_DELETE_CHILD)
 					{
 						result += "Ds";
 					}
@@ -382,22 +382,22 @@ namespace SolneLio.Common.CoreServices
 					}
 					else
 					{
-						if ((m_AccessMask & 0x10) == 16)
+						if ((m_AccessMask & 0x10) == 0x10)
 						{
 							result += "Md";
 						}
 					}
 					break;
 				case SecurityDescriptorTypeEnum.Registry:
-					if ((m_AccessMask & 0x20019) == 131097)
+					if ((m_AccessMask & 0x20019) == 0x20019)
 					{
 						result += "Rd";
 					}
-					if ((m_AccessMask & 0x20006) == 131078)
+					if ((m_AccessMask & 0x20006) == 0x20006)
 					{
 						result += "Wd";
 					}
-					if ((m_AccessMask & 0x20019) == 131097)
+					if ((m_AccessMask & 0x20019) == 0x20019)
 					{
 						result += "Ex";
 					}
@@ -417,84 +417,84 @@ namespace SolneLio.Common.CoreServices
 					{
 						result += "Es";
 					}
-					if ((m_AccessMask & 0x10) == 16)
+					if ((m_AccessMask & 0x10) == 0x10)
 					{
 						result += "No";
 					}
-					if ((m_AccessMask & 0x20) == 32)
+					if ((m_AccessMask & 0x20) == 0x20)
 					{
 						result += "Cl";
 					}
 					break;
 				case SecurityDescriptorTypeEnum.Service:
-					if ((m_AccessMask & 1) == 1)
+					if ((m_AccessMask & Win32API.SERVICE_QUERY_CONFIG) == Win32API.SERVICE_QUERY_CONFIG)
 					{
 						result += "Qc";
 					}
-					if ((m_AccessMask & 2) == 2)
+					if ((m_AccessMask & Win32API.SERVICE_CHANGE_CONFIG) == Win32API.SERVICE_CHANGE_CONFIG)
 					{
 						result += "Cc";
 					}
-					if ((m_AccessMask & 4) == 4)
+					if ((m_AccessMask & Win32API.SERVICE_QUERY_STATUS) == Win32API.SERVICE_QUERY_STATUS)
 					{
 						result += "Qs";
 					}
-					if ((m_AccessMask & 8) == 8)
+					if ((m_AccessMask & Win32API.SERVICE_ENUMERATE_DEPENDENTS) == Win32API.SERVICE_ENUMERATE_DEPENDENTS)
 					{
 						result += "Ed";
 					}
-					if ((m_AccessMask & 0x10) == 16)
+					if ((m_AccessMask & Win32API.SERVICE_START) == Win32API.SERVICE_START)
 					{
 						result += "Sa";
 					}
-					if ((m_AccessMask & 0x20) == 32)
+					if ((m_AccessMask & Win32API.SERVICE_STOP) == Win32API.SERVICE_STOP)
 					{
 						result += "So";
 					}
-					if ((m_AccessMask & 0x40) == 64)
+					if ((m_AccessMask & Win32API.SERVICE_PAUSE_CONTINUE) == Win32API.SERVICE_PAUSE_CONTINUE)
 					{
 						result += "Pc";
 					}
-					if ((m_AccessMask & 0x80) == 128)
+					if ((m_AccessMask & Win32API.SERVICE_INTERROGATE) == Win32API.SERVICE_INTERROGATE)
 					{
 						result += "In";
 					}
-					if ((m_AccessMask & 0x100) == 256)
+					if ((m_AccessMask & Win32API.SERVICE_USER_DEFINED_CONTROL) == Win32API.SERVICE_USER_DEFINED_CONTROL)
 					{
 						result += "Ud";
 					}
 					break;
 				case SecurityDescriptorTypeEnum.File:
 				default:
-					if ((m_AccessMask & 1) == 1)
+					if ((m_AccessMask & Win32API.FILE_READ_DATA) == Win32API.FILE_READ_DATA)
 					{
 						result += "Rd";
 					}
-					if ((m_AccessMask & 0x80) == 128)
+					if ((m_AccessMask & Win32API.FILE_READ_ATTRIBUTES) == Win32API.FILE_READ_ATTRIBUTES)
 					{
 						result += "Ra";
 					}
-					if ((m_AccessMask & 8) == 8)
+					if ((m_AccessMask & Win32API.FILE_READ_EA) == Win32API.FILE_READ_EA)
 					{
 						result += "Rx";
 					}
-					if ((m_AccessMask & 2) == 2)
+					if ((m_AccessMask & Win32API.FILE_WRITE_DATA) == Win32API.FILE_WRITE_DATA)
 					{
 						result += "Wd";
 					}
-					if ((m_AccessMask & 4) == 4)
+					if ((m_AccessMask & Win32API.FILE_APPEND_DATA) == Win32API.FILE_APPEND_DATA)
 					{
 						result += "Ad";
 					}
-					if ((m_AccessMask & 0x100) == 256)
+					if ((m_AccessMask & Win32API.FILE_WRITE_ATTRIBUTES) == Win32API.FILE_WRITE_ATTRIBUTES)
 					{
 						result += "Wa";
 					}
-					if ((m_AccessMask & 0x10) == 16)
+					if ((m_AccessMask & Win32API.FILE_WRITE_EA) == Win32API.FILE_WRITE_EA)
 					{
 						result += "Wx";
 					}
-					if ((m_AccessMask & 0x20) == 32)
+					if ((m_AccessMask & Win32API.FILE_EXECUTE) == Win32API.FILE_EXECUTE)
 					{
 						result += "Ex";
 					}
@@ -503,19 +503,19 @@ namespace SolneLio.Common.CoreServices
 				// The four bits in 0xF0000 are appended for every type except Service.
 				if (m_eSDType != SecurityDescriptorTypeEnum.Service)
 				{
-					if ((m_AccessMask & 0x20000) == 131072)
+					if ((m_AccessMask & Win32API.READ_CONTROL) == Win32API.READ_CONTROL)
 					{
 						result += "Rp";
 					}
-					if ((m_AccessMask & 0x40000) == 262144)
+					if ((m_AccessMask & Win32API.WRITE_DAC) == Win32API.WRITE_DAC)
 					{
 						result += "Wp";
 					}
-					if ((m_AccessMask & 0x10000) == 65536)
+					if ((m_AccessMask & Win32API.DELETE) == Win32API.DELETE)
 					{
 						result += "De";
 					}
-					if ((m_AccessMask & 0x80000) == 524288)
+					if ((m_AccessMask & Win32API.WRITE_OWNER) == Win32API.WRITE_OWNER)
 					{
 						result += "To";
 					}
