@@ -117,8 +117,7 @@ namespace SolneLio.Common.CoreServices {
       get {
         if (null == m_szDomainName || 0 == m_szDomainName.Length) {
           if (null != m_szComputerName && "" != m_szComputerName) {
-            CComputer computer = new CComputer(m_szComputerName);
-            m_szDomainName = computer.DomainName;
+            m_szDomainName = new CComputer(m_szComputerName).DomainName;
           }
         }
         return m_szDomainName;
@@ -178,7 +177,7 @@ namespace SolneLio.Common.CoreServices {
         return m_eCurrentState;
       }
       set {
-        m_eCurrentState = (ServiceStateEnum)value;
+        m_eCurrentState = value;
       }
     }
 
@@ -188,7 +187,7 @@ namespace SolneLio.Common.CoreServices {
         return m_eControlsAccepted;
       }
       set {
-        m_eControlsAccepted = (ServiceAcceptEnum)value;
+        m_eControlsAccepted = value;
       }
     }
 
@@ -241,7 +240,7 @@ namespace SolneLio.Common.CoreServices {
         return m_eErrorControl;
       }
       set {
-        m_eErrorControl = (ServiceErrorControlEnum)value;
+        m_eErrorControl = value;
         m_bErrorControlChanged = true;
       }
     }
@@ -254,7 +253,7 @@ namespace SolneLio.Common.CoreServices {
         return m_eStartType;
       }
       set {
-        m_eStartType = (ServiceStartTypeEnum)value;
+        m_eStartType = value;
         m_bStartTypeChanged = true;
       }
     }
@@ -397,7 +396,7 @@ namespace SolneLio.Common.CoreServices {
         // 256 is the InteractiveProcess bit. The flag is set only when it was clear, so repeated
         // sets mark no change.
         if (value) {
-          uint iFlag = 256;
+          uint iFlag = Win32API.SERVICE_INTERACTIVE_PROCESS;
           if (0 == (m_eServiceType & (ServiceTypeEnum)iFlag)) {
             m_eServiceType = (ServiceTypeEnum)((uint)m_eServiceType | iFlag);
             m_bServiceTypeChanged = true;
@@ -407,7 +406,7 @@ namespace SolneLio.Common.CoreServices {
           if ((m_eServiceType | ServiceTypeEnum.InteractiveProcess) == m_eServiceType) {
             // Subtracting 256 clears only that bit, because the check above guarantees the bit is
             // set.
-            m_eServiceType = (ServiceTypeEnum)((uint)m_eServiceType - 256);
+            m_eServiceType = (ServiceTypeEnum)((uint)m_eServiceType - Win32API.SERVICE_INTERACTIVE_PROCESS);
             m_bServiceTypeChanged = true;
           }
         }
@@ -679,7 +678,7 @@ namespace SolneLio.Common.CoreServices {
       }
 
       //  Get a handle on the service, we need SERVICE_CHANGE_CONFIG rights to change the account
-      SC_HANDLE__* lpHandle = NativeMethods.API_OpenService(sc_objSCM, m_szServiceName, 2);
+      SC_HANDLE__* lpHandle = NativeMethods.API_OpenService(sc_objSCM, m_szServiceName, (uint)ServiceAccessEnum.ChangeConfig);
       if (null == lpHandle) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
         NativeMethods.API_CloseServiceHandle(sc_objSCM);
@@ -688,8 +687,8 @@ namespace SolneLio.Common.CoreServices {
 
       //  Lock the database, we don't want to allow any changes to the service control manager while we
       //  are making our updates.
-      void* pointer = NativeMethods.API_LockServiceDatabase(sc_objSCM);
-      if (null == pointer) {
+      void* pLock = NativeMethods.API_LockServiceDatabase(sc_objSCM);
+      if (null == pLock) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
         NativeMethods.API_CloseServiceHandle(lpHandle);
         NativeMethods.API_CloseServiceHandle(sc_objSCM);
@@ -706,14 +705,14 @@ namespace SolneLio.Common.CoreServices {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
         // Cleanup runs in reverse order of acquisition: unlock the database, then close the
         // service handle, then close the manager handle.
-        NativeMethods.API_UnlockServiceDatabase(pointer);
+        NativeMethods.API_UnlockServiceDatabase(pLock);
         NativeMethods.API_CloseServiceHandle(lpHandle);
         NativeMethods.API_CloseServiceHandle(sc_objSCM);
         throw e;
       }
 
       //  We are done with the database so unlock it so other services can access it
-      NativeMethods.API_UnlockServiceDatabase(pointer);
+      NativeMethods.API_UnlockServiceDatabase(pLock);
 
       //  Close all the open service handles
       NativeMethods.API_CloseServiceHandle(lpHandle);
@@ -733,7 +732,7 @@ namespace SolneLio.Common.CoreServices {
 
       //  Get a handle on the service, we need SERVICE_CHANGE_CONFIG rights
       //  to be able to set the start type
-      SC_HANDLE__* lpHandle = NativeMethods.API_OpenService(sc_objSCM, m_szServiceName, 2);
+      SC_HANDLE__* lpHandle = NativeMethods.API_OpenService(sc_objSCM, m_szServiceName, (uint)ServiceAccessEnum.ChangeConfig);
       if (null == lpHandle) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
         NativeMethods.API_CloseServiceHandle(sc_objSCM);
@@ -742,8 +741,8 @@ namespace SolneLio.Common.CoreServices {
 
       //  Lock the database, we don't want to allow any changes to the service control manager while we
       //  are making our updates.
-      void* pointer = NativeMethods.API_LockServiceDatabase(sc_objSCM);
-      if (null == pointer) {
+      void* pLock = NativeMethods.API_LockServiceDatabase(sc_objSCM);
+      if (null == pLock) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
         NativeMethods.API_CloseServiceHandle(lpHandle);
         NativeMethods.API_CloseServiceHandle(sc_objSCM);
@@ -754,14 +753,14 @@ namespace SolneLio.Common.CoreServices {
       //  only the start type is changed
       if (!NativeMethods.API_ChangeServiceConfig(lpHandle, uint.MaxValue, (uint)startupType, uint.MaxValue, null, null, null, null, null, null, null)) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
-        NativeMethods.API_UnlockServiceDatabase(pointer);
+        NativeMethods.API_UnlockServiceDatabase(pLock);
         NativeMethods.API_CloseServiceHandle(lpHandle);
         NativeMethods.API_CloseServiceHandle(sc_objSCM);
         throw e;
       }
 
       //  We are done with the database so unlock it so other services can access it
-      NativeMethods.API_UnlockServiceDatabase(pointer);
+      NativeMethods.API_UnlockServiceDatabase(pLock);
 
       //  Close all the open service handles
       NativeMethods.API_CloseServiceHandle(lpHandle);
@@ -789,7 +788,7 @@ namespace SolneLio.Common.CoreServices {
       }
 
       //  Get a handle on the service
-      SC_HANDLE__* lpHandle = NativeMethods.API_OpenService(sc_objSCM, m_szServiceName, 65536);
+      SC_HANDLE__* lpHandle = NativeMethods.API_OpenService(sc_objSCM, m_szServiceName, Win32API.DELETE);
       if (null == lpHandle) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
         NativeMethods.API_CloseServiceHandle(sc_objSCM);
@@ -798,8 +797,8 @@ namespace SolneLio.Common.CoreServices {
 
       //  Lock the database, we don't want to allow any changes to the service control manager while we
       //  are removing an entry.
-      void* pointer = NativeMethods.API_LockServiceDatabase(sc_objSCM);
-      if (null == pointer) {
+      void* pLock = NativeMethods.API_LockServiceDatabase(sc_objSCM);
+      if (null == pLock) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
         NativeMethods.API_CloseServiceHandle(lpHandle);
         NativeMethods.API_CloseServiceHandle(sc_objSCM);
@@ -809,14 +808,14 @@ namespace SolneLio.Common.CoreServices {
       //  Delete the service
       if (0 == NativeMethods.API_DeleteService(lpHandle)) {
         Win32Exception e = new Win32Exception(Marshal.GetLastWin32Error());
-        NativeMethods.API_UnlockServiceDatabase(pointer);
+        NativeMethods.API_UnlockServiceDatabase(pLock);
         NativeMethods.API_CloseServiceHandle(lpHandle);
         NativeMethods.API_CloseServiceHandle(sc_objSCM);
         throw e;
       }
 
       //  We are done with the database so unlock it so other services can access it
-      NativeMethods.API_UnlockServiceDatabase(pointer);
+      NativeMethods.API_UnlockServiceDatabase(pLock);
 
       //  Close all the open service handles
       NativeMethods.API_CloseServiceHandle(lpHandle);
@@ -937,11 +936,9 @@ namespace SolneLio.Common.CoreServices {
     internal unsafe void Fill(void* pData, int index) {
       IntPtr pEntries = (IntPtr)pData;
 
-      IntPtr baseDataLpServicename = (IntPtr)Marshal.ReadInt32(pEntries, 36 * index + 0);
-      this.m_szServiceName = Marshal.PtrToStringUni(baseDataLpServicename);
+      this.m_szServiceName = Marshal.PtrToStringUni((IntPtr)Marshal.ReadInt32(pEntries, 36 * index + 0));
 
-      IntPtr baseDataLpDisplayname = (IntPtr)Marshal.ReadInt32(pEntries, 36 * index + 4);
-      this.m_szDisplayName = Marshal.PtrToStringUni(baseDataLpDisplayname);
+      this.m_szDisplayName = Marshal.PtrToStringUni((IntPtr)Marshal.ReadInt32(pEntries, 36 * index + 4));
 
       //  Convert the results from an unsigned long to our type
       this.m_eCurrentState = (ServiceStateEnum)Marshal.ReadInt32(pEntries, 36 * index + 12);
@@ -984,9 +981,9 @@ namespace SolneLio.Common.CoreServices {
       while (bSuccess) {
         //  Stopped and stop pending services are left alone, all others are interrogated
         switch (*(uint*)((byte*)ServiceStatus + 4)) {
-          case 1: break;     // Service is stopped
-          case 3: break;     // Service is stopping
-          default: bSuccess = NativeMethods.API_ControlService(hService, 4, ServiceStatus); break;
+          case Win32API.SERVICE_STOPPED: break;     // Service is stopped
+          case Win32API.SERVICE_STOP_PENDING: break;     // Service is stopping
+          default: bSuccess = NativeMethods.API_ControlService(hService, Win32API.SERVICE_CONTROL_INTERROGATE, ServiceStatus); break;
         }
 
         if (!bSuccess) {
@@ -1006,14 +1003,14 @@ namespace SolneLio.Common.CoreServices {
         // A wait hint of 0 gives Sleep(0), which only yields, so the loop polls quickly. The
         // 1-second cap keeps a large hint, e.g. 30000, from overshooting the deadline by more than
         // about a second.
-        uint baseWaitHint = *(uint*)((byte*)ServiceStatus + 24);
+        uint uiWaitHint = *(uint*)((byte*)ServiceStatus + 24);
 
         //  Sleep for the wait hint, but never longer than 1 second
-        if (baseWaitHint > 1000) {
+        if (uiWaitHint > 1000) {
           NativeMethods.API_Sleep(1000);
         }
         else {
-          NativeMethods.API_Sleep(baseWaitHint);
+          NativeMethods.API_Sleep(uiWaitHint);
         }
 
         bSuccess = NativeMethods.API_QueryServiceStatus(hService, ServiceStatus);

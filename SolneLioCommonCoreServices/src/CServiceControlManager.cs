@@ -252,8 +252,7 @@ public unsafe class CServiceControlManager : IDisposable {
 				//Get the domain name
 				if (this.m_szComputerName != null && this.m_szComputerName != "")
 				{
-					CComputer cmp = new CComputer(this.m_szComputerName);
-					this.m_szDomainName = cmp.DomainName;
+					this.m_szDomainName = new CComputer(this.m_szComputerName).DomainName;
 				}
 			}
 
