@@ -47,8 +47,7 @@ namespace SolneLio.Common.CoreServices
 			m_eGroupType = GroupTypeEnum.Domain;
 			if (searchResult.Properties.Contains("objectsid"))
 			{
-				byte[] values = (byte[])searchResult.Properties["objectsid"][0];
-				m_pSid = new CSecurityIdentifier(values, m_szComputerName);
+				m_pSid = new CSecurityIdentifier((byte[])searchResult.Properties["objectsid"][0], m_szComputerName);
 			}
 		}
 
@@ -226,9 +225,7 @@ namespace SolneLio.Common.CoreServices
 					// bLocal the group is Domain and bDomain is ignored.
 					if (bLocal)
 					{
-						byte* ptr = (byte*)((long)pData + 0);
-						IntPtr ptr2 = (IntPtr)(*(int*)ptr);
-						m_szGroupName = Marshal.PtrToStringUni(ptr2);
+						m_szGroupName = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 0)));
 						// Level 0 carries no comment, so any earlier comment is cleared.
 						m_szComment = null;
 						if (bDomain)
@@ -242,9 +239,7 @@ namespace SolneLio.Common.CoreServices
 					}
 					else
 					{
-						byte* ptr3 = (byte*)((long)pData + 0);
-						IntPtr ptr4 = (IntPtr)(*(int*)ptr3);
-						m_szGroupName = Marshal.PtrToStringUni(ptr4);
+						m_szGroupName = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 0)));
 						m_szComment = null;
 						m_eGroupType = GroupTypeEnum.Domain;
 					}
@@ -254,12 +249,8 @@ namespace SolneLio.Common.CoreServices
 				{
 					if (bLocal)
 					{
-						byte* ptr5 = (byte*)((long)pData + 0);
-						IntPtr ptr6 = (IntPtr)(*(int*)ptr5);
-						m_szGroupName = Marshal.PtrToStringUni(ptr6);
-						byte* ptr7 = (byte*)((long)pData + 4);
-						IntPtr ptr8 = (IntPtr)(*(int*)ptr7);
-						m_szComment = Marshal.PtrToStringUni(ptr8);
+						m_szGroupName = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 0)));
+						m_szComment = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 4)));
 						if (bDomain)
 						{
 							m_eGroupType = GroupTypeEnum.DomainLocal;
@@ -271,12 +262,8 @@ namespace SolneLio.Common.CoreServices
 					}
 					else
 					{
-						byte* ptr9 = (byte*)((long)pData + 0);
-						IntPtr ptr10 = (IntPtr)(*(int*)ptr9);
-						m_szGroupName = Marshal.PtrToStringUni(ptr10);
-						byte* ptr11 = (byte*)((long)pData + 4);
-						IntPtr ptr12 = (IntPtr)(*(int*)ptr11);
-						m_szComment = Marshal.PtrToStringUni(ptr12);
+						m_szGroupName = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 0)));
+						m_szComment = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 4)));
 						m_eGroupType = GroupTypeEnum.Domain;
 					}
 					break;
@@ -433,9 +420,7 @@ namespace SolneLio.Common.CoreServices
 				// result supplied a SID. A null lookup result is retried on the next access.
 				if ((m_pSid == null) && (m_eGroupType != GroupTypeEnum.Unknown) && (m_eGroupType != GroupTypeEnum.WellKnown))
 				{
-					string szGroupName = m_szGroupName;
-					string szComputerName = m_szComputerName;
-					m_pSid = CSecurityIdentifier.GetSidFromAccountName(szGroupName, szComputerName);
+					m_pSid = CSecurityIdentifier.GetSidFromAccountName(m_szGroupName, m_szComputerName);
 				}
 				return m_pSid;
 			}

@@ -225,152 +225,79 @@ namespace SolneLio.Common.CoreServices
 			{
 				case 0:
 				{
-					byte* ptr = (byte*)((long)pData + 0);
-					IntPtr ptr2 = (IntPtr)(*(int*)ptr);
-					m_szUserName = Marshal.PtrToStringUni(ptr2);
+					m_szUserName = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 0)));
 					break;
 				}
 				case 1:
 				{
-					byte* ptr3 = (byte*)((long)pData + 0);
-					IntPtr ptr4 = (IntPtr)(*(int*)ptr3);
-					m_szUserName = Marshal.PtrToStringUni(ptr4);
-					byte* ptr5 = (byte*)((long)pData + 8);
-					m_iPasswordAge = (uint)(*(int*)ptr5);
-					byte* ptr6 = (byte*)((long)pData + 16);
-					IntPtr ptr7 = (IntPtr)(*(int*)ptr6);
-					m_szHomeDirectory = Marshal.PtrToStringUni(ptr7);
-					byte* ptr8 = (byte*)((long)pData + 20);
-					IntPtr ptr9 = (IntPtr)(*(int*)ptr8);
-					m_szComment = Marshal.PtrToStringUni(ptr9);
-					byte* ptr10 = (byte*)((long)pData + 24);
-					m_iFlags = (uint)(*(int*)ptr10);
-					byte* ptr11 = (byte*)((long)pData + 28);
-					IntPtr ptr12 = (IntPtr)(*(int*)ptr11);
-					m_szScriptPath = Marshal.PtrToStringUni(ptr12);
+					m_szUserName = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 0)));
+					m_iPasswordAge = (uint)(*(int*)((byte*)pData + 8));
+					m_szHomeDirectory = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 16)));
+					m_szComment = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 20)));
+					m_iFlags = (uint)(*(int*)((byte*)pData + 24));
+					m_szScriptPath = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 28)));
 					break;
 				}
 				// Level 2 reads the level 1 fields at the same offsets, then continues from offset
 				// 36.
 				case 2:
 				{
-					byte* ptr13 = (byte*)((long)pData + 0);
-					IntPtr ptr14 = (IntPtr)(*(int*)ptr13);
-					m_szUserName = Marshal.PtrToStringUni(ptr14);
-					byte* ptr15 = (byte*)((long)pData + 8);
-					m_iPasswordAge = (uint)(*(int*)ptr15);
-					byte* ptr16 = (byte*)((long)pData + 16);
-					IntPtr ptr17 = (IntPtr)(*(int*)ptr16);
-					m_szHomeDirectory = Marshal.PtrToStringUni(ptr17);
-					byte* ptr18 = (byte*)((long)pData + 20);
-					IntPtr ptr19 = (IntPtr)(*(int*)ptr18);
-					m_szComment = Marshal.PtrToStringUni(ptr19);
-					byte* ptr20 = (byte*)((long)pData + 24);
-					m_iFlags = (uint)(*(int*)ptr20);
-					byte* ptr21 = (byte*)((long)pData + 28);
-					IntPtr ptr22 = (IntPtr)(*(int*)ptr21);
-					m_szScriptPath = Marshal.PtrToStringUni(ptr22);
-					byte* ptr23 = (byte*)((long)pData + 36);
-					IntPtr ptr24 = (IntPtr)(*(int*)ptr23);
-					m_szFullName = Marshal.PtrToStringUni(ptr24);
-					byte* ptr25 = (byte*)((long)pData + 40);
-					IntPtr ptr26 = (IntPtr)(*(int*)ptr25);
-					m_szUserComment = Marshal.PtrToStringUni(ptr26);
-					byte* ptr27 = (byte*)((long)pData + 48);
-					IntPtr ptr28 = (IntPtr)(*(int*)ptr27);
-					m_szWorkstations = Marshal.PtrToStringUni(ptr28);
-					byte* ptr29 = (byte*)((long)pData + 52);
+					m_szUserName = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 0)));
+					m_iPasswordAge = (uint)(*(int*)((byte*)pData + 8));
+					m_szHomeDirectory = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 16)));
+					m_szComment = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 20)));
+					m_iFlags = (uint)(*(int*)((byte*)pData + 24));
+					m_szScriptPath = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 28)));
+					m_szFullName = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 36)));
+					m_szUserComment = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 40)));
+					m_szWorkstations = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 48)));
 					// The raw 32-bit value is taken as unsigned seconds since 1970-01-01 UTC, so
 					// 86,400 becomes 1970-01-02. The expiration date below follows the same rule.
-					m_dtLastLogon = UnixEpoch.AddSeconds((uint)(*(int*)ptr29));
-					byte* ptr30 = (byte*)((long)pData + 60);
-					m_dtAccountExpirationDate = UnixEpoch.AddSeconds((uint)(*(int*)ptr30));
-					byte* ptr33 = (byte*)((long)pData + 64);
-					m_iMaxStorage = (uint)(*(int*)ptr33);
-					byte* ptr34 = (byte*)((long)pData + 68);
-					m_iUnitsPerWeek = (uint)(*(int*)ptr34);
-					byte* ptr35 = (byte*)((long)pData + 72);
+					m_dtLastLogon = UnixEpoch.AddSeconds((uint)(*(int*)((byte*)pData + 52)));
+					m_dtAccountExpirationDate = UnixEpoch.AddSeconds((uint)(*(int*)((byte*)pData + 60)));
+					m_iMaxStorage = (uint)(*(int*)((byte*)pData + 64));
+					m_iUnitsPerWeek = (uint)(*(int*)((byte*)pData + 68));
 					// Offset 72 holds a pointer to the 21 logon-hour bytes, and the bytes are copied
 					// from where it points. A new array is allocated on each call, so arrays handed
 					// out earlier by LogonHours are not overwritten.
 					m_byLogonHours = new byte[21];
-					Marshal.Copy((IntPtr)(*(int*)ptr35), m_byLogonHours, 0, 21);
-					byte* ptr36 = (byte*)((long)pData + 76);
-					m_iBadPasswordCount = *(int*)ptr36;
-					byte* ptr37 = (byte*)((long)pData + 80);
-					m_iNumLogons = *(int*)ptr37;
-					byte* ptr38 = (byte*)((long)pData + 84);
-					IntPtr ptr39 = (IntPtr)(*(int*)ptr38);
-					m_szLogonServer = Marshal.PtrToStringUni(ptr39);
-					byte* ptr40 = (byte*)((long)pData + 88);
-					m_iCountryCode = (uint)(*(int*)ptr40);
-					byte* ptr41 = (byte*)((long)pData + 92);
-					m_iCodePage = (uint)(*(int*)ptr41);
+					Marshal.Copy((IntPtr)(*(int*)((byte*)pData + 72)), m_byLogonHours, 0, 21);
+					m_iBadPasswordCount = *(int*)((byte*)pData + 76);
+					m_iNumLogons = *(int*)((byte*)pData + 80);
+					m_szLogonServer = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 84)));
+					m_iCountryCode = (uint)(*(int*)((byte*)pData + 88));
+					m_iCodePage = (uint)(*(int*)((byte*)pData + 92));
 					break;
 				}
 				// Level 3 uses the level 2 offsets. It adds offsets 96 to 112.
 				case 3:
 				{
-					byte* ptr42 = (byte*)((long)pData + 0);
-					IntPtr ptr43 = (IntPtr)(*(int*)ptr42);
-					m_szUserName = Marshal.PtrToStringUni(ptr43);
-					byte* ptr44 = (byte*)((long)pData + 8);
-					m_iPasswordAge = (uint)(*(int*)ptr44);
-					byte* ptr45 = (byte*)((long)pData + 16);
-					IntPtr ptr46 = (IntPtr)(*(int*)ptr45);
-					m_szHomeDirectory = Marshal.PtrToStringUni(ptr46);
-					byte* ptr47 = (byte*)((long)pData + 20);
-					IntPtr ptr48 = (IntPtr)(*(int*)ptr47);
-					m_szComment = Marshal.PtrToStringUni(ptr48);
-					byte* ptr49 = (byte*)((long)pData + 24);
-					m_iFlags = (uint)(*(int*)ptr49);
-					byte* ptr50 = (byte*)((long)pData + 28);
-					IntPtr ptr51 = (IntPtr)(*(int*)ptr50);
-					m_szScriptPath = Marshal.PtrToStringUni(ptr51);
-					byte* ptr52 = (byte*)((long)pData + 36);
-					IntPtr ptr53 = (IntPtr)(*(int*)ptr52);
-					m_szFullName = Marshal.PtrToStringUni(ptr53);
-					byte* ptr53a = (byte*)((long)pData + 40);
-					IntPtr ptr53b = (IntPtr)(*(int*)ptr53a);
-					m_szUserComment = Marshal.PtrToStringUni(ptr53b);
-					byte* ptr54 = (byte*)((long)pData + 48);
-					IntPtr ptr55 = (IntPtr)(*(int*)ptr54);
-					m_szWorkstations = Marshal.PtrToStringUni(ptr55);
-					byte* ptr56 = (byte*)((long)pData + 52);
-					m_dtLastLogon = UnixEpoch.AddSeconds((uint)(*(int*)ptr56));
-					byte* ptr57 = (byte*)((long)pData + 60);
-					m_dtAccountExpirationDate = UnixEpoch.AddSeconds((uint)(*(int*)ptr57));
-					byte* ptr60 = (byte*)((long)pData + 64);
-					m_iMaxStorage = (uint)(*(int*)ptr60);
-					byte* ptr61 = (byte*)((long)pData + 68);
-					m_iUnitsPerWeek = (uint)(*(int*)ptr61);
-					byte* ptr62 = (byte*)((long)pData + 72);
+					m_szUserName = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 0)));
+					m_iPasswordAge = (uint)(*(int*)((byte*)pData + 8));
+					m_szHomeDirectory = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 16)));
+					m_szComment = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 20)));
+					m_iFlags = (uint)(*(int*)((byte*)pData + 24));
+					m_szScriptPath = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 28)));
+					m_szFullName = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 36)));
+					m_szUserComment = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 40)));
+					m_szWorkstations = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 48)));
+					m_dtLastLogon = UnixEpoch.AddSeconds((uint)(*(int*)((byte*)pData + 52)));
+					m_dtAccountExpirationDate = UnixEpoch.AddSeconds((uint)(*(int*)((byte*)pData + 60)));
+					m_iMaxStorage = (uint)(*(int*)((byte*)pData + 64));
+					m_iUnitsPerWeek = (uint)(*(int*)((byte*)pData + 68));
 					m_byLogonHours = new byte[21];
-					Marshal.Copy((IntPtr)(*(int*)ptr62), m_byLogonHours, 0, 21);
-					byte* ptr63 = (byte*)((long)pData + 76);
-					m_iBadPasswordCount = *(int*)ptr63;
-					byte* ptr64 = (byte*)((long)pData + 80);
-					m_iNumLogons = *(int*)ptr64;
-					byte* ptr65 = (byte*)((long)pData + 84);
-					IntPtr ptr66 = (IntPtr)(*(int*)ptr65);
-					m_szLogonServer = Marshal.PtrToStringUni(ptr66);
-					byte* ptr67 = (byte*)((long)pData + 88);
-					m_iCountryCode = (uint)(*(int*)ptr67);
-					byte* ptr68 = (byte*)((long)pData + 92);
-					m_iCodePage = (uint)(*(int*)ptr68);
-					byte* ptr69 = (byte*)((long)pData + 96);
-					m_iUserId = (uint)(*(int*)ptr69);
-					byte* ptr70 = (byte*)((long)pData + 100);
-					m_iPrimaryGroupId = (uint)(*(int*)ptr70);
-					byte* ptr71 = (byte*)((long)pData + 104);
-					IntPtr ptr72 = (IntPtr)(*(int*)ptr71);
-					m_szProfilePath = Marshal.PtrToStringUni(ptr72);
-					byte* ptr73 = (byte*)((long)pData + 108);
-					IntPtr ptr74 = (IntPtr)(*(int*)ptr73);
-					m_szHomeDriveLetter = Marshal.PtrToStringUni(ptr74);
-					byte* ptr75 = (byte*)((long)pData + 112);
+					Marshal.Copy((IntPtr)(*(int*)((byte*)pData + 72)), m_byLogonHours, 0, 21);
+					m_iBadPasswordCount = *(int*)((byte*)pData + 76);
+					m_iNumLogons = *(int*)((byte*)pData + 80);
+					m_szLogonServer = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 84)));
+					m_iCountryCode = (uint)(*(int*)((byte*)pData + 88));
+					m_iCodePage = (uint)(*(int*)((byte*)pData + 92));
+					m_iUserId = (uint)(*(int*)((byte*)pData + 96));
+					m_iPrimaryGroupId = (uint)(*(int*)((byte*)pData + 100));
+					m_szProfilePath = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 104)));
+					m_szHomeDriveLetter = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 108)));
 					// Any nonzero value counts as expired.
-					m_bPasswordExpired = *(int*)ptr75 != 0;
+					m_bPasswordExpired = *(int*)((byte*)pData + 112) != 0;
 					break;
 				}
 				case 4:
@@ -401,18 +328,10 @@ namespace SolneLio.Common.CoreServices
 				// nothing else.
 				case 10:
 				{
-					byte* ptr76 = (byte*)((long)pData + 0);
-					IntPtr ptr77 = (IntPtr)(*(int*)ptr76);
-					m_szUserName = Marshal.PtrToStringUni(ptr77);
-					byte* ptr78 = (byte*)((long)pData + 4);
-					IntPtr ptr79 = (IntPtr)(*(int*)ptr78);
-					m_szComment = Marshal.PtrToStringUni(ptr79);
-					byte* ptr80 = (byte*)((long)pData + 8);
-					IntPtr ptr81 = (IntPtr)(*(int*)ptr80);
-					m_szUserComment = Marshal.PtrToStringUni(ptr81);
-					byte* ptr82 = (byte*)((long)pData + 12);
-					IntPtr ptr83 = (IntPtr)(*(int*)ptr82);
-					m_szFullName = Marshal.PtrToStringUni(ptr83);
+					m_szUserName = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 0)));
+					m_szComment = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 4)));
+					m_szUserComment = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 8)));
+					m_szFullName = Marshal.PtrToStringUni((IntPtr)(*(int*)((byte*)pData + 12)));
 					break;
 				}
 			}
@@ -829,9 +748,7 @@ namespace SolneLio.Common.CoreServices
 				// null lookup result is retried on the next access.
 				if ((m_pSid == null) && (m_eUserType != UserTypeEnum.Unknown))
 				{
-					string szUserName = m_szUserName;
-					string szComputerName = m_szComputerName;
-					m_pSid = CSecurityIdentifier.GetSidFromAccountName(szUserName, szComputerName);
+					m_pSid = CSecurityIdentifier.GetSidFromAccountName(m_szUserName, m_szComputerName);
 				}
 				return m_pSid;
 			}
