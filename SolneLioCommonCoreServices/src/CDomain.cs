@@ -29,8 +29,7 @@ namespace SolneLio.Common.CoreServices
         public static CDomain GetDomainFromComputerName(string ComputerName)
         {
             new CComputer(ComputerName);
-            string domainNameForComputer = CComputer.GetDomainNameForComputer(ComputerName);
-            return new CDomain { m_szDomainName = domainNameForComputer };
+            return new CDomain { m_szDomainName = CComputer.GetDomainNameForComputer(ComputerName) };
         }
 
         public CDomain(string DomainName)
@@ -225,18 +224,17 @@ namespace SolneLio.Common.CoreServices
             for (uint i = 0; i < entriesRead; i++)
             {
                 // SERVER_INFO_101 records are 24 bytes long.
-                CComputer @object = new CComputer();
-                @object.Fill(buffer + (i * 0x18), 0x65);
-                string domainName = this.m_szDomainName;
-                @object.DomainName = domainName;
+                CComputer computer = new CComputer();
+                computer.Fill(buffer + (i * 0x18), 0x65);
+                computer.DomainName = this.m_szDomainName;
                 if (Async)
                 {
                     bool handled = false;
-                    this.raise_OnFoundObject(@object, ref handled);
+                    this.raise_OnFoundObject(computer, ref handled);
                 }
                 else
                 {
-                    this.AddComputerToSortedList(list, @object);
+                    this.AddComputerToSortedList(list, computer);
                 }
             }
             if (buffer != null)
@@ -311,22 +309,22 @@ namespace SolneLio.Common.CoreServices
                 {
                     SearchResult current = (SearchResult) enumerator.Current;
                     // Every result must carry cn, or this line throws.
-                    string str = current.Properties["cn"][0].ToString();
+                    string computerName = current.Properties["cn"][0].ToString();
                     ServerTypeEnum serverType = ServerTypeEnum.NotDefined;
-                    using (List<CADDomainControllerInfo>.Enumerator enumerator2 = domainControllers.GetEnumerator())
+                    using (List<CADDomainControllerInfo>.Enumerator controllerEnumerator = domainControllers.GetEnumerator())
                     {
                         while (true)
                         {
-                            if (!enumerator2.MoveNext())
+                            if (!controllerEnumerator.MoveNext())
                             {
                                 break;
                             }
-                            CADDomainControllerInfo current2 = enumerator2.Current;
+                            CADDomainControllerInfo controller = controllerEnumerator.Current;
                             // The match is ordinal and case-sensitive against the controller's
                             // NetBIOS name.
-                            if (str.Equals(current2.NetBiosName))
+                            if (computerName.Equals(controller.NetBiosName))
                             {
-                                if (current2.IsPDC)
+                                if (controller.IsPDC)
                                 {
                                     serverType = ServerTypeEnum.DomainController;
                                 }
@@ -338,23 +336,22 @@ namespace SolneLio.Common.CoreServices
                                 // controller classifies at most one result. The break right after
                                 // Remove stops the enumerator before it moves over the changed
                                 // list.
-                                domainControllers.Remove(current2);
+                                domainControllers.Remove(controller);
                                 break;
                             }
                         }
                     }
                     // A computer that matches no controller keeps NotDefined.
-                    CComputer @object = new CComputer(current, serverType);
-                    string domainName = this.m_szDomainName;
-                    @object.DomainName = domainName;
+                    CComputer computer = new CComputer(current, serverType);
+                    computer.DomainName = this.m_szDomainName;
                     if (Async)
                     {
                         bool handled = false;
-                        this.raise_OnFoundObject(@object, ref handled);
+                        this.raise_OnFoundObject(computer, ref handled);
                     }
                     else
                     {
-                        this.AddComputerToSortedList(list, @object);
+                        this.AddComputerToSortedList(list, computer);
                     }
                 }
             }
@@ -374,8 +371,7 @@ namespace SolneLio.Common.CoreServices
         /// </summary>
         public CUser.CUserSortedList GetFilteredUserAccounts(CComputer DC, AccountFilterEnum accountFilter, ServerTypeEnum ServerTypeFilter, [MarshalAs(UnmanagedType.U1)] bool Async)
         {
-            CUser.CUserSortedList users = DC.GetUsers((uint) accountFilter);
-            return users;
+            return DC.GetUsers((uint) accountFilter);
         }
 
         /// <summary>
@@ -397,8 +393,7 @@ namespace SolneLio.Common.CoreServices
             }
             else
             {
-                Exception exception1 = new Exception("No PDC for this Domain!!!");
-                throw exception1;
+                throw new Exception("No PDC for this Domain!!!");
             }
             return computer;
         }
@@ -420,8 +415,7 @@ namespace SolneLio.Common.CoreServices
             }
             else
             {
-                Exception exception1 = new Exception("No DC for this Domain!!!");
-                throw exception1;
+                throw new Exception("No DC for this Domain!!!");
             }
             return computer;
         }
@@ -431,11 +425,11 @@ namespace SolneLio.Common.CoreServices
             CComputer anyDC = this.GetAnyDC();
             // GetAnyDC throws instead of returning null. This returns that controller's users with
             // filter value 2.
-            return anyDC?.GetUsers(2);
+            return anyDC?.GetUsers((uint) AccountFilterEnum.NormalAccount);
         }
 
         public CUser.CUserSortedList GetUsersFromDC(CComputer DC) => 
-            DC.GetUsers(2);
+            DC.GetUsers((uint) AccountFilterEnum.NormalAccount);
 
         /// <summary>
         /// Uses the same paging and Async rules as GetComputersFromAD. When Async is true, users go
@@ -446,18 +440,17 @@ namespace SolneLio.Common.CoreServices
             CUser user;
             List<string> propertiesToLoad = new List<string>();
             // Only these attributes are returned in each SearchResult.
-            foreach (object obj1 in new object[] { 
+            foreach (object propertyName in new object[] { 
                 "AdsPath", "name", "sAMAccountType", "sAMAccountName", "description", "manager", "objectSid", "distinguishedName", "userPrincipalName", "accountExpires", 
                 "department", "homeDirectory", "homeDrive", "lastLogon", "lastLogoff", "logonCount", "logonHours", "lockoutTime", "mail", "title", 
                 "profilePath", "pwdLastSet", "scriptPath", "userWorkstations", "userAccountControl", "ms-DS-User-Account-Control-Computed", "msDS-User-Account-Control-Computed"
              })
             {
-                propertiesToLoad.Add((string) obj1);
+                propertiesToLoad.Add((string) propertyName);
             }
             CUser.CUserSortedList list = new CUser.CUserSortedList();
             using DirectoryEntry searchRoot = new DirectoryEntry("LDAP://" + this.m_szDomainName);
-            string[] strArray = propertiesToLoad.ToArray();
-            using DirectorySearcher searcher = new DirectorySearcher(searchRoot, "(&(objectClass=user)(objectCategory=person))", strArray, SearchScope.Subtree) {
+            using DirectorySearcher searcher = new DirectorySearcher(searchRoot, "(&(objectClass=user)(objectCategory=person))", propertiesToLoad.ToArray(), SearchScope.Subtree) {
                 CacheResults = false,
                 PageSize = 0x3e8
             };
@@ -470,8 +463,7 @@ namespace SolneLio.Common.CoreServices
                 {
                     SearchResult current = (SearchResult) enumerator.Current;
                     user = new CUser(current, anyDCName);
-                    string domainName = this.m_szDomainName;
-                    user.DomainName = domainName;
+                    user.DomainName = this.m_szDomainName;
                     if (Async)
                     {
                         bool handled = false;
@@ -552,15 +544,14 @@ namespace SolneLio.Common.CoreServices
         {
             CGroup group;
             List<string> propertiesToLoad = new List<string>();
-            foreach (object obj1 in new object[] { "AdsPath", "name", "sAMAccountType", "sAMAccountName", "groupType", "primaryGroupToken", "description", "displayName", "objectSid" })
+            foreach (object propertyName in new object[] { "AdsPath", "name", "sAMAccountType", "sAMAccountName", "groupType", "primaryGroupToken", "description", "displayName", "objectSid" })
             {
-                propertiesToLoad.Add((string) obj1);
+                propertiesToLoad.Add((string) propertyName);
             }
             CGroup.CGroupSortedList list = new CGroup.CGroupSortedList();
             using DirectoryEntry searchRoot = new DirectoryEntry("LDAP://" + this.m_szDomainName);
             string anyDCName = this.GetAnyDCName(this.m_szDomainName);
-            string[] strArray = propertiesToLoad.ToArray();
-            using DirectorySearcher searcher = new DirectorySearcher(searchRoot, "(objectCategory=group)", strArray, SearchScope.Subtree) {
+            using DirectorySearcher searcher = new DirectorySearcher(searchRoot, "(objectCategory=group)", propertiesToLoad.ToArray(), SearchScope.Subtree) {
                 CacheResults = false,
                 PageSize = 0x3e8
             };
@@ -571,8 +562,7 @@ namespace SolneLio.Common.CoreServices
                 {
                     SearchResult current = (SearchResult) enumerator.Current;
                     group = new CGroup(current, anyDCName);
-                    string domainName = this.m_szDomainName;
-                    group.DomainName = domainName;
+                    group.DomainName = this.m_szDomainName;
                     if (Async)
                     {
                         bool handled = false;
@@ -616,10 +606,8 @@ namespace SolneLio.Common.CoreServices
         /// </summary>
         internal unsafe void Fill(_NETRESOURCEW* pNR, string pNetworkName)
         {
-            IntPtr ptr = new IntPtr(*((int*) (((byte*) pNR) + 20)));
-            this.m_szDomainName = Marshal.PtrToStringUni(ptr);
-            IntPtr ptr2 = new IntPtr(*((int*) (((byte*) pNR) + 0x18)));
-            this.m_szComment = Marshal.PtrToStringUni(ptr2);
+            this.m_szDomainName = Marshal.PtrToStringUni(new IntPtr(*((int*) (((byte*) pNR) + 20))));
+            this.m_szComment = Marshal.PtrToStringUni(new IntPtr(*((int*) (((byte*) pNR) + 0x18))));
             this.m_szNetworkName = pNetworkName;
         }
 
@@ -632,17 +620,16 @@ namespace SolneLio.Common.CoreServices
         internal string GetNetBiosDomainName(string domainName)
         {
             DirectorySearcher searcher;
-            string arg = "LDAP://" + domainName;
-            using DirectoryEntry entry = new DirectoryEntry(arg + "/rootDSE");
-            string str2 = (string) entry.Properties["defaultNamingContext"].Value;
-            string str3 = (string) entry.Properties["configurationNamingContext"].Value;
-            using DirectoryEntry searchRoot = new DirectoryEntry("LDAP://CN=Partitions," + str3);
-            string filter = "(&(objectCategory=crossRef)(ncName=" + str2 + "))";
+            using DirectoryEntry entry = new DirectoryEntry("LDAP://" + domainName + "/rootDSE");
+            string defaultNamingContext = (string) entry.Properties["defaultNamingContext"].Value;
+            string configurationNamingContext = (string) entry.Properties["configurationNamingContext"].Value;
+            using DirectoryEntry searchRoot = new DirectoryEntry("LDAP://CN=Partitions," + configurationNamingContext);
+            string filter = "(&(objectCategory=crossRef)(ncName=" + defaultNamingContext + "))";
             (searcher = new DirectorySearcher(searchRoot, filter)).PageSize = 100;
             searcher.CacheResults = false;
             using DirectoryEntry crossRef = new DirectoryEntry(searcher.FindOne().Path);
-            string str4 = (string) crossRef.Properties["nETBIOSName"].Value;
-            return (!string.IsNullOrEmpty(str4) ? str4 : domainName);
+            string netBiosName = (string) crossRef.Properties["nETBIOSName"].Value;
+            return (!string.IsNullOrEmpty(netBiosName) ? netBiosName : domainName);
         }
 
         /// <summary>
@@ -658,16 +645,13 @@ namespace SolneLio.Common.CoreServices
             }
             catch (Exception exception)
             {
-                Exception exception2 = exception;
                 if (slComputer.ContainsKey(oComputer.ComputerName))
                 {
-                    Guid guid = Guid.NewGuid();
-                    string key = oComputer.ComputerName + guid.ToString();
-                    slComputer.Add(key, oComputer);
+                    slComputer.Add(oComputer.ComputerName + Guid.NewGuid().ToString(), oComputer);
                 }
                 else
                 {
-                    throw exception2;
+                    throw exception;
                 }
             }
         }
@@ -683,16 +667,13 @@ namespace SolneLio.Common.CoreServices
             }
             catch (Exception exception)
             {
-                Exception exception2 = exception;
                 if (slUser.ContainsKey(oUser.UserName))
                 {
-                    Guid guid = Guid.NewGuid();
-                    string key = oUser.UserName + guid.ToString();
-                    slUser.Add(key, oUser);
+                    slUser.Add(oUser.UserName + Guid.NewGuid().ToString(), oUser);
                 }
                 else
                 {
-                    throw exception2;
+                    throw exception;
                 }
             }
         }
@@ -708,16 +689,13 @@ namespace SolneLio.Common.CoreServices
             }
             catch (Exception exception)
             {
-                Exception exception2 = exception;
                 if (slGroup.ContainsKey(oGroup.GroupName))
                 {
-                    Guid guid = Guid.NewGuid();
-                    string key = oGroup.GroupName + guid.ToString();
-                    slGroup.Add(key, oGroup);
+                    slGroup.Add(oGroup.GroupName + Guid.NewGuid().ToString(), oGroup);
                 }
                 else
                 {
-                    throw exception2;
+                    throw exception;
                 }
             }
         }
