@@ -212,7 +212,7 @@ namespace SolneLio.Common.CoreServices
 		public unsafe bool IsNetAppFiler
 		{get
 		{
-			void* hFile = NativeMethods.API_CreateFileA("\\\\" + this.m_szComputerName + @"\PIPE\NETAPPSVC", Win32API.GENERIC_READ | Win32API.GENERIC_WRITE, Win32API.FILE_SHARE_WRITE | Win32API.FILE_SHARE_READ, null, Win32API.FILE_SHARE_WRITE | Win32API.FILE_SHARE_READ, 0, null);
+			void* hFile = NativeMethods.API_CreateFileA("\\\\" + this.m_szComputerName + @"\PIPE\NETAPPSVC", Win32API.GENERIC_READ | Win32API.GENERIC_WRITE, Win32API.FILE_SHARE_WRITE | Win32API.FILE_SHARE_READ, null, Win32API.OPEN_EXISTING, 0, null);
 			// CreateFileA returns INVALID_HANDLE_VALUE (-1) on failure, so any other value means
 			// the pipe was opened on the remote machine. Every read makes a new network call and
 			// the result is not cached.

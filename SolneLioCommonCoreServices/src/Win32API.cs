@@ -56,6 +56,9 @@ internal static class Win32API
     public const uint FILE_SHARE_READ = 0x1;
     public const uint FILE_SHARE_WRITE = 0x2;
 
+    // CreateFile creation disposition
+    public const uint OPEN_EXISTING = 3;
+
     // DFS storage and volume states
     public const uint DFS_STORAGE_STATE_OFFLINE = 0x1;
     public const uint DFS_STORAGE_STATE_ONLINE = 0x2;
